@@ -1,0 +1,1677 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace FFmpeg
+{
+	public class AVBase : AVMemory
+	{
+		private bool m_bAllocated;
+
+		private volatile int m_lRefCount;
+
+		private volatile int m_lInternalRefCount;
+
+		private bool m_bDisposed;
+
+		internal static bool s_bDllLoaded;
+
+		internal unsafe static void* m_hLibAVUtil;
+
+		internal unsafe static void* m_hLibAVCodec;
+
+		internal unsafe static void* m_hLibAVFormat;
+
+		internal unsafe static void* m_hLibAVFilter;
+
+		internal unsafe static void* m_hLibAVDevice;
+
+		internal unsafe static void* m_hLibPostproc;
+
+		internal unsafe static void* m_hLibSwscale;
+
+		internal unsafe static void* m_hLibSwresample;
+
+		private SortedList<string, nint> m_ObjectMemory;
+
+		private List<AVBase> m_Objects;
+
+		protected unsafe void* m_pPointer;
+
+		protected AVBase m_pParent;
+
+		protected unsafe AVBase()
+			: this(null, default(AVBase))
+		{
+		}
+
+		internal unsafe AVBase(void* _pointer, AVBase _parent)
+		{
+			m_bAllocated = false;
+			m_lRefCount = 0;
+			m_lInternalRefCount = 0;
+			m_bDisposed = false;
+			m_pFree = null;
+			m_pDescructor = null;
+			m_pFreep = null;
+			m_pPointer = _pointer;
+			m_pParent = _parent;
+			bool flag = false;
+			try
+			{
+				EnsureLibraryLoaded();
+				// The object takes an internal reference before anything can fail, so that the
+				// rest of the constructor can balance it.
+				InternalAddRef();
+				m_ObjectMemory = new SortedList<string, nint>();
+				m_Objects = new List<AVBase>();
+				if (_parent != null)
+				{
+					// A child registered with its parent is held by the parent's list: AddObject
+					// has already raised the internal count, so the constructor's own internal
+					// reference is dropped. The child then lives exactly as long as the parent
+					// keeps it.
+					if (_parent.AddObject(this))
+					{
+						InternalRelease();
+					}
+				}
+				else
+				{
+					// A wrapper without a parent holds one public reference of its own. With the
+					// constructor's internal reference, Release to zero brings the internal count
+					// to zero, which frees the native data.
+					AddRef();
+				}
+				flag = true;
+			}
+			finally
+			{
+				if (!flag)
+				{
+					// Construction failed partway, so the base is disposed here and no partly
+					// registered wrapper is left alive with its counters or lists half set.
+					base.Dispose(true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The public reference is released only on the first dispose. A second Dispose would
+		/// otherwise take a reference the caller never gave back.
+		/// </summary>
+		private void ReleaseOnce()
+		{
+			if (!m_bDisposed)
+			{
+				Release();
+				m_bDisposed = true;
+			}
+		}
+
+		private void FreeIfReferenced()
+		{
+			if (m_lInternalRefCount > 0)
+			{
+				_Free();
+			}
+		}
+
+		/// <summary>
+		/// Returns the count as it was before the increment. After disposal it returns 0 and adds
+		/// nothing. The increment is a read followed by a write, not an atomic add.
+		/// </summary>
+		internal int AddRef()
+		{
+			int num = 0;
+			if (!m_bDisposed)
+			{
+				num = m_lRefCount;
+				m_lRefCount = m_lRefCount + 1;
+			}
+			return num;
+		}
+
+		/// <summary>
+		/// Only the step from one to zero on the public count touches the internal count. Calls
+		/// after disposal, or on a count that is already zero, return 0 and change nothing.
+		/// </summary>
+		internal int Release()
+		{
+			int result = 0;
+			if (!m_bDisposed && m_lRefCount > 0)
+			{
+				int num = m_lRefCount - 1;
+				m_lRefCount = num;
+				result = num;
+				if (result == 0)
+				{
+					InternalRelease();
+				}
+			}
+			return result;
+		}
+
+		private int InternalAddRef()
+		{
+			int num = m_lInternalRefCount + 1;
+			m_lInternalRefCount = num;
+			return num;
+		}
+
+		/// <summary>
+		/// Dropping the last internal reference frees the native data and then disposes this
+		/// wrapper, unless it is already disposed. A count that goes below zero is not caught here.
+		/// </summary>
+		private int InternalRelease()
+		{
+			int num = m_lInternalRefCount - 1;
+			m_lInternalRefCount = num;
+			int num2 = num;
+			if (num2 == 0)
+			{
+				_Free();
+				if (!m_bDisposed && this != null)
+				{
+					((IDisposable)this).Dispose();
+				}
+			}
+			return num2;
+		}
+
+		protected void ValidateObject()
+		{
+			if (m_bDisposed)
+			{
+				throw new ObjectDisposedException(ToString());
+			}
+		}
+
+		/// <summary>
+		/// This swaps the pointer without freeing anything, unlike the _Pointer setter. Any cleanup
+		/// of the old pointer is left to the caller.
+		/// </summary>
+		internal unsafe void ChangePointer(void* p)
+		{
+			m_pPointer = p;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override unsafe bool Equals(object obj)
+		{
+			if (object.ReferenceEquals(this, obj))
+			{
+				return true;
+			}
+			if (obj is AVBase aVBase && aVBase != null && (nint)aVBase.m_pPointer == (nint)m_pPointer)
+			{
+				return true;
+			}
+			return base.Equals(obj);
+		}
+
+		public virtual unsafe nint _Pointer
+		{
+			get
+			{
+				nint result = new IntPtr(m_pPointer);
+				return result;
+			}
+			// Setting a different pointer frees whatever the wrapper owned for the old pointer
+			// before it takes the new one. Setting the same pointer does nothing.
+			internal set
+			{
+				if ((nint)m_pPointer != (nint)((IntPtr)value).ToPointer())
+				{
+					_Free();
+					m_pPointer = ((IntPtr)value).ToPointer();
+				}
+			}
+		}
+
+		public bool _IsAllocated
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return m_bAllocated;
+			}
+		}
+
+		public virtual int _StructureSize => 0;
+
+		internal AVBase _Parent => m_pParent;
+
+		/// <summary>
+		/// m_Objects is cleared before the children are released, so anything that runs during a
+		/// child's release sees no list. Each child loses the internal reference its parent held.
+		/// After this, GetObject, AddObject and RemoveObject on this wrapper would lock on a null
+		/// list.
+		/// </summary>
+		internal virtual void _FreeObjects()
+		{
+			List<AVBase> objects = m_Objects;
+			if (objects != null)
+			{
+				lock (objects)
+				{
+					m_Objects = null;
+					while (objects.Count > 0)
+					{
+						// The release happens before RemoveAt, so the child is still listed while
+						// it frees itself.
+						objects[0].InternalRelease();
+						objects.RemoveAt(0);
+					}
+				}
+				if (objects is IDisposable disposable)
+				{
+					disposable.Dispose();
+				}
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		protected unsafe bool _EnsurePointer([MarshalAs(UnmanagedType.U1)] bool bThrow)
+		{
+			if (m_pPointer == null)
+			{
+				ValidateObject();
+				if (bThrow)
+				{
+					throw new NullReferenceException();
+				}
+				return false;
+			}
+			return true;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		protected unsafe bool _EnsurePointer()
+		{
+			if (m_pPointer == null)
+			{
+				ValidateObject();
+				throw new NullReferenceException();
+			}
+			return true;
+		}
+
+		internal static unsafe AVOption atm(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVOption aVOption = (AVOption)_parent?.GetObject((IntPtr)p);
+			if (aVOption != null)
+			{
+				return aVOption;
+			}
+			return new AVOption(p, _parent);
+		}
+
+		/// <summary>
+		/// Factories such as this one return the child already registered under _parent for p, so
+		/// repeated lookups give back the same wrapper. Otherwise they create a new wrapper, which
+		/// registers itself with _parent. A null p gives null. A cached child of another type makes
+		/// the cast throw.
+		/// </summary>
+		internal static unsafe AVBase atn(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVBase aVBase = _parent?.GetObject((IntPtr)p);
+			if (aVBase != null)
+			{
+				return aVBase;
+			}
+			return new AVBase(p, _parent);
+		}
+
+		internal static unsafe AVDictionary ato(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVDictionary aVDictionary = (AVDictionary)_parent?.GetObject((IntPtr)p);
+			if (aVDictionary != null)
+			{
+				return aVDictionary;
+			}
+			return new AVDictionary(p, _parent);
+		}
+
+		internal static unsafe AVOptionRanges atp(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVOptionRanges aVOptionRanges = (AVOptionRanges)_parent?.GetObject((IntPtr)p);
+			if (aVOptionRanges != null)
+			{
+				return aVOptionRanges;
+			}
+			return new AVOptionRanges(p, _parent);
+		}
+
+		internal static unsafe AVOptionRange atq(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVOptionRange aVOptionRange = (AVOptionRange)_parent?.GetObject((IntPtr)p);
+			if (aVOptionRange != null)
+			{
+				return aVOptionRange;
+			}
+			return new AVOptionRange(p, _parent);
+		}
+
+		internal static unsafe AVClass atr(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVClass aVClass = (AVClass)_parent?.GetObject((IntPtr)p);
+			if (aVClass != null)
+			{
+				return aVClass;
+			}
+			return new AVClass(p, _parent);
+		}
+
+		internal static unsafe AVDictionaryEntry ats(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVDictionaryEntry aVDictionaryEntry = (AVDictionaryEntry)_parent?.GetObject((IntPtr)p);
+			if (aVDictionaryEntry != null)
+			{
+				return aVDictionaryEntry;
+			}
+			return new AVDictionaryEntry(p, _parent);
+		}
+
+		internal static unsafe AVStereo3D att(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVStereo3D aVStereo3D = (AVStereo3D)_parent?.GetObject((IntPtr)p);
+			if (aVStereo3D != null)
+			{
+				return aVStereo3D;
+			}
+			return new AVStereo3D(p, _parent);
+		}
+
+		internal static unsafe AVProfile atu(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVProfile aVProfile = (AVProfile)_parent?.GetObject((IntPtr)p);
+			if (aVProfile != null)
+			{
+				return aVProfile;
+			}
+			return new AVProfile(p, _parent);
+		}
+
+		/// <summary>
+		/// The short instance helpers below forward to the static factory with this object as the
+		/// parent.
+		/// </summary>
+		internal unsafe AVOption atv(void* p)
+		{
+			return atm(p, this);
+		}
+
+		internal unsafe AVOptionRange atw(void* p)
+		{
+			return atq(p, this);
+		}
+
+		internal unsafe AVProfile atx(void* p)
+		{
+			return atu(p, this);
+		}
+
+		internal unsafe AVDictionaryEntry aty(void* p)
+		{
+			return ats(p, this);
+		}
+
+		/// <summary>
+		/// The search is a linear scan that compares native addresses. A zero pointer never
+		/// matches.
+		/// </summary>
+		protected AVBase GetObject(IntPtr p)
+		{
+			if (!(p == IntPtr.Zero))
+			{
+				lock (m_Objects)
+				{
+					for (int i = 0; i < m_Objects.Count; i++)
+					{
+						if (m_Objects[i]._Pointer == p)
+						{
+							return m_Objects[i];
+						}
+					}
+				}
+			}
+			return null;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		protected bool AddObject(AVBase _object)
+		{
+			bool result = false;
+			ValidateObject();
+			lock (m_Objects)
+			{
+				if (_object != null && !m_Objects.Contains(_object))
+				{
+					_object.m_lInternalRefCount = _object.m_lInternalRefCount + 1;
+					m_Objects.Add(_object);
+					result = true;
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// This replaces any child registered at address p with _object. If _object already wraps
+		/// p, the method returns false and leaves the list as it is.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		protected bool AddObject(IntPtr p, AVBase _object)
+		{
+			if (_object != null && _object._Pointer == p)
+			{
+				return false;
+			}
+			AVBase aVBase = GetObject(p);
+			if (aVBase != null)
+			{
+				// The old child's internal count is raised for a moment so that RemoveObject
+				// cannot take it to zero and free it while the swap is still in progress. The
+				// finally block drops that extra reference, so the free happens only after the new
+				// child is added.
+				aVBase.m_lInternalRefCount = aVBase.m_lInternalRefCount + 1;
+			}
+			try
+			{
+				RemoveObject(p);
+				return AddObject(_object);
+			}
+			finally
+			{
+				aVBase?.InternalRelease();
+			}
+		}
+
+		/// <summary>
+		/// Only the first child found with a matching address is removed, and it loses the
+		/// reference the parent held.
+		/// </summary>
+		protected void RemoveObject(IntPtr p)
+		{
+			if (!(p == IntPtr.Zero))
+			{
+				lock (m_Objects)
+				{
+					for (int i = 0; i < m_Objects.Count; i++)
+					{
+						if (m_Objects[i]._Pointer == p)
+						{
+							m_Objects[i].InternalRelease();
+							m_Objects.RemoveAt(i);
+							break;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// An unknown key gives IntPtr.Zero.
+		/// </summary>
+		protected nint GetMemory(string _key)
+		{
+			lock (m_ObjectMemory)
+			{
+				if (m_ObjectMemory.ContainsKey(_key))
+				{
+					return m_ObjectMemory[_key];
+				}
+			}
+			return IntPtr.Zero;
+		}
+
+		/// <summary>
+		/// An existing block under the same key is freed before the new one is stored, so every key
+		/// owns at most one allocation. A null or empty key throws.
+		/// </summary>
+		protected void SetMemory(string _key, nint _pointer)
+		{
+			if (string.IsNullOrEmpty(_key))
+			{
+				throw new ArgumentNullException();
+			}
+			FreeMemory(_key);
+			lock (m_ObjectMemory)
+			{
+				m_ObjectMemory.Add(_key, _pointer);
+			}
+		}
+
+		/// <summary>
+		/// Native allocation is zero-filled and recorded in the shared allocation list, so AVMemory
+		/// can track it. A size of zero or less throws. If the native call returns null, that null
+		/// is returned and nothing is recorded.
+		/// </summary>
+		public static unsafe nint AllocMemory(int _size)
+		{
+			if (_size <= 0)
+			{
+				throw new ArgumentOutOfRangeException();
+			}
+			nint value = (IntPtr)Module1.av_mallocz((ulong)_size);
+			if (!(value == IntPtr.Zero))
+			{
+				lock (AVMemory.m_AllocatedMemory)
+				{
+					AVMemory.m_AllocatedMemory.Add(value);
+				}
+			}
+			return value;
+		}
+
+		/// <summary>
+		/// With a null or empty key, the block is allocated but not stored under any key, and
+		/// freeing it is left to the caller.
+		/// </summary>
+		protected nint AllocMemory(string _key, int _size)
+		{
+			nint num = AllocMemory(_size);
+			if (num != IntPtr.Zero && !string.IsNullOrEmpty(_key))
+			{
+				SetMemory(_key, num);
+			}
+			return num;
+		}
+
+		public static nint AllocString(string _value)
+		{
+			return AllocString(_value, false);
+		}
+
+		protected nint AllocString(string _key, string _value, [MarshalAs(UnmanagedType.U1)] bool bUnicode)
+		{
+			nint num = AllocString(_value, bUnicode);
+			if (num != IntPtr.Zero && !string.IsNullOrEmpty(_key))
+			{
+				SetMemory(_key, num);
+			}
+			return num;
+		}
+
+		protected nint AllocString(string _key, string _value)
+		{
+			nint num = AllocString(_value, false);
+			if (num != IntPtr.Zero && !string.IsNullOrEmpty(_key))
+			{
+				SetMemory(_key, num);
+			}
+			return num;
+		}
+
+		/// <summary>
+		/// Any non-null pointer is passed to av_free, whether or not it is in the shared list. Only
+		/// the bookkeeping entry is removed conditionally.
+		/// </summary>
+		public unsafe static void FreeMemory(IntPtr _memory)
+		{
+			if (!(_memory == IntPtr.Zero))
+			{
+				lock (AVMemory.m_AllocatedMemory)
+				{
+					if (AVMemory.m_AllocatedMemory.Contains(_memory))
+					{
+						AVMemory.m_AllocatedMemory.Remove(_memory);
+					}
+				}
+				Module1.av_free(_memory.ToPointer());
+			}
+		}
+
+		/// <summary>
+		/// A key that is not present is ignored.
+		/// </summary>
+		protected void FreeMemory(string _key)
+		{
+			lock (m_ObjectMemory)
+			{
+				if (m_ObjectMemory.ContainsKey(_key))
+				{
+					FreeMemory(m_ObjectMemory[_key]);
+					m_ObjectMemory.Remove(_key);
+				}
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		protected bool IsAllocated(string _key)
+		{
+			lock (m_ObjectMemory)
+			{
+				return m_ObjectMemory.ContainsKey(_key);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool operator ==(AVBase A_0, IntPtr A_1)
+		{
+			if ((object)A_0 == null)
+			{
+				return A_1 == IntPtr.Zero;
+			}
+			return A_0._Pointer == A_1;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool operator ==(AVBase A_0, AVBase A_1)
+		{
+			if ((object)A_0 != null && (object)A_1 != null)
+			{
+				return A_0._Pointer == A_1._Pointer;
+			}
+			return (object)A_1 == (object)A_0;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool operator !=(AVBase A_0, IntPtr A_1)
+		{
+			bool flag = (((object)A_0 != null) ? (A_0._Pointer == A_1) : (A_1 == IntPtr.Zero));
+			return !flag;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool operator !=(AVBase A_0, AVBase A_1)
+		{
+			return !(A_0 == A_1);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool TraceValues(AVBase _object)
+		{
+			if (_object != null)
+			{
+				return false;
+			}
+			return true;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool TraceValues()
+		{
+			int result;
+			if (this != null)
+			{
+				result = 0;
+			}
+			else
+			{
+				int num = 1;
+				result = num;
+			}
+			return (byte)result != 0;
+		}
+
+		/// <summary>
+		/// With disposing true, the public reference is released once. On the finalizer path, only
+		/// the native data is freed, and only while internal references remain, because managed
+		/// children may already have been collected.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		{
+			if (A_0)
+			{
+				try
+				{
+					ReleaseOnce();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				try
+				{
+					if (m_lInternalRefCount > 0)
+					{
+						_Free();
+					}
+				}
+				finally
+				{
+					base.Dispose(false);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Every library handle starts as null and the loaded flag as false. EnsureLibraryLoaded
+		/// runs from each constructor.
+		/// </summary>
+		static unsafe AVBase()
+		{
+			s_bDllLoaded = false;
+			m_hLibAVUtil = null;
+			m_hLibAVCodec = null;
+			m_hLibAVFormat = null;
+			m_hLibAVFilter = null;
+			m_hLibAVDevice = null;
+			m_hLibPostproc = null;
+			m_hLibSwscale = null;
+			m_hLibSwresample = null;
+		}
+
+		internal static unsafe AVRational atz(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVRational aVRational = ((_parent != null) ? ((AVRational)_parent.GetObject((IntPtr)p)) : null);
+			if (aVRational != null)
+			{
+				return aVRational;
+			}
+			return new AVRational(p, _parent);
+		}
+
+		internal static unsafe AVCodecHWConfig aua(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVCodecHWConfig aVCodecHWConfig = ((_parent != null) ? ((AVCodecHWConfig)_parent.GetObject((IntPtr)p)) : null);
+			if (aVCodecHWConfig != null)
+			{
+				return aVCodecHWConfig;
+			}
+			return new AVCodecHWConfig(p, _parent);
+		}
+
+		internal static unsafe AVComponentDescriptor aub(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVComponentDescriptor aVComponentDescriptor = ((_parent != null) ? ((AVComponentDescriptor)_parent.GetObject((IntPtr)p)) : null);
+			if (aVComponentDescriptor != null)
+			{
+				return aVComponentDescriptor;
+			}
+			return new AVComponentDescriptor(p, _parent);
+		}
+
+		internal static unsafe AVPicture auc(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVPicture aVPicture = ((_parent != null) ? ((AVPicture)_parent.GetObject((IntPtr)p)) : null);
+			if (aVPicture != null)
+			{
+				return aVPicture;
+			}
+			return new AVPicture(p, _parent);
+		}
+
+		internal static unsafe AVSubtitleRect aud(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVSubtitleRect aVSubtitleRect = ((_parent != null) ? ((AVSubtitleRect)_parent.GetObject((IntPtr)p)) : null);
+			if (aVSubtitleRect != null)
+			{
+				return aVSubtitleRect;
+			}
+			return new AVSubtitleRect(p, _parent);
+		}
+
+		internal static unsafe AVBufferRef aue(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVBufferRef aVBufferRef = ((_parent != null) ? ((AVBufferRef)_parent.GetObject((IntPtr)p)) : null);
+			if (aVBufferRef != null)
+			{
+				return aVBufferRef;
+			}
+			return new AVBufferRef(p, _parent);
+		}
+
+		internal static unsafe AVPacketSideData auf(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVPacketSideData aVPacketSideData = ((_parent != null) ? ((AVPacketSideData)_parent.GetObject((IntPtr)p)) : null);
+			if (aVPacketSideData != null)
+			{
+				return aVPacketSideData;
+			}
+			return new AVPacketSideData(p, _parent);
+		}
+
+		internal static unsafe AVFrameSideData aug(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFrameSideData aVFrameSideData = ((_parent != null) ? ((AVFrameSideData)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFrameSideData != null)
+			{
+				return aVFrameSideData;
+			}
+			return new AVFrameSideData(p, _parent);
+		}
+
+		internal static unsafe AVCodec auh(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVCodec aVCodec = ((_parent != null) ? ((AVCodec)_parent.GetObject((IntPtr)p)) : null);
+			if (aVCodec != null)
+			{
+				return aVCodec;
+			}
+			return new AVCodec(p, _parent);
+		}
+
+		internal static unsafe RcOverride aui(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			RcOverride rcOverride = ((_parent != null) ? ((RcOverride)_parent.GetObject((IntPtr)p)) : null);
+			if (rcOverride != null)
+			{
+				return rcOverride;
+			}
+			return new RcOverride(p, _parent);
+		}
+
+		internal static unsafe AVHWAccel auj(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVHWAccel aVHWAccel = ((_parent != null) ? ((AVHWAccel)_parent.GetObject((IntPtr)p)) : null);
+			if (aVHWAccel != null)
+			{
+				return aVHWAccel;
+			}
+			return new AVHWAccel(p, _parent);
+		}
+
+		internal static unsafe AVFrame auk(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFrame aVFrame = ((_parent != null) ? ((AVFrame)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFrame != null)
+			{
+				return aVFrame;
+			}
+			return new AVFrame(p, _parent);
+		}
+
+		internal static unsafe AVCodecDescriptor aul(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVCodecDescriptor aVCodecDescriptor = ((_parent != null) ? ((AVCodecDescriptor)_parent.GetObject((IntPtr)p)) : null);
+			if (aVCodecDescriptor != null)
+			{
+				return aVCodecDescriptor;
+			}
+			return new AVCodecDescriptor(p, _parent);
+		}
+
+		internal static unsafe AVCodecParser aum(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVCodecParser aVCodecParser = ((_parent != null) ? ((AVCodecParser)_parent.GetObject((IntPtr)p)) : null);
+			if (aVCodecParser != null)
+			{
+				return aVCodecParser;
+			}
+			return new AVCodecParser(p, _parent);
+		}
+
+		internal static unsafe AVBitStreamFilter aun(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVBitStreamFilter aVBitStreamFilter = ((_parent != null) ? ((AVBitStreamFilter)_parent.GetObject((IntPtr)p)) : null);
+			if (aVBitStreamFilter != null)
+			{
+				return aVBitStreamFilter;
+			}
+			return new AVBitStreamFilter(p, _parent);
+		}
+
+		internal static unsafe AVCodecParserContext auo(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVCodecParserContext aVCodecParserContext = ((_parent != null) ? ((AVCodecParserContext)_parent.GetObject((IntPtr)p)) : null);
+			if (aVCodecParserContext != null)
+			{
+				return aVCodecParserContext;
+			}
+			return new AVCodecParserContext(p, _parent);
+		}
+
+		internal static unsafe AVBitStreamFilterContext aup(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVBitStreamFilterContext aVBitStreamFilterContext = ((_parent != null) ? ((AVBitStreamFilterContext)_parent.GetObject((IntPtr)p)) : null);
+			if (aVBitStreamFilterContext != null)
+			{
+				return aVBitStreamFilterContext;
+			}
+			return new AVBitStreamFilterContext(p, _parent);
+		}
+
+		internal static unsafe AVCodecParameters auq(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVCodecParameters aVCodecParameters = ((_parent != null) ? ((AVCodecParameters)_parent.GetObject((IntPtr)p)) : null);
+			if (aVCodecParameters != null)
+			{
+				return aVCodecParameters;
+			}
+			return new AVCodecParameters(p, _parent);
+		}
+
+		internal unsafe AVRational aur(void* p)
+		{
+			return atz(p, this);
+		}
+
+		internal unsafe AVClass aus(void* p)
+		{
+			return atr(p, this);
+		}
+
+		internal unsafe AVCodecHWConfig aut(void* p)
+		{
+			return aua(p, this);
+		}
+
+		internal unsafe AVComponentDescriptor auu(void* p)
+		{
+			return aub(p, this);
+		}
+
+		internal unsafe AVPicture auv(void* p)
+		{
+			return auc(p, this);
+		}
+
+		internal unsafe AVSubtitleRect auw(void* p)
+		{
+			return aud(p, this);
+		}
+
+		internal unsafe AVDictionary aux(void* p)
+		{
+			return ato(p, this);
+		}
+
+		internal unsafe AVBufferRef auy(void* p)
+		{
+			return aue(p, this);
+		}
+
+		internal unsafe AVPacketSideData auz(void* p)
+		{
+			return auf(p, this);
+		}
+
+		internal unsafe AVFrameSideData ava(void* p)
+		{
+			return aug(p, this);
+		}
+
+		internal unsafe AVCodec avb(void* p)
+		{
+			return auh(p, this);
+		}
+
+		internal unsafe RcOverride avc(void* p)
+		{
+			return aui(p, this);
+		}
+
+		internal unsafe AVHWAccel avd(void* p)
+		{
+			return auj(p, this);
+		}
+
+		internal unsafe AVFrame ave(void* p)
+		{
+			return auk(p, this);
+		}
+
+		internal unsafe AVCodecDescriptor avf(void* p)
+		{
+			return aul(p, this);
+		}
+
+		internal unsafe AVCodecParser avg(void* p)
+		{
+			return aum(p, this);
+		}
+
+		internal unsafe AVBitStreamFilter avh(void* p)
+		{
+			return aun(p, this);
+		}
+
+		internal unsafe AVCodecParserContext avi(void* p)
+		{
+			return auo(p, this);
+		}
+
+		internal unsafe AVBitStreamFilterContext avj(void* p)
+		{
+			return aup(p, this);
+		}
+
+		internal unsafe AVCodecParameters avk(void* p)
+		{
+			return auq(p, this);
+		}
+
+		internal static unsafe AVDeviceCapabilitiesQuery avl(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVDeviceCapabilitiesQuery aVDeviceCapabilitiesQuery = ((_parent != null) ? ((AVDeviceCapabilitiesQuery)_parent.GetObject((IntPtr)p)) : null);
+			if (aVDeviceCapabilitiesQuery != null)
+			{
+				return aVDeviceCapabilitiesQuery;
+			}
+			return new AVDeviceCapabilitiesQuery(p, _parent);
+		}
+
+		internal static unsafe AVFormatContext avm(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFormatContext aVFormatContext = ((_parent != null) ? ((AVFormatContext)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFormatContext != null)
+			{
+				return aVFormatContext;
+			}
+			return new AVFormatContext(p, _parent);
+		}
+
+		internal static unsafe AVDeviceInfo avn(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVDeviceInfo aVDeviceInfo = ((_parent != null) ? ((AVDeviceInfo)_parent.GetObject((IntPtr)p)) : null);
+			if (aVDeviceInfo != null)
+			{
+				return aVDeviceInfo;
+			}
+			return new AVDeviceInfo(p, _parent);
+		}
+
+		internal unsafe AVFormatContext avo(void* p)
+		{
+			return avm(p, this);
+		}
+
+		internal unsafe AVDeviceInfo avp(void* p)
+		{
+			return avn(p, this);
+		}
+
+		internal static unsafe AVFilterContext avq(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilterContext aVFilterContext = ((_parent != null) ? ((AVFilterContext)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilterContext != null)
+			{
+				return aVFilterContext;
+			}
+			return new AVFilterContext(p, _parent);
+		}
+
+		internal static unsafe AVFilter.AVFilterPadList avr(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilter.AVFilterPadList aVFilterPadList = ((_parent != null) ? ((AVFilter.AVFilterPadList)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilterPadList != null)
+			{
+				return aVFilterPadList;
+			}
+			return new AVFilter.AVFilterPadList(p, _parent);
+		}
+
+		internal static unsafe AVFilterLink avs(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilterLink aVFilterLink = ((_parent != null) ? ((AVFilterLink)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilterLink != null)
+			{
+				return aVFilterLink;
+			}
+			return new AVFilterLink(p, _parent);
+		}
+
+		internal static unsafe AVFilterPad avt(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilterPad aVFilterPad = ((_parent != null) ? ((AVFilterPad)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilterPad != null)
+			{
+				return aVFilterPad;
+			}
+			return new AVFilterPad(p, _parent);
+		}
+
+		internal static unsafe AVFilter avu(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilter aVFilter = ((_parent != null) ? ((AVFilter)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilter != null)
+			{
+				return aVFilter;
+			}
+			return new AVFilter(p, _parent);
+		}
+
+		internal static unsafe AVFilterContext.AVFilterPadArray avv(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilterContext.AVFilterPadArray aVFilterPadArray = ((_parent != null) ? ((AVFilterContext.AVFilterPadArray)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilterPadArray != null)
+			{
+				return aVFilterPadArray;
+			}
+			return new AVFilterContext.AVFilterPadArray(p, _parent);
+		}
+
+		internal static unsafe AVFilterContext.AVFilterLinkArray avw(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilterContext.AVFilterLinkArray aVFilterLinkArray = ((_parent != null) ? ((AVFilterContext.AVFilterLinkArray)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilterLinkArray != null)
+			{
+				return aVFilterLinkArray;
+			}
+			return new AVFilterContext.AVFilterLinkArray(p, _parent);
+		}
+
+		internal static unsafe AVFilterGraph avx(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilterGraph aVFilterGraph = ((_parent != null) ? ((AVFilterGraph)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilterGraph != null)
+			{
+				return aVFilterGraph;
+			}
+			return new AVFilterGraph(p, _parent);
+		}
+
+		internal static unsafe AVFilterInOut avy(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilterInOut aVFilterInOut = ((_parent != null) ? ((AVFilterInOut)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFilterInOut != null)
+			{
+				return aVFilterInOut;
+			}
+			return new AVFilterInOut(p, _parent);
+		}
+
+		internal static unsafe AVFilterGraph.AVFiltersArray avz(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVFilterGraph.AVFiltersArray aVFiltersArray = ((_parent != null) ? ((AVFilterGraph.AVFiltersArray)_parent.GetObject((IntPtr)p)) : null);
+			if (aVFiltersArray != null)
+			{
+				return aVFiltersArray;
+			}
+			return new AVFilterGraph.AVFiltersArray(p, _parent);
+		}
+
+		internal static unsafe AVOptions awa(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVOptions aVOptions = ((_parent != null) ? ((AVOptions)_parent.GetObject((IntPtr)p)) : null);
+			if (aVOptions != null)
+			{
+				return aVOptions;
+			}
+			return new AVOptions(p, _parent);
+		}
+
+		internal static unsafe AVBufferSinkParams.AVPixelFormats awb(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVBufferSinkParams.AVPixelFormats aVPixelFormats = ((_parent != null) ? ((AVBufferSinkParams.AVPixelFormats)_parent.GetObject((IntPtr)p)) : null);
+			if (aVPixelFormats != null)
+			{
+				return aVPixelFormats;
+			}
+			return new AVBufferSinkParams.AVPixelFormats(p, _parent);
+		}
+
+		internal unsafe AVFilter.AVFilterPadList awc(void* p)
+		{
+			return avr(p, this);
+		}
+
+		internal unsafe AVFilterLink awd(void* p)
+		{
+			return avs(p, this);
+		}
+
+		internal unsafe AVFilterPad awe(void* p)
+		{
+			return avt(p, this);
+		}
+
+		internal unsafe AVFilter awf(void* p)
+		{
+			return avu(p, this);
+		}
+
+		internal unsafe AVFilterContext.AVFilterPadArray awg(void* p)
+		{
+			return avv(p, this);
+		}
+
+		internal unsafe AVFilterContext.AVFilterLinkArray awh(void* p)
+		{
+			return avw(p, this);
+		}
+
+		internal unsafe AVFilterGraph awi(void* p)
+		{
+			return avx(p, this);
+		}
+
+		internal unsafe AVFilterContext awj(void* p)
+		{
+			return avq(p, this);
+		}
+
+		internal unsafe AVFilterInOut awk(void* p)
+		{
+			return avy(p, this);
+		}
+
+		internal unsafe AVFilterGraph.AVFiltersArray awl(void* p)
+		{
+			return avz(p, this);
+		}
+
+		internal unsafe AVOptions awm(void* p)
+		{
+			return awa(p, this);
+		}
+
+		internal unsafe AVBufferSinkParams.AVPixelFormats awn(void* p)
+		{
+			return awb(p, this);
+		}
+
+		internal static unsafe AVCodecTag awo(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVCodecTag aVCodecTag = ((_parent != null) ? ((AVCodecTag)_parent.GetObject((IntPtr)p)) : null);
+			if (aVCodecTag != null)
+			{
+				return aVCodecTag;
+			}
+			return new AVCodecTag(p, _parent);
+		}
+
+		internal static unsafe AVCodecContext awp(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVCodecContext aVCodecContext = ((_parent != null) ? ((AVCodecContext)_parent.GetObject((IntPtr)p)) : null);
+			if (aVCodecContext != null)
+			{
+				return aVCodecContext;
+			}
+			return new AVCodecContext(p, _parent);
+		}
+
+		internal static unsafe AVPacket awq(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVPacket aVPacket = ((_parent != null) ? ((AVPacket)_parent.GetObject((IntPtr)p)) : null);
+			if (aVPacket != null)
+			{
+				return aVPacket;
+			}
+			return new AVPacket(p, _parent);
+		}
+
+		internal static unsafe AVInputFormat awr(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVInputFormat aVInputFormat = ((_parent != null) ? ((AVInputFormat)_parent.GetObject((IntPtr)p)) : null);
+			if (aVInputFormat != null)
+			{
+				return aVInputFormat;
+			}
+			return new AVInputFormat(p, _parent);
+		}
+
+		internal static unsafe AVOutputFormat aws(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVOutputFormat aVOutputFormat = ((_parent != null) ? ((AVOutputFormat)_parent.GetObject((IntPtr)p)) : null);
+			if (aVOutputFormat != null)
+			{
+				return aVOutputFormat;
+			}
+			return new AVOutputFormat(p, _parent);
+		}
+
+		internal static unsafe AVIOContext awt(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVIOContext aVIOContext = ((_parent != null) ? ((AVIOContext)_parent.GetObject((IntPtr)p)) : null);
+			if (aVIOContext != null)
+			{
+				return aVIOContext;
+			}
+			return new AVIOContext(p, _parent);
+		}
+
+		internal static unsafe AVProgram awu(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVProgram aVProgram = ((_parent != null) ? ((AVProgram)_parent.GetObject((IntPtr)p)) : null);
+			if (aVProgram != null)
+			{
+				return aVProgram;
+			}
+			return new AVProgram(p, _parent);
+		}
+
+		internal static unsafe AVChapter awv(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVChapter aVChapter = ((_parent != null) ? ((AVChapter)_parent.GetObject((IntPtr)p)) : null);
+			if (aVChapter != null)
+			{
+				return aVChapter;
+			}
+			return new AVChapter(p, _parent);
+		}
+
+		internal static unsafe AVStream aww(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVStream aVStream = ((_parent != null) ? ((AVStream)_parent.GetObject((IntPtr)p)) : null);
+			if (aVStream != null)
+			{
+				return aVStream;
+			}
+			return new AVStream(p, _parent);
+		}
+
+		internal static unsafe URLProtocol awx(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			URLProtocol uRLProtocol = ((_parent != null) ? ((URLProtocol)_parent.GetObject((IntPtr)p)) : null);
+			if (uRLProtocol != null)
+			{
+				return uRLProtocol;
+			}
+			return new URLProtocol(p, _parent);
+		}
+
+		internal static unsafe URLContext awy(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			URLContext uRLContext = ((_parent != null) ? ((URLContext)_parent.GetObject((IntPtr)p)) : null);
+			if (uRLContext != null)
+			{
+				return uRLContext;
+			}
+			return new URLContext(p, _parent);
+		}
+
+		internal static unsafe AVIODirEntry awz(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			AVIODirEntry aVIODirEntry = ((_parent != null) ? ((AVIODirEntry)_parent.GetObject((IntPtr)p)) : null);
+			if (aVIODirEntry != null)
+			{
+				return aVIODirEntry;
+			}
+			return new AVIODirEntry(p, _parent);
+		}
+
+		internal unsafe AVCodecTag axa(void* p)
+		{
+			return awo(p, this);
+		}
+
+		internal unsafe AVCodecContext axb(void* p)
+		{
+			return awp(p, this);
+		}
+
+		internal unsafe AVPacket axc(void* p)
+		{
+			return awq(p, this);
+		}
+
+		internal unsafe AVInputFormat axd(void* p)
+		{
+			return awr(p, this);
+		}
+
+		internal unsafe AVOutputFormat axe(void* p)
+		{
+			return aws(p, this);
+		}
+
+		internal unsafe AVIOContext axf(void* p)
+		{
+			return awt(p, this);
+		}
+
+		internal unsafe AVProgram axg(void* p)
+		{
+			return awu(p, this);
+		}
+
+		internal unsafe AVChapter axh(void* p)
+		{
+			return awv(p, this);
+		}
+
+		internal unsafe AVStream axi(void* p)
+		{
+			return aww(p, this);
+		}
+
+		internal unsafe URLProtocol axj(void* p)
+		{
+			return awx(p, this);
+		}
+
+		internal unsafe URLContext axk(void* p)
+		{
+			return awy(p, this);
+		}
+
+		internal unsafe AVIODirEntry axl(void* p)
+		{
+			return awz(p, this);
+		}
+
+		internal static unsafe SwsVector axm(void* p, AVBase _parent)
+		{
+			if (p == null)
+			{
+				return null;
+			}
+			SwsVector swsVector = ((_parent != null) ? ((SwsVector)_parent.GetObject((IntPtr)p)) : null);
+			if (swsVector != null)
+			{
+				return swsVector;
+			}
+			return new SwsVector(p, _parent);
+		}
+
+		internal unsafe SwsVector axn(void* p)
+		{
+			return axm(p, this);
+		}
+	}
+}

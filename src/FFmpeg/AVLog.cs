@@ -1,0 +1,249 @@
+using System;
+using System.Threading;
+
+namespace FFmpeg
+{
+    using System.Threading;
+
+    public partial class AVLog
+	{
+		#region Constructor 
+
+		private AVLog()
+		{
+		}
+
+		#endregion
+		#region Static Methods
+
+		/// <summary>
+		/// Shifts a level number into the bit position above the low byte. For example, LOG_C(1)
+		/// gives 256.
+		/// </summary>
+		public static AVLogLevel LOG_C(int x)
+		{
+			AVLogLevel value = (AVLogLevel)(x << 8);
+
+			return value;
+		}
+
+		/// <summary>
+		/// Empty or null text is dropped without calling native code. The copied text is freed in
+		/// the finally block even if av_log throws.
+		/// </summary>
+		public static unsafe void log(IntPtr avcl, AVLogLevel level, string text)
+		{
+			if (!string.IsNullOrEmpty(text))
+			{
+				sbyte* text_sb = null;
+
+				try
+				{
+					IntPtr intptr_0 = AVBase.AllocString(text);
+
+					text_sb = (sbyte *)intptr_0.ToPointer();
+
+					av_log(avcl.ToPointer(), (int)level, text_sb);
+				}
+				finally
+				{
+					AVBase.FreeMemory((IntPtr)((void *)text_sb));
+				}
+			}
+			return;
+		}
+
+		/// <summary>
+		/// A null object logs with a zero context pointer.
+		/// </summary>
+		public static void log(AVBase avcl, AVLogLevel level, string text)
+		{
+			log(((avcl != null) ? (avcl._Pointer) : ((IntPtr)0)), level, text);
+			return;
+		}
+
+		public static void log(AVLogLevel level, string text)
+		{
+			AVLog.log(IntPtr.Zero, level, text);
+			return;
+		}
+
+		public static unsafe string default_item_name(AVBase avcl)
+		{
+			// Assumes the native call returns a non-null string pointer for the given context.
+			return new string(AVLog.av_default_item_name(((avcl != null) ? (avcl._Pointer) : ((IntPtr)0)).ToPointer()));
+		}
+
+		public static unsafe string default_item_name(IntPtr avcl)
+		{
+			return new string((sbyte *)AVLog.av_default_item_name(avcl.ToPointer()));
+		}
+
+		public static unsafe AVClassCategory default_get_category(AVBase ptr)
+		{
+            var ptr2 = ((ptr != null) ? ptr._Pointer : default(IntPtr));
+
+            var avclassCategory = av_default_get_category(ptr2.ToPointer());
+
+            AVClassCategory AVClassCategory = (AVClassCategory)avclassCategory;
+
+            return AVClassCategory;
+		}
+
+		public static unsafe AVClassCategory default_get_category(IntPtr ptr)
+		{
+			AVClassCategory AVClassCategory = (AVClassCategory)AVLog.av_default_get_category(ptr.ToPointer());
+
+            return AVClassCategory;
+		}
+
+		#endregion
+
+        #region Static Property
+
+        // Get/Set logging level.
+		public static AVLogLevel Level
+        {
+            get
+            {
+                int avLogGetLevel = AVLib.av_log_get_level();
+
+                AVLogLevel AVLogLevel = (AVLogLevel)avLogGetLevel;
+
+                return AVLogLevel;
+            }
+            set
+            {
+                AVLib.av_log_set_level((int)value);
+            }
+        }
+
+        // Get/Set flags.
+        public static AVLogFlags Flags
+        {
+            get
+            {
+                int avLogGetFlags = AVLib.av_log_get_flags();
+
+                AVLogFlags AVLogFlags = (AVLogFlags)avLogGetFlags;
+
+                return AVLogFlags;
+            }
+            set
+            {
+                AVLib.av_log_set_flags((int)value);
+            }
+        }
+
+        /// <summary>
+        /// Serialises access to the stored callback across threads.
+        /// </summary>
+        private static object s_csCallbackLock = new object();
+
+        private static AVLogCallback s_pCallback = (AVLogCallback)null;
+
+        // Callback.
+        public static AVLogCallback Callback
+        {
+            get
+            {
+                // Reads the field under the lock so a concurrent setter's write is seen whole.
+                Monitor.Enter(AVLog.s_csCallbackLock);
+
+                AVLogCallback result;
+
+                try
+                {
+                    result = s_pCallback;
+                }
+                finally
+                {
+                    Monitor.Exit(AVLog.s_csCallbackLock);
+                }
+
+                return result;
+            }
+        }
+
+        #endregion
+	}
+}
+
+namespace FFmpeg
+{
+	public unsafe class AVMotionVector : AVBase
+	{
+		#region Constructor
+
+		/// <summary>
+		/// Allocates its own native block of _StructureSize bytes. If allocation throws, the
+		/// finally block disposes the partly built object.
+		/// </summary>
+		public AVMotionVector() 
+			: base(null, null)
+		{
+			bool Test = false;
+
+			try
+			{
+				this.AllocPointer(this._StructureSize);
+
+				Test = true;
+			}
+			finally
+			{
+				if (!Test)
+				{
+					this.Dispose(true);
+				}
+			}
+		}
+
+		internal AVMotionVector(void* _pointer, AVBase _parent)
+			: base(_pointer, _parent)
+		{
+		}
+
+		#endregion
+		#region Property
+
+		public int source
+		{
+			get 
+			{
+				AVMotionVectorUnmanaged* unmanaged_avmotionvector = ((AVMotionVectorUnmanaged *)m_pPointer);
+				
+				if (unmanaged_avmotionvector == null)
+				{
+					throw new NullReferenceException();
+				}
+				
+				int int_0 = unmanaged_avmotionvector->source;
+				
+				return int_0;
+			}
+			set
+			{
+				AVMotionVectorUnmanaged* unmanaged_avmotionvector = ((AVMotionVectorUnmanaged *)m_pPointer);
+				
+				if (unmanaged_avmotionvector == null)
+				{
+					throw new NullReferenceException();
+				}
+				
+				((AVMotionVectorUnmanaged *)m_pPointer)->source = value;
+			}
+		}
+
+		#endregion
+
+		#region AVBase Members
+
+		/// <summary>
+		/// Native structure size in bytes, used for the allocation in the constructor.
+		/// </summary>
+		public override int _StructureSize { get { return 40; } }
+
+		#endregion
+	}
+}

@@ -1,0 +1,98 @@
+using System;
+
+namespace FFmpeg
+{
+	public unsafe partial class AVRational : AVBase
+	{
+		/// <summary>
+		/// Wraps a two-int native rational, num over den, 8 bytes in size.
+		/// </summary>
+		internal AVRational(void* _pointer, AVBase _parent) 
+			: base(_pointer, _parent)
+		{
+		}
+
+		public int num
+		{
+			get 
+			{
+				AVRationalUnmanaged* ptr = (AVRationalUnmanaged*)m_pPointer;
+
+				if (null == ptr)
+					throw new NullReferenceException();
+
+				int value = (int)ptr->num;
+
+				return value;
+			}
+			set
+			{
+				AVRationalUnmanaged* ptr = (AVRationalUnmanaged*)m_pPointer;
+
+				if (null == ptr)
+					throw new NullReferenceException();
+
+				((AVRationalUnmanaged*)m_pPointer)->num = value;
+			}
+		}
+
+		/// <summary>
+		/// Hashes the long conversion, so rationals that convert to the same long share a hash.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			long l = this.ToLong();
+
+			return l.GetHashCode();
+		}
+
+		public override int _StructureSize { get { return 8; } }
+
+
+        public static explicit operator double(AVRational A_0)
+        {
+            return A_0.ToDouble();
+        }
+
+        public static explicit operator long(AVRational A_0)
+        {
+            return A_0.ToLong();
+        }
+
+        public static explicit operator AVRationalUnmanaged*(AVRational A_0)
+        {
+            return (AVRationalUnmanaged*)A_0.m_pPointer;
+        }
+
+        public static bool operator !=(AVRational A_0, AVRational A_1)
+        {
+            return !(A_0 == A_1);
+        }
+
+        public static AVRational AVTimeBaseQ
+        {
+			// One microsecond as a rational, 1/1000000. A new instance is allocated on each call.
+			get { return new AVRational(1, 1000000); }
+        }
+
+        /// <summary>
+        /// Both null compares equal, giving 0. Exactly one null gives int.MinValue. Otherwise the
+        /// native comparison result is returned.
+        /// </summary>
+        public static int cmp_q(AVRational a, AVRational b)
+        {
+            if ((object)a != null)
+            {
+                if ((object)b == null)
+                    return int.MinValue;
+
+                return av_cmp_q(*(AVRationalUnmanaged*)a.m_pPointer, *(AVRationalUnmanaged*)b.m_pPointer);
+            }
+
+            if ((object)b == null)
+                return 0;
+
+            return int.MinValue;
+        }
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Collections.Generic;
+using System.Collections.Concurrent;
+
+namespace Multimedia.FFmpeg
+{
+   /// <summary>
+   /// Encalpusates reference to encoding / decoding context (<see cref="AVFormatContext"/>).
+   /// </summary>
+   public class AvFormatContext : AvFunctionPointer<AVFormatContext>
+   {
+      // The output format instance.
+      private AvOutputFormat outFormat;
+
+      // The id given to the next added stream.
+      private int streamId;
+
+      // Whether the format has been opened.
+      private bool opened;
+
+      // Whether need to free the format context with av_free.
+      private bool needExplicitFree;
+
+      private Guid id;
+
+      /// <summary>
+      /// Gets the filename of the input source.
+      /// </summary>
+      public unsafe string Filename
+      {
+	 get { return new string((sbyte*)Handle->Filename); }
+      }
+
+      /// <summary>
+      /// Gets or sets the Stream associated with this FormatContext.
+      /// </summary>
+      public unsafe Stream IOStream
+      {
+	 get
+	 {
+	    // Streams are keyed by filename, so contexts with the same filename share one entry. The
+	    // getter throws KeyNotFoundException if nothing was set.
+	    var name = new string((sbyte*)Handle->Filename);
+	    return Utility.FormatStreamMap[name];
+	 }
+	 set
+	 {
+	    var name = new string((sbyte*)Handle->Filename);
+	    Utility.FormatStreamMap[name] = value;
+	 }
+      }
+
+      /// <summary>
+      /// Gets or sets the outputer format context of this format context.
+      /// </summary>
+      public unsafe AvOutputFormat OutputFormat
+      {
+	 // The wrapper is cached along with the native pointer, so the getter returns the same object.
+	 set { Handle->OutputFormat = value.op_Explicit(); outFormat = value; }
+	 get
+	 {
+	    if (outFormat == null && Handle->OutputFormat != null)
+	       outFormat = new AvOutputFormat(Handle->OutputFormat);
+	    return outFormat;
+	 }
+      }
+
+      /// <summary>
+      /// Builds the AVStream for the streams of this format context.
+      /// </summary>
+      public unsafe AvStream[] GetStreams()
+      {
+	 // Stream info is probed first so the stream pointer slots are filled before they are read.
+	 utilities.av_find_stream_info(Handle);
+
+	 var result = new List<AvStream>(20);
+
+	 // Reads 20 pointer-sized slots at byte offsets 100 to 176 in steps of 4, which matches the
+	 // list capacity of 20.
+	 for (int i = 100; i < 180; i += 4)
+	 {
+	    var stream = *(AVStream**)((byte*)Handle + i);
+	    if (stream != null)
+	    {
+	       // Ends as the last found stream's Id + 1, so streams added later keep numbering after
+	       // it. For example, ids 0 and 1 leave 2.
+	       streamId = stream->Id + 1;
+	       result.Add(new AvStream(stream));
+	    }
+	 }
+
+	 return result.ToArray();
+      }
+
+      public override unsafe string ToString()
+      {
+	 // Writes the native format dump as a side effect; the returned text is always the same.
+	 utilities.dump_format(Handle, 0, (sbyte *)((byte *)Handle + 180), 1);
+         return "FormatContext";
+      }
+
+      public unsafe void Close()
+      {
+	 utilities.av_close_input_file(this.op_Explicit());
+	 // Cleared so that Cleanup does not close the input a second time.
+	 opened = false;
+      }
+
+      public unsafe AvPacket ReadFrame(AvStream stream)
+      {
+	 var packet = new AvPacket();
+	 // Any non-zero result returns null, so callers must treat null as the end of reading.
+	 if (utilities.av_read_frame(Handle, packet.op_Explicit()) != 0)
+	    return null;
+	 return packet;
+      }
+
+      public unsafe AvStream AddVideoStream(CodecId codec)
+      {
+	 // The stream gets the current id, and the counter then moves on.
+	 var s = new AvStream(this, streamId++);
+
+	 s.CodecContext.Id = codec;
+	 s.CodecContext.Type = CodecType.Video;
+
+	 return s;
+      }
+
+      public unsafe AvStream AddAudioStream(CodecId codec)
+      {
+	 var s = new AvStream(this, streamId++);
+
+	 s.CodecContext.Id = codec;
+	 s.CodecContext.Type = CodecType.Audio;
+
+	 return s;
+      }
+
+      public unsafe void WritePacket(AvPacket packet, AvStream destStream)
+      {
+	 if (utilities.av_write_frame(Handle, packet.op_Explicit()) < 0)
+	    throw new Exception();
+      }
+
+      public unsafe void WriteTrailer()
+      {
+	 // The trailer is written before the I/O context is closed.
+	 utilities.av_write_trailer(Handle);
+	 utilities.url_fclose(&Handle->Pb);
+      }
+
+      public unsafe void SetParameters()
+      {
+	 // A null parameter block is passed, and any non-zero result throws.
+	 var retval = utilities.av_set_parameters(Handle, (AVFormatParameters*)0);
+	 if (retval != 0) throw new Exception();
+      }
+
+      protected override unsafe void Cleanup(bool disposing)
+      {
+	 // The map entry is removed first, while Handle is still readable for the filename. A missing
+	 // key is ignored.
+	 Utility.FormatStreamMap.Remove(new string((sbyte*)Handle->Filename));
+
+	 // The handle is either closed as an opened input or freed if allocated here, never both.
+	 if (opened)
+	    utilities.av_close_input_file(op_Explicit());
+	 else if (needExplicitFree)
+	    utilities.av_free(Handle);
+
+	 this.Cleaned = true;
+      }
+   }
+}

@@ -1,0 +1,415 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+
+using GUID = System.Guid;
+
+namespace Multimedia.FFmpeg
+{
+    internal unsafe partial class Module1
+    {
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int avcodec_close(AVCodecContext* p0);
+        
+        
+        /// <summary>
+        /// p2 is in/out. On entry it holds the size in bytes of the output sample buffer p1, and on
+        /// return it holds the number of bytes decoded into it.
+        /// </summary>
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int avcodec_decode_audio2(AVCodecContext* p0, short* p1, int* p2, byte* p3, int p4);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int avcodec_open(AVCodecContext* p0, AVCodec* p1);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int avcodec_encode_audio(AVCodecContext* p0, byte* p1, int p2, short* p3);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern AVCodec* avcodec_find_encoder(CodecID p0);
+        
+        
+        /// <summary>
+        /// p2 is set nonzero only when a complete picture was decoded into p1. A return value of
+        /// zero or more is the number of input bytes consumed.
+        /// </summary>
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int avcodec_decode_video(AVCodecContext* p0, AVFrame* p1, int* p2, byte* p3, int p4);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern AVCodecContext* avcodec_alloc_context();
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void av_free(void* p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern AVCodec* avcodec_find_decoder(CodecID p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int av_find_stream_info(AVFormatContext* p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int av_set_parameters(AVFormatContext* p0, AVFormatParameters* p1);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void dump_format(AVFormatContext* p0, int p1, sbyte* p2, int p3);
+        
+        
+        /// <summary>
+        /// p0 receives the newly allocated format context. Release it with av_close_input_file.
+        /// </summary>
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int av_open_input_file(AVFormatContext** p0, sbyte* p1, AVInputFormat* p2, int p3, AVFormatParameters* p4);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int url_fopen(ByteIOContext* p0, sbyte* p1, int p2);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int av_write_frame(AVFormatContext* p0, AVPacket* p1);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void av_close_input_file(AVFormatContext* p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int url_fclose(ByteIOContext* p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int av_read_frame(AVFormatContext* p0, AVPacket* p1);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int av_write_header(AVFormatContext* p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern AVFormatContext* av_alloc_format_context();
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int av_write_trailer(AVFormatContext* p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int avpicture_fill(AVPicture* p0, byte* p1, int p2, int p3, int p4);
+        
+        
+        /// <summary>
+        /// p3 and p4 are the first source row and the number of rows to scale. The return value is
+        /// the height of the output slice.
+        /// </summary>
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int sws_scale(SwsContext* p0, byte** p1, int* p2, int p3, int p4, byte** p5, int* p6);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern AVFrame* avcodec_alloc_frame();
+        
+        
+        /// <summary>
+        /// The first six arguments are source width, height and pixel format, then destination
+        /// width, height and pixel format. p6 holds the scaling flags.
+        /// </summary>
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern SwsContext* sws_getContext(int p0, int p1, int p2, int p3, int p4, int p5, int p6, SwsFilter* p7, SwsFilter* p8, double* p9);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int avpicture_get_size(int p0, int p1, int p2);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void* av_malloc(uint p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void* av_realloc(void* p0, uint p1);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern AVInputFormat* av_probe_input_format(AVProbeData* p0, int p1);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern long url_fseek(ByteIOContext* p0, long p1, int p2);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int get_buffer(ByteIOContext* p0, byte* p1, int p2);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern AVOutputFormat* guess_format(sbyte* p0, sbyte* p1, sbyte* p2);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void* @new(uint p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void delete(void* p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void av_freep(void* p0);
+        
+        
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern AVStream* av_new_stream(AVFormatContext* p0, int p1);
+
+        /// <summary>
+        /// Registers the callbacks so that URLs with this protocol's prefix are routed to
+        /// StreamOpen, StreamRead, StreamWrite, StreamSeek and StreamClose.
+        /// </summary>
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern int register_protocol(URLProtocol* p0);
+        
+        
+        /// <summary>
+        /// Must be called once before any format or codec lookup so that all muxers, demuxers and
+        /// codecs are registered.
+        /// </summary>
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void av_register_all();
+        
+        
+        /// <summary>
+        /// Sleep is a Win32 API and uses stdcall, unlike the FFmpeg entry points declared here,
+        /// which are cdecl.
+        /// </summary>
+        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+            public static extern void Sleep(uint p0);
+ 
+        /// <summary>
+        /// Prepares a packet for use. Both timestamps get long.MinValue, which FFmpeg treats as "no
+        /// timestamp" (AV_NOPTS_VALUE), so the muxer or decoder does not read a bogus zero as a
+        /// real time. pos is -1 because the byte position in the file is unknown.
+        /// </summary>
+        internal unsafe static void InitPacket(AVPacket* pkt)
+        {
+            pkt->pts = -9223372036854775808L;
+            pkt->dts = -9223372036854775808L;
+            pkt->pos = -1L;
+            pkt->duration = 0;
+            pkt->flags = 0;
+            pkt->stream_index = 0;
+            pkt->destruct = ab;
+        }
+
+        /// <summary>
+        /// Looks up the stream registered under the full URL, protocol prefix included, that FFmpeg
+        /// passes back to the callbacks.
+        /// </summary>
+        internal unsafe static Stream GetStream(sbyte* filename)
+        {
+            string name = new string(filename);
+            // The name must contain a colon, and the text after the first colon must parse as a
+            // GUID. Otherwise this throws IndexOutOfRangeException or FormatException before the
+            // map is checked.
+            string[] nameParts = name.Split(':');
+            GUID guid = new GUID(nameParts[1]);
+            // A name that passes the GUID check but was never registered ends up here rather than
+            // as a KeyNotFoundException.
+            if (!Utility.FormatStreamMap.ContainsKey(name))
+            {
+                throw new IOException("Internal Error.");
+            }
+            return Utility.FormatStreamMap[name];
+        }
+
+        /// <summary>
+        /// Open callback for the registered protocol. mode follows FFmpeg's URL open flags: 0 is
+        /// read, 1 is write and 2 is read/write. It returns 0 on success.
+        /// </summary>
+        internal unsafe static int StreamOpen(URLContext* context, sbyte* filename, int mode)
+        {
+            Stream savedStream = null;
+            string entry = new string(filename);
+            string[] s;
+            // The split is limited to two parts so that only the protocol prefix is removed. A
+            // Windows path such as "C:\x" keeps its drive colon. For example, "proto:C:\a.avi"
+            // gives "proto" and "C:\a.avi".
+            s = entry.Split(new char[] { ':' }, 2);
+            // A remainder with no backslash and no colon is taken to be a key for a stream the
+            // caller has already put in the map. Such a stream is used as is and is never
+            // reopened. A missing key throws KeyNotFoundException.
+            if (!s[1].Contains("\\") && !s[1].Contains(":"))
+            {
+                savedStream = Utility.FormatStreamMap[new string(filename)];
+            }
+            else
+            {
+                // Any mode other than 0, 1 or 2 opens nothing and leaves savedStream null.
+                switch (mode)
+                {
+                    case 0:
+                        savedStream = File.OpenRead(s[1]);
+                        break;
+                    case 1:
+                        savedStream = File.OpenWrite(s[1]);
+                        break;
+                    case 2:
+                        // Read/write mode creates the file if it does not exist and does not
+                        // truncate an existing one.
+                        savedStream = File.Open(s[1], FileMode.OpenOrCreate);
+                        break;
+                }
+                // The opened file is stored under the full URL so the read, write, seek and close
+                // callbacks can find it by the context's filename.
+                Utility.FormatStreamMap[new string(filename)] = savedStream;
+            }
+
+            // Tells FFmpeg the source is not seekable when the .NET stream cannot seek. This makes
+            // FFmpeg avoid seeking during probing and demuxing.
+            context->is_streamed = savedStream.CanSeek ? 0 : 1;
+            if (savedStream == null)
+            {
+                throw new IOException("No stream is associated with this context!");
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Read callback. It copies at most size bytes into FFmpeg's buffer and returns the number
+        /// actually read. It returns 0 at end of stream, which FFmpeg treats as EOF.
+        /// </summary>
+        internal unsafe static int StreamRead(URLContext* context, byte* buffer, int size)
+        {
+            int bytesRead;
+            byte[] byteBuffer;
+            IntPtr data;
+            sbyte* urlPtr = &context->filename;
+            string url = new string(urlPtr);
+            Stream stream = Utility.FormatStreamMap[url];
+            // A new managed buffer is allocated on every call so the native buffer is never
+            // pinned.
+            byteBuffer = new byte[size];
+            bytesRead = stream.Read(byteBuffer, 0, size);
+            data = new IntPtr(buffer);
+            // Only bytesRead bytes are copied, so the rest of FFmpeg's buffer is left as it was on
+            // a short read.
+            Marshal.Copy(byteBuffer, 0, data, bytesRead);
+            return bytesRead;
+        }
+
+        /// <summary>
+        /// Write callback. It copies size bytes out of FFmpeg's buffer and always reports the whole
+        /// size as written. Any failure surfaces as an exception from the stream.
+        /// </summary>
+        internal unsafe static int StreamWrite(URLContext* context, byte* buffer, int size)
+        {
+            byte[] byteBuffer;
+            IntPtr data;
+            sbyte* urlPtr = &context->filename;
+            string url = new string(urlPtr);
+            Stream stream = Utility.FormatStreamMap[url];
+            byteBuffer = new byte[size];
+            data = new IntPtr(buffer);
+            Marshal.Copy(data, byteBuffer, 0, size);
+            stream.Write(byteBuffer, 0, size);
+            return size;
+        }
+
+        /// <summary>
+        /// Seek callback. mode carries the C whence values: 0 is SEEK_SET, 1 is SEEK_CUR and 2 is
+        /// SEEK_END. It returns the new absolute position.
+        /// </summary>
+        internal unsafe static long StreamSeek(URLContext* context, long offset, int mode)
+        {
+            long result;
+            sbyte* urlPtr = &context->filename;
+            string url = new string(urlPtr);
+            Stream stream = Utility.FormatStreamMap[url];
+
+            // A stream that cannot seek throws here instead of returning an error code. StreamOpen
+            // already marks such streams as streamed.
+            if (!stream.CanSeek)
+            {
+                throw new InvalidOperationException();
+            }
+
+            switch (mode)
+            {
+                case 0:
+                    result = stream.Seek(offset, SeekOrigin.Begin);
+                    break;
+                case 1:
+                    result = stream.Seek(offset, SeekOrigin.Current);
+                    break;
+                case 2:
+                    result = stream.Seek(offset, SeekOrigin.End);
+                    break;
+                // Any other whence value returns 0 without moving the stream.
+                default:
+                    result = 0;
+                    break;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Close callback. It closes the .NET stream but leaves its entry in FormatStreamMap. A
+        /// later open of the same in-memory key would therefore get back a closed stream.
+        /// </summary>
+        internal unsafe static int StreamClose(URLContext* context)
+        {
+            sbyte* urlPtr = &context->filename;
+            GetStream(urlPtr).Close();
+            return 0;
+        }
+    }
+}
