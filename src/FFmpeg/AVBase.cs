@@ -42,6 +42,17 @@ namespace FFmpeg
 
 		protected AVBase m_pParent;
 
+		/// <summary>
+		/// How the native data is released when the last internal reference goes: the destructor
+		/// empties the structure, then m_pFree (pointer) or m_pFreep (address of the pointer) frees
+		/// it. Null means the wrapper does not own that step.
+		/// </summary>
+		protected unsafe delegate*<void*, void> m_pDescructor;
+
+		protected unsafe delegate*<void*, void> m_pFree;
+
+		protected unsafe delegate*<void**, void> m_pFreep;
+
 		protected unsafe AVBase()
 			: this(null, default(AVBase))
 		{
@@ -179,6 +190,52 @@ namespace FFmpeg
 				}
 			}
 			return num2;
+		}
+
+		/// <summary>
+		/// Loads the FFmpeg libraries once, so a missing library fails at the first wrapper.
+		/// </summary>
+		internal static unsafe void EnsureLibraryLoaded()
+		{
+			if (!s_bDllLoaded)
+			{
+				m_hLibAVUtil = (void*)NativeLibrary.Load("avutil", typeof(AVBase).Assembly, null);
+				m_hLibAVCodec = (void*)NativeLibrary.Load("avcodec", typeof(AVBase).Assembly, null);
+				m_hLibAVFormat = (void*)NativeLibrary.Load("avformat", typeof(AVBase).Assembly, null);
+				m_hLibSwscale = (void*)NativeLibrary.Load("swscale", typeof(AVBase).Assembly, null);
+				m_hLibSwresample = (void*)NativeLibrary.Load("swresample", typeof(AVBase).Assembly, null);
+				s_bDllLoaded = true;
+			}
+		}
+
+		/// <summary>
+		/// Releases the native data the wrapper owns: the destructor and free functions set for it,
+		/// then the block from AllocPointer. The pointer is cleared, so this runs once per pointer.
+		/// </summary>
+		internal virtual unsafe void _Free()
+		{
+			void* p = m_pPointer;
+			if (p != null)
+			{
+				if (m_pDescructor != null) m_pDescructor(p);
+				if (m_pFree != null) m_pFree(p);
+				if (m_pFreep != null) m_pFreep(&p);
+				if (m_bAllocated) FreeMemory((IntPtr)m_pPointer);
+				m_pPointer = null;
+			}
+			m_pDescructor = null;
+			m_pFree = null;
+			m_pFreep = null;
+			m_bAllocated = false;
+		}
+
+		/// <summary>
+		/// Gives the wrapper a zero-filled native block of _size bytes that it owns and frees.
+		/// </summary>
+		protected unsafe void AllocPointer(int _size)
+		{
+			m_pPointer = (void*)AllocMemory(_size);
+			m_bAllocated = m_pPointer != null;
 		}
 
 		protected void ValidateObject()
@@ -621,6 +678,22 @@ namespace FFmpeg
 			return AllocString(_value, false);
 		}
 
+		/// <summary>
+		/// Copies the string with its terminator into native memory from AllocMemory: UTF-16 when
+		/// bUnicode is set, else UTF-8 as FFmpeg reads it. A null string gives IntPtr.Zero.
+		/// </summary>
+		public static nint AllocString(string _value, [MarshalAs(UnmanagedType.U1)] bool bUnicode)
+		{
+			if (_value == null)
+			{
+				return IntPtr.Zero;
+			}
+			byte[] bytes = (bUnicode ? System.Text.Encoding.Unicode : System.Text.Encoding.UTF8).GetBytes(_value + "\0");
+			nint num = AllocMemory(bytes.Length);
+			Marshal.Copy(bytes, 0, num, bytes.Length);
+			return num;
+		}
+
 		protected nint AllocString(string _key, string _value, [MarshalAs(UnmanagedType.U1)] bool bUnicode)
 		{
 			nint num = AllocString(_value, bUnicode);
@@ -935,20 +1008,6 @@ namespace FFmpeg
 			return new RcOverride(p, _parent);
 		}
 
-		internal static unsafe AVHWAccel auj(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVHWAccel aVHWAccel = ((_parent != null) ? ((AVHWAccel)_parent.GetObject((IntPtr)p)) : null);
-			if (aVHWAccel != null)
-			{
-				return aVHWAccel;
-			}
-			return new AVHWAccel(p, _parent);
-		}
-
 		internal static unsafe AVFrame auk(void* p, AVBase _parent)
 		{
 			if (p == null)
@@ -1003,34 +1062,6 @@ namespace FFmpeg
 				return aVBitStreamFilter;
 			}
 			return new AVBitStreamFilter(p, _parent);
-		}
-
-		internal static unsafe AVCodecParserContext auo(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVCodecParserContext aVCodecParserContext = ((_parent != null) ? ((AVCodecParserContext)_parent.GetObject((IntPtr)p)) : null);
-			if (aVCodecParserContext != null)
-			{
-				return aVCodecParserContext;
-			}
-			return new AVCodecParserContext(p, _parent);
-		}
-
-		internal static unsafe AVBitStreamFilterContext aup(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVBitStreamFilterContext aVBitStreamFilterContext = ((_parent != null) ? ((AVBitStreamFilterContext)_parent.GetObject((IntPtr)p)) : null);
-			if (aVBitStreamFilterContext != null)
-			{
-				return aVBitStreamFilterContext;
-			}
-			return new AVBitStreamFilterContext(p, _parent);
 		}
 
 		internal static unsafe AVCodecParameters auq(void* p, AVBase _parent)
@@ -1107,11 +1138,6 @@ namespace FFmpeg
 			return aui(p, this);
 		}
 
-		internal unsafe AVHWAccel avd(void* p)
-		{
-			return auj(p, this);
-		}
-
 		internal unsafe AVFrame ave(void* p)
 		{
 			return auk(p, this);
@@ -1130,16 +1156,6 @@ namespace FFmpeg
 		internal unsafe AVBitStreamFilter avh(void* p)
 		{
 			return aun(p, this);
-		}
-
-		internal unsafe AVCodecParserContext avi(void* p)
-		{
-			return auo(p, this);
-		}
-
-		internal unsafe AVBitStreamFilterContext avj(void* p)
-		{
-			return aup(p, this);
 		}
 
 		internal unsafe AVCodecParameters avk(void* p)
@@ -1199,146 +1215,6 @@ namespace FFmpeg
 			return avn(p, this);
 		}
 
-		internal static unsafe AVFilterContext avq(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilterContext aVFilterContext = ((_parent != null) ? ((AVFilterContext)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilterContext != null)
-			{
-				return aVFilterContext;
-			}
-			return new AVFilterContext(p, _parent);
-		}
-
-		internal static unsafe AVFilter.AVFilterPadList avr(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilter.AVFilterPadList aVFilterPadList = ((_parent != null) ? ((AVFilter.AVFilterPadList)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilterPadList != null)
-			{
-				return aVFilterPadList;
-			}
-			return new AVFilter.AVFilterPadList(p, _parent);
-		}
-
-		internal static unsafe AVFilterLink avs(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilterLink aVFilterLink = ((_parent != null) ? ((AVFilterLink)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilterLink != null)
-			{
-				return aVFilterLink;
-			}
-			return new AVFilterLink(p, _parent);
-		}
-
-		internal static unsafe AVFilterPad avt(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilterPad aVFilterPad = ((_parent != null) ? ((AVFilterPad)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilterPad != null)
-			{
-				return aVFilterPad;
-			}
-			return new AVFilterPad(p, _parent);
-		}
-
-		internal static unsafe AVFilter avu(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilter aVFilter = ((_parent != null) ? ((AVFilter)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilter != null)
-			{
-				return aVFilter;
-			}
-			return new AVFilter(p, _parent);
-		}
-
-		internal static unsafe AVFilterContext.AVFilterPadArray avv(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilterContext.AVFilterPadArray aVFilterPadArray = ((_parent != null) ? ((AVFilterContext.AVFilterPadArray)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilterPadArray != null)
-			{
-				return aVFilterPadArray;
-			}
-			return new AVFilterContext.AVFilterPadArray(p, _parent);
-		}
-
-		internal static unsafe AVFilterContext.AVFilterLinkArray avw(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilterContext.AVFilterLinkArray aVFilterLinkArray = ((_parent != null) ? ((AVFilterContext.AVFilterLinkArray)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilterLinkArray != null)
-			{
-				return aVFilterLinkArray;
-			}
-			return new AVFilterContext.AVFilterLinkArray(p, _parent);
-		}
-
-		internal static unsafe AVFilterGraph avx(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilterGraph aVFilterGraph = ((_parent != null) ? ((AVFilterGraph)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilterGraph != null)
-			{
-				return aVFilterGraph;
-			}
-			return new AVFilterGraph(p, _parent);
-		}
-
-		internal static unsafe AVFilterInOut avy(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilterInOut aVFilterInOut = ((_parent != null) ? ((AVFilterInOut)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFilterInOut != null)
-			{
-				return aVFilterInOut;
-			}
-			return new AVFilterInOut(p, _parent);
-		}
-
-		internal static unsafe AVFilterGraph.AVFiltersArray avz(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVFilterGraph.AVFiltersArray aVFiltersArray = ((_parent != null) ? ((AVFilterGraph.AVFiltersArray)_parent.GetObject((IntPtr)p)) : null);
-			if (aVFiltersArray != null)
-			{
-				return aVFiltersArray;
-			}
-			return new AVFilterGraph.AVFiltersArray(p, _parent);
-		}
-
 		internal static unsafe AVOptions awa(void* p, AVBase _parent)
 		{
 			if (p == null)
@@ -1353,78 +1229,9 @@ namespace FFmpeg
 			return new AVOptions(p, _parent);
 		}
 
-		internal static unsafe AVBufferSinkParams.AVPixelFormats awb(void* p, AVBase _parent)
-		{
-			if (p == null)
-			{
-				return null;
-			}
-			AVBufferSinkParams.AVPixelFormats aVPixelFormats = ((_parent != null) ? ((AVBufferSinkParams.AVPixelFormats)_parent.GetObject((IntPtr)p)) : null);
-			if (aVPixelFormats != null)
-			{
-				return aVPixelFormats;
-			}
-			return new AVBufferSinkParams.AVPixelFormats(p, _parent);
-		}
-
-		internal unsafe AVFilter.AVFilterPadList awc(void* p)
-		{
-			return avr(p, this);
-		}
-
-		internal unsafe AVFilterLink awd(void* p)
-		{
-			return avs(p, this);
-		}
-
-		internal unsafe AVFilterPad awe(void* p)
-		{
-			return avt(p, this);
-		}
-
-		internal unsafe AVFilter awf(void* p)
-		{
-			return avu(p, this);
-		}
-
-		internal unsafe AVFilterContext.AVFilterPadArray awg(void* p)
-		{
-			return avv(p, this);
-		}
-
-		internal unsafe AVFilterContext.AVFilterLinkArray awh(void* p)
-		{
-			return avw(p, this);
-		}
-
-		internal unsafe AVFilterGraph awi(void* p)
-		{
-			return avx(p, this);
-		}
-
-		internal unsafe AVFilterContext awj(void* p)
-		{
-			return avq(p, this);
-		}
-
-		internal unsafe AVFilterInOut awk(void* p)
-		{
-			return avy(p, this);
-		}
-
-		internal unsafe AVFilterGraph.AVFiltersArray awl(void* p)
-		{
-			return avz(p, this);
-		}
-
 		internal unsafe AVOptions awm(void* p)
 		{
 			return awa(p, this);
-		}
-
-		internal unsafe AVBufferSinkParams.AVPixelFormats awn(void* p)
-		{
-			return awb(p, this);
 		}
 
 		internal static unsafe AVCodecTag awo(void* p, AVBase _parent)

@@ -25,13 +25,54 @@ namespace FFmpeg
 		protected System.Runtime.InteropServices.GCHandle m_ThisPtr;
 		#endregion
 
+		#region Constructors
+		/// <summary>
+		/// A context with the codec's defaults (avcodec_alloc_context3; a null codec gives generic
+		/// defaults), freed with the wrapper by avcodec_free_context.
+		/// </summary>
+		public AVCodecContext(AVCodec codec) : base(LibAVCodec.avcodec_alloc_context3((codec != null) ? (global::AVCodec*)codec._Pointer : null), null) { m_pFreep = &LibAVCodec.avcodec_free_context; }
+		internal AVCodecContext(void* _pointer, AVBase _parent) : base(_pointer, _parent) { }
+		#endregion
+
+		#region AVCodecContext Core
+		internal global::AVCodecContext* av_ptr { get { return (global::AVCodecContext*)m_pPointer; } }
+
+		/// <summary>
+		/// Opens the context for the codec (avcodec_open2). Options the codec does not take stay in
+		/// the dictionary.
+		/// </summary>
+		public AVRESULT Open(AVCodec codec, AVDictionary options)
+		{
+			void* p = (options != null) ? (void*)options._Pointer : null;
+			int a_nRES = LibAVCodec.avcodec_open2(av_ptr, (codec != null) ? (global::AVCodec*)codec._Pointer : null, (options != null) ? &p : null);
+			if (options != null) options.ChangePointer(p);
+			return new AVRESULT(a_nRES);
+		}
+
+		/// <summary>
+		/// Copies the codec parameters of this context into dst, through an AVCodecParameters
+		/// (5.1 has no avcodec_copy_context).
+		/// </summary>
+		public AVRESULT CopyTo(AVCodecContext dst)
+		{
+			global::AVCodecParameters* par = LibAVCodec.avcodec_parameters_alloc();
+			try
+			{
+				int a_nRES = LibAVCodec.avcodec_parameters_from_context(par, av_ptr);
+				if (a_nRES >= 0) a_nRES = LibAVCodec.avcodec_parameters_to_context(dst.av_ptr, par);
+				return new AVRESULT(a_nRES);
+			}
+			finally { LibAVCodec.avcodec_parameters_free(&par); }
+		}
+		#endregion
+
 		#region AVCodecContext CorePort
 		// Properties
 		public override int _StructureSize { get { return 1056; } }
 		/// <summary>
 		/// The class descriptor is wrapped with this context as parent.
 		/// </summary>
-		public AVClass av_class { get { return ptrToAVClass(av_ptr->av_class, this); } }
+		public AVClass av_class { get { return atr(av_ptr->av_class, this); } }
 
 		// Delegate Properties
 		public DrawHorizBandHandler draw_horiz_band { get { lock (this) return m_pDrawHorizBand; } }

@@ -119,7 +119,7 @@ namespace FFmpeg
             {
                 // The native result is cast without checking, so a name the library does not
                 // recognise yields whatever code it returns for failure rather than an exception.
-                result = (global::AVColorSpace)NativeMethods.av_color_space_from_name(buffer);
+                result = (global::AVColorSpace)Module1.av_color_space_from_name(buffer);
                 return result;
             }
             finally

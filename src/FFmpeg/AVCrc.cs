@@ -35,7 +35,7 @@ namespace FFmpeg
 
                 int le2 = int_0;
 
-                AVLib.av_crc_init((UInt32*)ctx.ToPointer(), le2, bits, poly, ctx_size);
+                Module1.av_crc_init((UInt32*)ctx.ToPointer(), le2, bits, poly, ctx_size);
 
                 Test = true;
             }
@@ -55,7 +55,7 @@ namespace FFmpeg
 
             try
             {
-                AVCRCunmanaged* ptr = (AVCRCunmanaged*)AVLib.av_crc_get_table((AVCRCId_)id);
+                AVCRCunmanaged* ptr = (AVCRCunmanaged*)Module1.av_crc_get_table((AVCRCId_)id);
 
                 this.m_pPointer = ptr;
 
@@ -160,7 +160,7 @@ namespace FFmpeg
 		public uint CRC(IntPtr buffer, int length)
 		{
 			IntPtr buffer2 = buffer;
-			return AVLib.av_crc((UInt32*)this.m_pPointer, 0, (byte*)buffer2.ToPointer(), (ulong)length);
+			return Module1.av_crc((UInt32*)this.m_pPointer, 0, (byte*)buffer2.ToPointer(), (ulong)length);
 		}
 
 		/// <summary>
@@ -168,7 +168,7 @@ namespace FFmpeg
 		/// </summary>
 		public uint CRC(uint crc, IntPtr buffer, int length)
 		{
-			return AVLib.av_crc((UInt32*)this.m_pPointer, crc, (byte*)buffer.ToPointer(), (ulong)length);
+			return Module1.av_crc((UInt32*)this.m_pPointer, crc, (byte*)buffer.ToPointer(), (ulong)length);
 		}
 
 

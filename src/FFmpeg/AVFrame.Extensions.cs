@@ -32,6 +32,23 @@ namespace FFmpeg
 		}
 
 		/// <summary>
+		/// Converts a bitmap to an AVFrame of the given format; with bDeleteBitmap the frame
+		/// disposes the bitmap when it is released. Written with issue 3 (frame and Bitmap).
+		/// </summary>
+		public static AVFrame FromImage(Bitmap _image, AVPixelFormat _format, [MarshalAs(UnmanagedType.U1)] bool bDeleteBitmap)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		/// <summary>
+		/// Converts an AVFrame to a bitmap. Written with issue 3 (frame and Bitmap).
+		/// </summary>
+		public static Bitmap ToBitmap(AVFrame _frame)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		/// <summary>
 		/// Converts an AVFrame to bitmap
 		/// </summary>
 		public Bitmap ToBitmap()

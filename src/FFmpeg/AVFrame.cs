@@ -15,6 +15,35 @@ namespace FFmpeg
 		internal AVFrame(void* _pointer, AVBase _parent) : base(_pointer, _parent) { }
 		#endregion
 
+		#region Constructors
+		/// <summary>
+		/// An empty frame (av_frame_alloc), freed with the wrapper by av_frame_free.
+		/// </summary>
+		public AVFrame() : base(Module1.av_frame_alloc(), null) { m_pFreep = &Module1.av_frame_free; }
+		#endregion
+
+		#region AVFrame Core
+		internal global::AVFrame* av_ptr { get { return (global::AVFrame*)m_pPointer; } }
+
+		/// <summary>
+		/// Sets the audio format, layout and sample count, then allocates the buffers.
+		/// </summary>
+		public int Alloc(AVSampleFormat sample_fmt, AVChannelLayout ch, int nb_samples, int align) { av_ptr->format = sample_fmt; av_ptr->channel_layout = ch; av_ptr->nb_samples = nb_samples; return Module1.av_frame_get_buffer(av_ptr, align); }
+
+		/// <summary>
+		/// Sets the picture format and size, then allocates reference-counted buffers.
+		/// </summary>
+		public override int Alloc(AVPixelFormat pix_fmt, int width, int height, int align) { av_ptr->format = pix_fmt; av_ptr->width = width; av_ptr->height = height; return Module1.av_frame_get_buffer(av_ptr, align); }
+
+		internal AVBufferRef GetBuf(int index) { return aue((&av_ptr->buf)[index], this); }
+		internal void SetBuf(int index, AVBufferRef value) { (&av_ptr->buf)[index] = (value != null) ? (global::AVBufferRef*)value._Pointer : null; }
+
+		/// <summary>
+		/// A new frame referencing the same data (av_frame_clone).
+		/// </summary>
+		public virtual object Clone() { AVFrame frame = new AVFrame(Module1.av_frame_clone(av_ptr), null); frame.m_pFreep = &Module1.av_frame_free; return frame; }
+		#endregion
+
 		#region AVFrame Properties
 		public override int _StructureSize { get { return 536; } }
 		/// <summary>
@@ -35,50 +64,50 @@ namespace FFmpeg
 		/// </summary>
 		public override int Alloc(AVPixelFormat pix_fmt, int width, int height) { return Alloc(pix_fmt, width, height, 0); }
 
-		public bool IsWritable { [return: MarshalAs(UnmanagedType.U1)] get { return (libav_util.av_frame_is_writable(av_ptr) == 1); } }
+		public bool IsWritable { [return: MarshalAs(UnmanagedType.U1)] get { return (Module1.av_frame_is_writable(av_ptr) == 1); } }
 		// Ensure that the frame data is writable, avoiding data copy if possible.
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool MakeWritable()
 		{
 			// Zero means the frame now owns writable data, possibly after a copy.
-			return (libav_util.av_frame_make_writable(av_ptr) == 0);
+			return (Module1.av_frame_make_writable(av_ptr) == 0);
 		}
 
 		/*
 		* Move everything contained in this frame to dst and reset this frame
 		*/
-		public void Move(AVFrame dst) { libav_util.av_frame_move_ref(dst.av_ptr, av_ptr); dst.m_pDescructor = m_pDescructor; dst.m_pFree = m_pFree; m_pDescructor = 0; }
+		public void Move(AVFrame dst) { Module1.av_frame_move_ref(dst.av_ptr, av_ptr); dst.m_pDescructor = m_pDescructor; dst.m_pFree = m_pFree; m_pDescructor = null; }
 
 		// Allocate new buffer(s) for this AVFrame's data planes
-		public AVRESULT AllocateBuffers(int align) { int nRES = libav_util.av_frame_get_buffer(av_ptr, align); return new AVRESULT(nRES); }
+		public AVRESULT AllocateBuffers(int align) { int nRES = Module1.av_frame_get_buffer(av_ptr, align); return new AVRESULT(nRES); }
 		// Allocate new buffer(s) for this AVFrame's data planes with the default alignment.
-		public AVRESULT AllocateBuffers() { int nRES = libav_util.av_frame_get_buffer(av_ptr, 0); return new AVRESULT(nRES); }
+		public AVRESULT AllocateBuffers() { int nRES = Module1.av_frame_get_buffer(av_ptr, 0); return new AVRESULT(nRES); }
 
 		/*
 		* Copy the frame data from src to dst.
 		* This function does not allocate anything
 		* Buffers in dst must be allocated and be sufficiently large
 		*/
-		public AVRESULT Copy(AVFrame dst) { int nRES = libav_util.av_frame_copy(dst.av_ptr, av_ptr); return new AVRESULT(nRES); }
+		public AVRESULT Copy(AVFrame dst) { int nRES = Module1.av_frame_copy(dst.av_ptr, av_ptr); return new AVRESULT(nRES); }
 
 		/*
 		*	Only metadata such as attributes are copied, not any video or
 		*	audio data.
 		*/
-		public AVRESULT CopyProps(AVFrame dst) { int nRES = libav_util.av_frame_copy_props(dst.av_ptr, av_ptr); return new AVRESULT(nRES); }
+		public AVRESULT CopyProps(AVFrame dst) { int nRES = Module1.av_frame_copy_props(dst.av_ptr, av_ptr); return new AVRESULT(nRES); }
 
 		/// <summary>
 		/// Returns the buffer reference behind a plane; the frame is the parent so it stays alive
 		/// while the reference is in use.
 		/// </summary>
-		public AVBufferRef GetPlaneBuffer(int plane) { return ptrToAVBufferRef((void*)libav_util.av_frame_get_plane_buffer(av_ptr, plane), this); }
+		public AVBufferRef GetPlaneBuffer(int plane) { return aue((void*)Module1.av_frame_get_plane_buffer(av_ptr, plane), this); }
 
 		/// <summary>
 		/// The frame owns the new side data; a null result means allocation failed.
 		/// </summary>
-		public AVFrameSideData NewSideData(AVFrameSideDataType type, int size) { return ptrToAVFrameSideData((void*)libav_util.av_frame_new_side_data(av_ptr, type, size), this); }
-		public AVFrameSideData GetSideData(AVFrameSideDataType type) { return ptrToAVFrameSideData((void*)libav_util.av_frame_get_side_data(av_ptr, type), this); }
-		public void RemoveSideData(AVFrameSideDataType type) { libav_util.av_frame_remove_side_data(av_ptr, type); }
+		public AVFrameSideData NewSideData(AVFrameSideDataType type, int size) { return aug((void*)Module1.av_frame_new_side_data(av_ptr, type, size), this); }
+		public AVFrameSideData GetSideData(AVFrameSideDataType type) { return aug((void*)Module1.av_frame_get_side_data(av_ptr, type), this); }
+		public void RemoveSideData(AVFrameSideDataType type) { Module1.av_frame_remove_side_data(av_ptr, type); }
 
 		/**
 		* Fill AVFrame audio data and linesize pointers.
@@ -101,7 +130,7 @@ namespace FFmpeg
 		* @param align       plane size sample alignment (0 = default)
 		* @return            0 on success, negative error code on failure.
 		*/
-		public int FillAudio(int nb_channels, AVSampleFormat sample_fmt, IntPtr buf, int buf_size, int align) { return libav_util.avcodec_fill_audio_frame(av_ptr, nb_channels, sample_fmt, (byte*)buf, buf_size, align); }
+		public int FillAudio(int nb_channels, AVSampleFormat sample_fmt, IntPtr buf, int buf_size, int align) { return Module1.avcodec_fill_audio_frame(av_ptr, nb_channels, sample_fmt, (byte*)buf, buf_size, align); }
 		#endregion
 
 		#region Dispose
@@ -109,7 +138,7 @@ namespace FFmpeg
 		/// Unref drops all buffer references before base cleanup; clearing the destructor stops a
 		/// second release later.
 		/// </summary>
-		public override void Free() { libav_util.av_frame_unref(av_ptr); m_pDescructor = 0; base.Free(); }
+		public override void Free() { Module1.av_frame_unref(av_ptr); m_pDescructor = null; base.Free(); }
 		#endregion
 	}
 	#endregion
@@ -140,13 +169,13 @@ namespace FFmpeg
 		/// Keeps a bitmap locked so its pixels can be read as frame data; it is unlocked on
 		/// dispose.
 		/// </summary>
-		private class AVImage : AVBase
+		private unsafe class AVImage : AVBase
 		{
 			private System.Drawing.Imaging.BitmapData m_pData = null;
 			private System.Drawing.Bitmap m_pBitmap;
 			private bool m_bDeleteBitmap = false;
 
-			public AVImage(System.Drawing.Bitmap _image, AVFrame _frame, [MarshalAs(UnmanagedType.U1)] bool bDeleteBitmap) : base(0, _frame)
+			public AVImage(System.Drawing.Bitmap _image, AVFrame _frame, [MarshalAs(UnmanagedType.U1)] bool bDeleteBitmap) : base(null, _frame)
 			{
 				bool bVALID = false;
 				try

@@ -106,7 +106,7 @@ namespace FFmpeg
         {
             get
             {
-                int avLogGetLevel = AVLib.av_log_get_level();
+                int avLogGetLevel = Module1.av_log_get_level();
 
                 AVLogLevel AVLogLevel = (AVLogLevel)avLogGetLevel;
 
@@ -114,7 +114,7 @@ namespace FFmpeg
             }
             set
             {
-                AVLib.av_log_set_level((int)value);
+                Module1.av_log_set_level((int)value);
             }
         }
 
@@ -123,7 +123,7 @@ namespace FFmpeg
         {
             get
             {
-                int avLogGetFlags = AVLib.av_log_get_flags();
+                int avLogGetFlags = Module1.av_log_get_flags();
 
                 AVLogFlags AVLogFlags = (AVLogFlags)avLogGetFlags;
 
@@ -131,7 +131,7 @@ namespace FFmpeg
             }
             set
             {
-                AVLib.av_log_set_flags((int)value);
+                Module1.av_log_set_flags((int)value);
             }
         }
 

@@ -31,7 +31,7 @@ namespace FFmpeg
 		/// If allocation fails, the finally block disposes the partly built object, so a failed
 		/// constructor leaves no native memory behind.
 		/// </summary>
-		public AVPicture(AVPixelFormat pix_fmt, int width, int height, int align) : base(0, null)
+		public AVPicture(AVPixelFormat pix_fmt, int width, int height, int align) : base(null, null)
 		{
 			m_nWidth = 0;
 			m_nHeight = 0;
@@ -55,7 +55,7 @@ namespace FFmpeg
 				if (!bVALID) base.Dispose(true);
 			}
 		}
-		public AVPicture(AVPixelFormat pix_fmt, int width, int height) : base(0, null)
+		public AVPicture(AVPixelFormat pix_fmt, int width, int height) : base(null, null)
 		{
 			m_nWidth = 0;
 			m_nHeight = 0;
@@ -78,7 +78,7 @@ namespace FFmpeg
 		/// <summary>
 		/// Allocates only the empty structure; image planes are added later by Alloc.
 		/// </summary>
-		public AVPicture() : base(0, null)
+		public AVPicture() : base(null, null)
 		{
 			m_nWidth = 0;
 			m_nHeight = 0;
@@ -131,14 +131,29 @@ namespace FFmpeg
 		#endregion
 
 		#region AVPicture Methods
+		/// <summary>
+		/// Allocates the image planes (av_image_alloc) into the picture's pointers and linesizes,
+		/// after freeing any earlier image. Returns the size in bytes, or a negative error.
+		/// </summary>
+		public virtual int Alloc(AVPixelFormat pix_fmt, int width, int height, int align)
+		{
+			Free();
+			int nRES = Module1.av_image_alloc((byte**)m_pPointer, (int*)((byte**)m_pPointer + NUM_DATA_POINTERS), width, height, pix_fmt, align);
+			if (nRES >= 0) { m_nDataAllocated = nRES; m_nWidth = width; m_nHeight = height; m_nFormat = pix_fmt; }
+			return nRES;
+		}
+		/// <summary>
+		/// Frees the image Alloc made; its planes share the buffer of the first.
+		/// </summary>
+		public virtual void Free() { if (m_nDataAllocated != 0) { Module1.av_freep(m_pPointer); m_nDataAllocated = 0; } }
 		// Alloc an image for this AVPicture using align = 1
 		public virtual int Alloc(AVPixelFormat pix_fmt, int width, int height) { return this.Alloc(pix_fmt, width, height, 1); }
 		// Return the size in bytes of the allocated image with the requested parameters.
-		public static int GetSize(AVPixelFormat pix_fmt, int width, int height, int align) { return libav_util.av_image_get_buffer_size(pix_fmt, width, height, align); }
+		public static int GetSize(AVPixelFormat pix_fmt, int width, int height, int align) { return Module1.av_image_get_buffer_size(pix_fmt, width, height, align); }
 		// Return the size in bytes of the allocated image with the requested parameters. Alignment defaults to 1
-		public static int GetSize(AVPixelFormat pix_fmt, int width, int height) { return libav_util.av_image_get_buffer_size(pix_fmt, width, height, 1); }
+		public static int GetSize(AVPixelFormat pix_fmt, int width, int height) { return Module1.av_image_get_buffer_size(pix_fmt, width, height, 1); }
 		// Get the size in bytes of a scanline in plane of the image with the given format and width
-		public static int GetLinesize(AVPixelFormat pix_fmt, int width, int plane) { return libav_util.av_image_get_linesize(pix_fmt, width, plane); }
+		public static int GetLinesize(AVPixelFormat pix_fmt, int width, int plane) { return Module1.av_image_get_linesize(pix_fmt, width, plane); }
 		// Initialize linesizes for an image with the given format and width
 		public static int FillLinesizes(AVIntArray linesizes, AVPixelFormat pix_fmt, int width)
 		{
@@ -146,16 +161,16 @@ namespace FFmpeg
 			if (linesizes.Count < 4) throw new ArgumentException("linesizes");
 			// Example: for a packed 32-bit format at width 100, linesize[0] becomes 400 and the
 			// other entries are 0.
-			return libav_util.av_image_fill_linesizes((int*)linesizes._Pointer, pix_fmt, width);
+			return Module1.av_image_fill_linesizes((int*)linesizes._Pointer, pix_fmt, width);
 		}
 
 		// AVPicture Static Methods
 		// Check the dimensions of the image with the specified width and height
 		[return: MarshalAs(UnmanagedType.U1)]
-		public static bool CheckSize(uint w, uint h) { return (0 <= libav_util.av_image_check_size(w, h, 0, null)); }
+		public static bool CheckSize(uint w, uint h) { return (0 <= Module1.av_image_check_size(w, h, 0, null)); }
 		// Check the SAR (Sample Aspect Ratio) of the image with the specified width and height
 		[return: MarshalAs(UnmanagedType.U1)]
-		public static bool CheckSAR(uint w, uint h, AVRational sar) { return (0 == libav_util.av_image_check_sar(w, h, *(global::AVRational*)sar._Pointer)); }
+		public static bool CheckSAR(uint w, uint h, AVRational sar) { return (0 == Module1.av_image_check_sar(w, h, *(global::AVRational*)sar._Pointer)); }
 		/**
 		* Copy image plane from src to dst.
 		* That is, copy "height" number of lines of "bytewidth" bytes each.
@@ -164,7 +179,7 @@ namespace FFmpeg
 		* @param dst_linesize linesize for the image plane in dst
 		* @param src_linesize linesize for the image plane in src
 		*/
-		public static void CopyPlane(IntPtr dst, int dst_linesize, IntPtr src, int src_linesize, int bytewidth, int height) { libav_util.av_image_copy_plane((byte*)dst, dst_linesize, (byte*)src, src_linesize, bytewidth, height); }
+		public static void CopyPlane(IntPtr dst, int dst_linesize, IntPtr src, int src_linesize, int bytewidth, int height) { Module1.av_image_copy_plane((byte*)dst, dst_linesize, (byte*)src, src_linesize, bytewidth, height); }
 		#endregion
 
 		#region Dispose

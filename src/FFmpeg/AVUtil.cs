@@ -206,4 +206,99 @@ namespace FFmpeg
         INTERNAL = 0x04,
         AD_HOC = 0x08
     }
+
+    /// <summary>
+    /// av_log levels; LOG_C adds a colour above the low byte.
+    /// </summary>
+    public enum AVLogLevel
+    {
+        QUIET = -8,
+        PANIC = 0,
+        FATAL = 8,
+        ERROR = 16,
+        WARNING = 24,
+        INFO = 32,
+        VERBOSE = 40,
+        DEBUG = 48,
+        TRACE = 56
+    }
+
+    public enum AVClassCategory
+    {
+        NA = 0,
+        INPUT,
+        OUTPUT,
+        MUXER,
+        DEMUXER,
+        ENCODER,
+        DECODER,
+        FILTER,
+        BITSTREAM_FILTER,
+        SWSCALER,
+        SWRESAMPLER,
+        DEVICE_VIDEO_OUTPUT = 40,
+        DEVICE_VIDEO_INPUT,
+        DEVICE_AUDIO_OUTPUT,
+        DEVICE_AUDIO_INPUT,
+        DEVICE_OUTPUT,
+        DEVICE_INPUT
+    }
+
+    /// <summary>
+    /// The predefined CRC tables of av_crc_get_table.
+    /// </summary>
+    public enum AVCRCId
+    {
+        CRC_8_ATM,
+        CRC_16_ANSI,
+        CRC_16_CCITT,
+        CRC_32_IEEE,
+        CRC_32_IEEE_LE,
+        CRC_16_ANSI_LE,
+        CRC_24_IEEE,
+        CRC_8_EBU
+    }
+
+    [Flags]
+    public enum AVDictFlags
+    {
+        NONE = 0,
+        MATCH_CASE = 1,
+        IGNORE_SUFFIX = 2,
+        DONT_STRDUP_KEY = 4,
+        DONT_STRDUP_VAL = 8,
+        DONT_OVERWRITE = 16,
+        APPEND = 32,
+        MULTIKEY = 64
+    }
+
+    public enum AVFrameSideDataType
+    {
+        PANSCAN,
+        A53_CC,
+        STEREO3D,
+        MATRIXENCODING,
+        DOWNMIX_INFO,
+        REPLAYGAIN,
+        DISPLAYMATRIX,
+        AFD,
+        MOTION_VECTORS,
+        SKIP_SAMPLES,
+        AUDIO_SERVICE_TYPE,
+        MASTERING_DISPLAY_METADATA,
+        GOP_TIMECODE,
+        SPHERICAL,
+        CONTENT_LIGHT_LEVEL,
+        ICC_PROFILE,
+        S12M_TIMECODE,
+        DYNAMIC_HDR_PLUS,
+        REGIONS_OF_INTEREST,
+        VIDEO_ENC_PARAMS,
+        SEI_UNREGISTERED,
+        FILM_GRAIN_PARAMS,
+        DETECTION_BBOXES,
+        DOVI_RPU_BUFFER,
+        DOVI_METADATA,
+        DYNAMIC_HDR_VIVID
+    }
 }
