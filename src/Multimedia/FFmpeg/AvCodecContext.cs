@@ -173,7 +173,7 @@ namespace Multimedia.FFmpeg
       /// Creates a new <see cref="AvCodecContext"/>.
       /// </summary>
       public unsafe AvCodecContext()
-	 :base(utilities.avcodec_alloc_context())
+	 :base(Module1.avcodec_alloc_context())
       {
 	 // A context allocated here is owned by this instance and freed in Cleanup.
 	 needFree = true;
@@ -184,14 +184,14 @@ namespace Multimedia.FFmpeg
       /// </summary>
       public unsafe AvCodec GetDecoder()
       {
-	 var model = (CodecID)Handle->Id;
-	 return new AvCodec(utilities.avcodec_find_decoder(model), this);
+	 var model = (CodecId)Handle->Id;
+	 return new AvCodec(Module1.avcodec_find_decoder(model), this);
       }
 
       public unsafe AvCodec GetEncoder()
       {
-	 var model = (CodecID)Handle->Id;
-	 return new AvCodec(utilities.avcodec_find_encoder(model), this);
+	 var model = (CodecId)Handle->Id;
+	 return new AvCodec(Module1.avcodec_find_encoder(model), this);
       }
 
       protected override unsafe void Cleanup(bool disposing)
@@ -201,7 +201,7 @@ namespace Multimedia.FFmpeg
 	    return;
 	 // Only contexts this instance allocated are freed.
 	 if (needFree && Handle != null)
-	    utilities.av_free(Handle);
+	    Module1.av_free(Handle);
 	 this.Cleaned = true;
       }
    }

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
+using System.Text;
 
 namespace Multimedia.FFmpeg
 {
@@ -25,6 +26,60 @@ namespace Multimedia.FFmpeg
       private bool needExplicitFree;
 
       private Guid id;
+
+      /// <summary>
+      /// Opens an input file and reads its header.
+      /// </summary>
+      /// <param name="filename"> Path of the file. </param>
+      public AvFormatContext(string filename)
+      {
+	 Utility.Initialize();
+	 OpenInput(Utility.Protocol + ":" + filename);
+      }
+
+      /// <summary>
+      /// Opens an input read from a .NET stream and reads its header.
+      /// </summary>
+      /// <param name="stream"> The stream, which is closed with this context. </param>
+      public AvFormatContext(Stream stream)
+      {
+	 Utility.Initialize();
+	 id = Guid.NewGuid();
+	 var name = Utility.Protocol + ":" + id;
+	 Utility.FormatStreamMap[name] = stream;
+	 OpenInput(name);
+      }
+
+      /// <summary>
+      /// Creates an output file of the given format.
+      /// </summary>
+      /// <param name="filename"> Path of the file. </param>
+      /// <param name="format"> The output format. </param>
+      public unsafe AvFormatContext(string filename, AvOutputFormat format)
+      {
+	 Utility.Initialize();
+	 Handle = Module1.av_alloc_format_context();
+	 needExplicitFree = true;
+	 OutputFormat = format;
+	 var name = Encoding.UTF8.GetBytes(Utility.Protocol + ":" + filename + "\0");
+	 Marshal.Copy(name, 0, new IntPtr(Handle->Filename), Math.Min(name.Length, 1024));
+	 Utility.Failure = null;
+	 if (Module1.url_fopen(&Handle->Pb, (sbyte*)Handle->Filename, 1) < 0)
+	    throw Utility.Failure ?? new IOException();
+      }
+
+      private unsafe void OpenInput(string url)
+      {
+	 AVFormatContext* context;
+	 var name = Marshal.StringToHGlobalAnsi(url);
+	 Utility.Failure = null;
+	 var retval = Module1.av_open_input_file(&context, (sbyte*)name, null, 0, null);
+	 Marshal.FreeHGlobal(name);
+	 if (retval != 0)
+	    throw Utility.Failure ?? new IOException();
+	 Handle = context;
+	 opened = true;
+      }
 
       /// <summary>
       /// Gets the filename of the input source.
@@ -74,15 +129,14 @@ namespace Multimedia.FFmpeg
       public unsafe AvStream[] GetStreams()
       {
 	 // Stream info is probed first so the stream pointer slots are filled before they are read.
-	 utilities.av_find_stream_info(Handle);
+	 Module1.av_find_stream_info(Handle);
 
 	 var result = new List<AvStream>(20);
 
-	 // Reads 20 pointer-sized slots at byte offsets 100 to 176 in steps of 4, which matches the
-	 // list capacity of 20.
-	 for (int i = 100; i < 180; i += 4)
+	 // Reads the 20 stream slots, which matches the list capacity of 20.
+	 for (int i = 0; i < 20; i++)
 	 {
-	    var stream = *(AVStream**)((byte*)Handle + i);
+	    var stream = Handle->Streams[i];
 	    if (stream != null)
 	    {
 	       // Ends as the last found stream's Id + 1, so streams added later keep numbering after
@@ -98,13 +152,13 @@ namespace Multimedia.FFmpeg
       public override unsafe string ToString()
       {
 	 // Writes the native format dump as a side effect; the returned text is always the same.
-	 utilities.dump_format(Handle, 0, (sbyte *)((byte *)Handle + 180), 1);
+	 Module1.dump_format(Handle, 0, (sbyte *)Handle->Filename, 1);
          return "FormatContext";
       }
 
       public unsafe void Close()
       {
-	 utilities.av_close_input_file(this.op_Explicit());
+	 Module1.av_close_input_file(this.op_Explicit());
 	 // Cleared so that Cleanup does not close the input a second time.
 	 opened = false;
       }
@@ -113,7 +167,7 @@ namespace Multimedia.FFmpeg
       {
 	 var packet = new AvPacket();
 	 // Any non-zero result returns null, so callers must treat null as the end of reading.
-	 if (utilities.av_read_frame(Handle, packet.op_Explicit()) != 0)
+	 if (Module1.av_read_frame(Handle, packet.op_Explicit()) != 0)
 	    return null;
 	 return packet;
       }
@@ -141,21 +195,27 @@ namespace Multimedia.FFmpeg
 
       public unsafe void WritePacket(AvPacket packet, AvStream destStream)
       {
-	 if (utilities.av_write_frame(Handle, packet.op_Explicit()) < 0)
+	 if (Module1.av_write_frame(Handle, packet.op_Explicit()) < 0)
+	    throw new Exception();
+      }
+
+      public unsafe void WriteHeader()
+      {
+	 if (Module1.av_write_header(Handle) < 0)
 	    throw new Exception();
       }
 
       public unsafe void WriteTrailer()
       {
 	 // The trailer is written before the I/O context is closed.
-	 utilities.av_write_trailer(Handle);
-	 utilities.url_fclose(&Handle->Pb);
+	 Module1.av_write_trailer(Handle);
+	 Module1.url_fclose(&Handle->Pb);
       }
 
       public unsafe void SetParameters()
       {
 	 // A null parameter block is passed, and any non-zero result throws.
-	 var retval = utilities.av_set_parameters(Handle, (AVFormatParameters*)0);
+	 var retval = Module1.av_set_parameters(Handle, (AVFormatParameters*)0);
 	 if (retval != 0) throw new Exception();
       }
 
@@ -167,9 +227,9 @@ namespace Multimedia.FFmpeg
 
 	 // The handle is either closed as an opened input or freed if allocated here, never both.
 	 if (opened)
-	    utilities.av_close_input_file(op_Explicit());
+	    Module1.av_close_input_file(op_Explicit());
 	 else if (needExplicitFree)
-	    utilities.av_free(Handle);
+	    Module1.av_free(Handle);
 
 	 this.Cleaned = true;
       }

@@ -34,7 +34,7 @@ namespace Multimedia.FFmpeg
       /// <param name="format"> The video frame format. </param>
       /// <param name="size"> Size of the video frame. </param>
       internal unsafe AvFrame(int format, Size size)
-	 :base(utilities.avcodec_alloc_frame())
+	 :base(Module1.avcodec_alloc_frame())
       {
 	 // Recorded only in managed fields; nothing here allocates picture buffers of this size.
 	 this.format = (FrameFormat)format;
@@ -46,7 +46,7 @@ namespace Multimedia.FFmpeg
       /// Initializes an instance of <see cref="AvFrame"/>.
       /// </summary>
       internal unsafe AvFrame(int format, int width, int height)
-	 :base(utilities.avcodec_alloc_frame())
+	 :base(Module1.avcodec_alloc_frame())
       {
 	 this.format = (FrameFormat)format;
 	 var size = new Size(width, height);
@@ -106,7 +106,7 @@ namespace Multimedia.FFmpeg
       {
 	 // Only frames allocated by this class are freed.
 	 if (needFree)
-	    utilities.av_free(Handle);
+	    Module1.av_free(Handle);
 	 this.Cleaned = true;
       }
 

@@ -87,7 +87,7 @@ namespace Multimedia.FFmpeg
 	 if (!string.IsNullOrEmpty(mime))
 	    mimeptr = (sbyte*)Marshal.StringToHGlobalAnsi(mime).ToPointer();
 
-	 AVOutputFormat* outformat = utilities.guess_format(nameptr, fileptr, mimeptr);
+	 AVOutputFormat* outformat = Module1.guess_format(nameptr, fileptr, mimeptr);
 
 	 // Each buffer is freed once, and only if it was allocated above.
 	 if (nameptr != null)

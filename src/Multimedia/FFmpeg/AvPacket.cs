@@ -17,6 +17,17 @@ namespace Multimedia.FFmpeg
       private byte[] data;
       private GCHandle dataHandle;
 
+      /// <summary>
+      /// Allocates an empty packet.
+      /// </summary>
+      public unsafe AvPacket()
+	 : base((AVPacket*)Module1.@new((nuint)sizeof(AVPacket)))
+      {
+	 Module1.InitPacket(Handle);
+	 Handle->Data = null;
+	 Handle->Length = 0;
+      }
+
       public unsafe byte[] Data
       {
 	 get

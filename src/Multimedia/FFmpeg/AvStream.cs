@@ -59,17 +59,24 @@ namespace Multimedia.FFmpeg
       {
 	 // Takes a byte snapshot of the native stream when this object is built; later native changes
 	 // are not reflected in it.
-	 rawData = new byte[208];
+	 rawData = new byte[sizeof(AVStream)];
 	 var ptr = new IntPtr(t);
-	 Marshal.Copy(ptr, rawData, 0, 208);
+	 Marshal.Copy(ptr, rawData, 0, rawData.Length);
 	 context = new AvCodecContext(t->Context);
       }
+
+      /// <summary>
+      /// Adds a new stream to an output.
+      /// </summary>
+      internal unsafe AvStream(AvFormatContext context, int id)
+	 : this(Module1.av_new_stream(context.op_Explicit(), id))
+      { }
 
       protected override unsafe void Cleanup(bool disposing)
       {
 	 // The native stream is released only when needFree is set.
 	 if (needFree)
-	    utilities.av_freep(Handle);
+	    Module1.av_freep(Handle);
       }
    }
 }

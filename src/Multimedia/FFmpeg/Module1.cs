@@ -10,8 +10,8 @@ namespace Multimedia.FFmpeg
 {
     internal unsafe partial class Module1
     {
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int avcodec_close(AVCodecContext* p0);
         
         
@@ -19,115 +19,115 @@ namespace Multimedia.FFmpeg
         /// p2 is in/out. On entry it holds the size in bytes of the output sample buffer p1, and on
         /// return it holds the number of bytes decoded into it.
         /// </summary>
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int avcodec_decode_audio2(AVCodecContext* p0, short* p1, int* p2, byte* p3, int p4);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int avcodec_open(AVCodecContext* p0, AVCodec* p1);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int avcodec_encode_audio(AVCodecContext* p0, byte* p1, int p2, short* p3);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-            public static extern AVCodec* avcodec_find_encoder(CodecID p0);
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
+            public static extern AVCodec* avcodec_find_encoder(CodecId p0);
         
         
         /// <summary>
         /// p2 is set nonzero only when a complete picture was decoded into p1. A return value of
         /// zero or more is the number of input bytes consumed.
         /// </summary>
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int avcodec_decode_video(AVCodecContext* p0, AVFrame* p1, int* p2, byte* p3, int p4);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern AVCodecContext* avcodec_alloc_context();
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern void av_free(void* p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-            public static extern AVCodec* avcodec_find_decoder(CodecID p0);
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
+            public static extern AVCodec* avcodec_find_decoder(CodecId p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int av_find_stream_info(AVFormatContext* p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int av_set_parameters(AVFormatContext* p0, AVFormatParameters* p1);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern void dump_format(AVFormatContext* p0, int p1, sbyte* p2, int p3);
         
         
         /// <summary>
         /// p0 receives the newly allocated format context. Release it with av_close_input_file.
         /// </summary>
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int av_open_input_file(AVFormatContext** p0, sbyte* p1, AVInputFormat* p2, int p3, AVFormatParameters* p4);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int url_fopen(ByteIOContext* p0, sbyte* p1, int p2);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int av_write_frame(AVFormatContext* p0, AVPacket* p1);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern void av_close_input_file(AVFormatContext* p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int url_fclose(ByteIOContext* p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int av_read_frame(AVFormatContext* p0, AVPacket* p1);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int av_write_header(AVFormatContext* p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern AVFormatContext* av_alloc_format_context();
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int av_write_trailer(AVFormatContext* p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int avpicture_fill(AVPicture* p0, byte* p1, int p2, int p3, int p4);
         
         
@@ -135,13 +135,13 @@ namespace Multimedia.FFmpeg
         /// p3 and p4 are the first source row and the number of rows to scale. The return value is
         /// the height of the output slice.
         /// </summary>
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int sws_scale(SwsContext* p0, byte** p1, int* p2, int p3, int p4, byte** p5, int* p6);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern AVFrame* avcodec_alloc_frame();
         
         
@@ -149,71 +149,71 @@ namespace Multimedia.FFmpeg
         /// The first six arguments are source width, height and pixel format, then destination
         /// width, height and pixel format. p6 holds the scaling flags.
         /// </summary>
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern SwsContext* sws_getContext(int p0, int p1, int p2, int p3, int p4, int p5, int p6, SwsFilter* p7, SwsFilter* p8, double* p9);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int avpicture_get_size(int p0, int p1, int p2);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-            public static extern void* av_malloc(uint p0);
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
+            public static extern void* av_malloc(nuint p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-            public static extern void* av_realloc(void* p0, uint p1);
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
+            public static extern void* av_realloc(void* p0, nuint p1);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern AVInputFormat* av_probe_input_format(AVProbeData* p0, int p1);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern long url_fseek(ByteIOContext* p0, long p1, int p2);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int get_buffer(ByteIOContext* p0, byte* p1, int p2);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern AVOutputFormat* guess_format(sbyte* p0, sbyte* p1, sbyte* p2);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-            public static extern void* @new(uint p0);
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
+            public static extern void* @new(nuint p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern void delete(void* p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern void av_freep(void* p0);
         
         
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern AVStream* av_new_stream(AVFormatContext* p0, int p1);
 
         /// <summary>
         /// Registers the callbacks so that URLs with this protocol's prefix are routed to
         /// StreamOpen, StreamRead, StreamWrite, StreamSeek and StreamClose.
         /// </summary>
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern int register_protocol(URLProtocol* p0);
         
         
@@ -221,8 +221,8 @@ namespace Multimedia.FFmpeg
         /// Must be called once before any format or codec lookup so that all muxers, demuxers and
         /// codecs are registered.
         /// </summary>
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern void av_register_all();
         
         
@@ -230,8 +230,8 @@ namespace Multimedia.FFmpeg
         /// Sleep is a Win32 API and uses stdcall, unlike the FFmpeg entry points declared here,
         /// which are cdecl.
         /// </summary>
-        [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
-        [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+        [DllImport("kernel32", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+        [SuppressUnmanagedCodeSecurity]
             public static extern void Sleep(uint p0);
  
         /// <summary>
@@ -241,14 +241,18 @@ namespace Multimedia.FFmpeg
         /// </summary>
         internal unsafe static void InitPacket(AVPacket* pkt)
         {
-            pkt->pts = -9223372036854775808L;
-            pkt->dts = -9223372036854775808L;
-            pkt->pos = -1L;
-            pkt->duration = 0;
-            pkt->flags = 0;
-            pkt->stream_index = 0;
-            pkt->destruct = ab;
+            pkt->PresentationTime = -9223372036854775808L;
+            pkt->Dts = -9223372036854775808L;
+            pkt->Pos = -1L;
+            pkt->Duration = 0;
+            pkt->Flags = 0;
+            pkt->StreamIndex = 0;
+            pkt->Destruct = ab;
         }
+
+        // The stand-in's destructor for packets whose data belongs to someone else.
+        static readonly nint ab = NativeLibrary.GetExport(
+            NativeLibrary.Load("ffmpeg-2007", typeof(Module1).Assembly, null), "av_destruct_packet_nofree");
 
         /// <summary>
         /// Looks up the stream registered under the full URL, protocol prefix included, that FFmpeg
@@ -284,10 +288,9 @@ namespace Multimedia.FFmpeg
             // Windows path such as "C:\x" keeps its drive colon. For example, "proto:C:\a.avi"
             // gives "proto" and "C:\a.avi".
             s = entry.Split(new char[] { ':' }, 2);
-            // A remainder with no backslash and no colon is taken to be a key for a stream the
-            // caller has already put in the map. Such a stream is used as is and is never
-            // reopened. A missing key throws KeyNotFoundException.
-            if (!s[1].Contains("\\") && !s[1].Contains(":"))
+            // A URL the caller has already put in the map is the key of its stream. Such a stream
+            // is used as is and is never reopened. Any other remainder is a file path.
+            if (Utility.FormatStreamMap.ContainsKey(entry))
             {
                 savedStream = Utility.FormatStreamMap[new string(filename)];
             }
@@ -300,7 +303,7 @@ namespace Multimedia.FFmpeg
                         savedStream = File.OpenRead(s[1]);
                         break;
                     case 1:
-                        savedStream = File.OpenWrite(s[1]);
+                        savedStream = File.Create(s[1]);
                         break;
                     case 2:
                         // Read/write mode creates the file if it does not exist and does not
@@ -408,7 +411,7 @@ namespace Multimedia.FFmpeg
         internal unsafe static int StreamClose(URLContext* context)
         {
             sbyte* urlPtr = &context->filename;
-            GetStream(urlPtr).Close();
+            Utility.FormatStreamMap[new string(urlPtr)].Close();
             return 0;
         }
     }
