@@ -143,6 +143,15 @@ namespace FFMpegNet.AVCodec
         }
 
         /// <summary>
+        /// Opens the codec with the settings made on this context. A negative result is a library
+        /// error code.
+        /// </summary>
+        public int Open(AVCodec codec)
+        {
+            return Module1.avcodec_open2(_avCodecContext, codec._avCodec, null);
+        }
+
+        /// <summary>
         /// Flushes buffers and finalizes codec
         /// </summary>
         public void Close()
@@ -166,7 +175,7 @@ namespace FFMpegNet.AVCodec
         /// </summary>
         public static AVVideoCodecContext Wrap(global::AVCodecContext* _avCodecContext)
         {
-            if ((int) _avCodecContext->codec_type == (int) AVUtil.AVMediaType.Video)
+            if ((int) _avCodecContext->codec_type == (int) AVUtil.AVMediaType.VIDEO)
             {
                 var vCtx = new AVVideoCodecContext();
                 vCtx._avCodecContext = _avCodecContext;
@@ -240,7 +249,7 @@ namespace FFMpegNet.AVCodec
         /// </summary>
         public static AVAudioCodecContext Wrap(global::AVCodecContext* _avCodecContext)
         {
-            if ((int) _avCodecContext->codec_type == (int) AVUtil.AVMediaType.Audio)
+            if ((int) _avCodecContext->codec_type == (int) AVUtil.AVMediaType.AUDIO)
             {
                 var aCtx =
                     new AVAudioCodecContext();

@@ -33,17 +33,16 @@ namespace FFMpegNet.AVCodec
                     if (_avFrame->type == 0) Module1.avpicture_free((AVPicture*) _avFrame);
                     else if (_avFrame->type == 1)
                     {
-                        // Walks the 8 data pointers as 4-byte ints, clearing each pointer and the
-                        // matching linesize 32 bytes further on. This assumes 32-bit pointers at
-                        // the start of the struct.
-                        for (int i = 0; i < 8*4; i += 4)
+                        // Walks the 8 data pointers, freeing and clearing each pointer and the
+                        // matching linesize.
+                        for (int i = 0; i < 8; i++)
                         {
-                            var value = *(int*) ((byte*) _avFrame + i);
-                            if (value != 0)
+                            var value = _avFrame->data[i];
+                            if (value != null)
                             {
                                 Module1.free(value);
-                                *(int*) ((byte*) _avFrame + i) = 0;
-                                *(int*) ((byte*) _avFrame + i + 32) = 0;
+                                _avFrame->data[i] = null;
+                                _avFrame->linesize[i] = 0;
                             }
                         }
                     }

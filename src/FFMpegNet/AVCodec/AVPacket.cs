@@ -10,6 +10,15 @@ namespace FFMpegNet.AVCodec
         public global::AVPacket* _avPacket;
 
         /// <summary>
+        /// Allocates an empty packet; Dispose frees it.
+        /// </summary>
+        public AVPacket()
+        {
+            _avPacket = (global::AVPacket*) Module1.malloc((uint) sizeof (global::AVPacket));
+            *_avPacket = new global::AVPacket();
+        }
+
+        /// <summary>
         /// Frees the packet payload first, then the struct itself, and nulls the pointer so a
         /// second call does nothing.
         /// </summary>

@@ -1,9 +1,10 @@
 using System.Runtime.InteropServices;
 using AVOutputFormat = FFMpegNet.AVFormat.AVOutputFormat;
-using AVPacket = FFMpegNet.AVCodec.AVPacket;
 
 namespace FFMpegNet.AVFormat
 {
+    using AVPacket = FFMpegNet.AVCodec.AVPacket;
+
     public unsafe class AVFormatContext
     {
         /// <summary>

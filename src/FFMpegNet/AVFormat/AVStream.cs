@@ -25,6 +25,19 @@ namespace FFMpegNet.AVFormat
         }
         
         
+        /// <summary>
+        /// The stream's codec context, as an AVVideoCodecContext or an AVAudioCodecContext by its
+        /// media type; null for any other type.
+        /// </summary>
+        public FFMpegNet.AVCodec.AVCodecContext Codec
+        {
+            get
+            {
+                FFMpegNet.AVCodec.AVCodecContext codec = AVVideoCodecContext.Wrap(_avStream->codec);
+                return codec ?? AVAudioCodecContext.Wrap(_avStream->codec);
+            }
+        }
+
         public AVFrac PTS
         {
             get
