@@ -39,7 +39,7 @@ namespace Multimedia.FFmpeg
       public unsafe int Milliseconds
       {
 	 // Single-precision division truncated toward zero: 1/25 gives 40 and 1/3 gives 333.
-	 get { return (int)(((float)Handle->Numerator / (float)Handle->Denominator) * 1000.0); }
+	 get { return (int)(((float)Handle->Numerator / (float)Handle->Denominator) * 1000.0f); }
       }
 
       /// <summary>
