@@ -117,8 +117,13 @@ namespace FFmpeg
 		{
 			if (!m_bDisposed)
 			{
-				Release();
+				// Marked before the release: the release to zero frees the native data, and would
+				// otherwise dispose this wrapper a second time from inside its own Dispose.
 				m_bDisposed = true;
+				if (m_lRefCount > 0 && --m_lRefCount == 0)
+				{
+					InternalRelease();
+				}
 			}
 		}
 

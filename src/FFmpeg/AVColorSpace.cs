@@ -67,11 +67,12 @@ namespace FFmpeg
 
         // properties
 
-        public string name
+        public unsafe string name
         {
             get
             {
-                return this.ToString();
+                sbyte* p = Module1.av_color_space_name((global::AVColorSpace)m_nValue);
+                return (p != null) ? new string(p) : this.ToString();
             }
         }
 
