@@ -10,9 +10,7 @@ namespace FFMpegNet.AVFormat
         /// </summary>
         public static AVOutputFormat[] OutputFormats
         {
-            // Only formats with a non-zero default video codec are counted, but the fill loop
-            // below takes the first count formats in list order without filtering. The array
-            // length matches the filtered count, yet its entries can include audio-only formats.
+            // Only formats with a non-zero default video codec are counted and filled in.
             get
             {
                 global::AVOutputFormat* ptr = Module1.av_oformat_next(null);
@@ -32,13 +30,13 @@ namespace FFMpegNet.AVFormat
 
                 global::AVOutputFormat* format = Module1.av_oformat_next(null);
                 var formats = new AVOutputFormat[count];
-                for (int i = 0; i < count; i++)
+                for (int i = 0; i < count; )
                 {
-                    if (format != null)
+                    if (format->video_codec != 0)
                     {
                         var wrappedFormat = new AVOutputFormat();
                         wrappedFormat._avOutputFormat = format;
-                        formats[i] = wrappedFormat;
+                        formats[i++] = wrappedFormat;
                     }
                     format = Module1.av_oformat_next(format);
                 }
