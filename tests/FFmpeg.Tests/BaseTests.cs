@@ -114,8 +114,29 @@ namespace FFmpeg.Tests
 			Assert.Equal("Other", dict["title"]);
 		}
 
+		[DllImport("libc")] static extern int pipe(int[] fds);
+		[DllImport("libc")] static extern int dup(int fd);
+		[DllImport("libc")] static extern int dup2(int fd, int fd2);
+		[DllImport("libc")] static extern int close(int fd);
+		[DllImport("libc")] static extern nint read(int fd, byte[] buf, nint count);
+
+		// What FFmpeg's default log callback writes to stderr while the action runs.
+		static string Stderr(Action action)
+		{
+			int[] fds = new int[2];
+			pipe(fds);
+			int saved = dup(2);
+			dup2(fds[1], 2);
+			try { action(); }
+			finally { dup2(saved, 2); close(saved); close(fds[1]); }
+			byte[] buf = new byte[4096];
+			nint n = read(fds[0], buf, buf.Length);
+			close(fds[0]);
+			return Encoding.UTF8.GetString(buf, 0, (int)n);
+		}
+
 		[Fact]
-		public void LogLevelAndFlagsReadBack()
+		public void LogLevelFlagsAndALoggedLine()
 		{
 			AVLogLevel level = AVLog.Level;
 			AVLogFlags flags = AVLog.Flags;
@@ -126,6 +147,12 @@ namespace FFmpeg.Tests
 				Assert.Equal(AVLogLevel.DEBUG, AVLog.Level);
 				Assert.Equal(AVLogFlags.SKIP_REPEATED, AVLog.Flags);
 				Assert.Equal((AVLogLevel)256, AVLog.LOG_C(1));
+				AVLog.Flags = AVLogFlags.None;
+				Assert.Contains("50% done 100%s\n", Stderr(() => AVLog.log(AVLogLevel.ERROR, "50% done 100%s\n")));
+				Assert.Equal("", Stderr(() => AVLog.log(AVLogLevel.TRACE, "hidden\n")));
+				using var ctx = new AVCodecContext((AVCodec)null);
+				Assert.Equal("AVCodecContext", AVLog.default_item_name(ctx));
+				Assert.Matches(@"^\[NULL @ 0x[0-9a-f]+\] in context\n$", Stderr(() => AVLog.log(ctx, AVLogLevel.ERROR, "in context\n")));
 			}
 			finally
 			{
