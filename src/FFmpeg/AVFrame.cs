@@ -46,6 +46,10 @@ namespace FFmpeg
 
 		#region AVFrame Properties
 		public override int _StructureSize { get { return 536; } }
+		// The picture properties read the native frame.
+		public override int width { get { return av_ptr->width; } }
+		public override int height { get { return av_ptr->height; } }
+		public override int format { get { return av_ptr->format; } }
 		/// <summary>
 		/// A new view on each access; indexing reads and writes the parent frame's buffer
 		/// references.
@@ -139,6 +143,10 @@ namespace FFmpeg
 		/// second release later.
 		/// </summary>
 		public override void Free() { Module1.av_frame_unref(av_ptr); m_pDescructor = null; base.Free(); }
+		/// <summary>
+		/// The children (the locked bitmap of FromImage among them) are released with the frame.
+		/// </summary>
+		internal override void _Free() { _FreeObjects(); base._Free(); }
 		#endregion
 	}
 	#endregion

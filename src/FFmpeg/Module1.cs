@@ -148,6 +148,15 @@ namespace FFmpeg
 		internal static extern void av_image_copy_plane(byte* dst, int dst_linesize, byte* src, int src_linesize, int bytewidth, int height);
 		#endregion
 
+		#region libswscale swscale.h
+		[DllImport("swscale", CallingConvention = CallingConvention.Cdecl)]
+		internal static extern void* sws_getContext(int srcW, int srcH, global::AVPixelFormat srcFormat, int dstW, int dstH, global::AVPixelFormat dstFormat, int flags, void* srcFilter, void* dstFilter, double* param);
+		[DllImport("swscale", CallingConvention = CallingConvention.Cdecl)]
+		internal static extern int sws_scale(void* c, byte** srcSlice, int* srcStride, int srcSliceY, int srcSliceH, byte** dst, int* dstStride);
+		[DllImport("swscale", CallingConvention = CallingConvention.Cdecl)]
+		internal static extern void sws_freeContext(void* swsContext);
+		#endregion
+
 		#region libavcodec utils
 		[DllImport("avcodec", CallingConvention = CallingConvention.Cdecl)]
 		internal static extern uint avcodec_pix_fmt_to_codec_tag(global::AVPixelFormat pix_fmt);
