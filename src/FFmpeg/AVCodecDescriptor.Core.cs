@@ -40,7 +40,7 @@ namespace FFmpeg
 		[DllImport("avcodec", CallingConvention = CallingConvention.Cdecl)]
 		private static extern AVCodecDescriptorUnmanaged* avcodec_descriptor_next(AVCodecDescriptorUnmanaged* prev);
 		[DllImport("avcodec", CallingConvention = CallingConvention.Cdecl)]
-		private static extern AVCodecDescriptorUnmanaged* avcodec_descriptor_get(global::AVCodecID id);
+		private static extern AVCodecDescriptorUnmanaged* avcodec_descriptor_get(int id);
 		[DllImport("avcodec", CallingConvention = CallingConvention.Cdecl)]
 		private static extern AVCodecDescriptorUnmanaged* avcodec_descriptor_get_by_name(sbyte* name);
 		#endregion

@@ -15,8 +15,6 @@ namespace FFmpeg
         private Int32 m_nValue;
         public AVCodecID(Int32 value) { m_nValue = value; }
         public static implicit operator Int32(AVCodecID a) { return a.m_nValue; }
-        public static implicit operator AVCodecID(global::AVCodecID a) { AVCodecID avcodecid; avcodecid.m_nValue = (Int32)a; return avcodecid; }
         public static implicit operator AVCodecID(Int32 a) { AVCodecID avcodecid; avcodecid.m_nValue = a; return avcodecid; }
-        public static implicit operator global::AVCodecID(AVCodecID a) { return (global::AVCodecID)a.m_nValue; }
     }
 }

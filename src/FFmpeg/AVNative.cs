@@ -3,27 +3,27 @@ using System.Runtime.InteropServices;
 
 // Native FFmpeg 5.1 structures and enums (x86_64 and arm64 share the layout). Fields are declared
 // only as far as the last one the wrappers read; the offsets were checked with offsetof against the
-// installed headers. Structures the wrappers only point at carry no fields.
+// installed headers. Structures the wrappers only point at carry no fields. Only the types that the
+// wrappers' public conversions name are public, so callers' own code does not meet the rest.
 
 #region Native enums
 public enum AVPixelFormat { }
 public enum AVSampleFormat { }
 public enum AVColorSpace { }
-public enum AVCodecID { }
-public enum AVCRCId_ { }
+internal enum AVCRCId_ { }
 #endregion
 
 #region Opaque structures
-public struct AVCodec { }
-public struct AVCodecParameters { }
-public struct AVSubtitle { }
-public struct AVPacket { }
-public struct AVClass { }
-public struct AVBufferRef { }
-public struct AVFrameSideData { }
-public struct AVPixFmtDescriptor { }
-public struct AVCodecParser { }
-public struct AVDictionaryUnmanaged { }
+internal struct AVCodec { }
+internal struct AVCodecParameters { }
+internal struct AVSubtitle { }
+internal struct AVPacket { }
+internal struct AVClass { }
+internal struct AVBufferRef { }
+internal struct AVFrameSideData { }
+internal struct AVPixFmtDescriptor { }
+internal struct AVCodecParser { }
+internal struct AVDictionaryUnmanaged { }
 #endregion
 
 #region libavutil
@@ -33,24 +33,24 @@ public struct AVRational
 	public int den;
 }
 
-public unsafe struct AVDictionaryEntryUnmanaged
+internal unsafe struct AVDictionaryEntryUnmanaged
 {
 	public sbyte* key;
 	public sbyte* value;
 }
 
-public struct AVMotionVectorUnmanaged
+internal struct AVMotionVectorUnmanaged
 {
 	public int source;
 }
 
-public struct AVCRCunmanaged
+internal struct AVCRCunmanaged
 {
 	public uint value;
 }
 
 [StructLayout(LayoutKind.Explicit)]
-public unsafe struct AVFrame
+internal unsafe struct AVFrame
 {
 	[FieldOffset(0)] public byte* data;
 	[FieldOffset(64)] public int linesize;
@@ -64,22 +64,22 @@ public unsafe struct AVFrame
 #endregion
 
 #region libavcodec
-public unsafe struct AVCodecContext
+internal unsafe struct AVCodecContext
 {
 	public global::AVClass* av_class;
 }
 
-public unsafe struct AVBSFContext
+internal unsafe struct AVBSFContext
 {
 	public global::AVClass* av_class;
 }
 
-public unsafe struct AVBitStreamFilter
+internal unsafe struct AVBitStreamFilter
 {
 	public sbyte* name;
 }
 
-public unsafe struct AVPanScan
+internal unsafe struct AVPanScan
 {
 	public int id;
 	public int width;
@@ -87,13 +87,13 @@ public unsafe struct AVPanScan
 	public fixed short position[6];
 }
 
-public unsafe struct AVProfile
+internal unsafe struct AVProfile
 {
 	public int profile;
 	public sbyte* name;
 }
 
-public unsafe struct AVCodecDescriptorUnmanaged
+internal unsafe struct AVCodecDescriptorUnmanaged
 {
 	public int id;
 	public int type;

@@ -58,9 +58,9 @@ namespace FFmpeg
 		[DllImport("avcodec", CallingConvention = CallingConvention.Cdecl)]
 		internal static extern global::AVClass* avcodec_get_class();
 		[DllImport("avcodec", CallingConvention = CallingConvention.Cdecl)]
-		internal static extern global::AVCodec* avcodec_find_encoder(global::AVCodecID id);
+		internal static extern global::AVCodec* avcodec_find_encoder(int id);
 		[DllImport("avcodec", CallingConvention = CallingConvention.Cdecl)]
-		internal static extern global::AVCodec* avcodec_find_decoder(global::AVCodecID id);
+		internal static extern global::AVCodec* avcodec_find_decoder(int id);
 		#endregion
 
 		#region packet.h
