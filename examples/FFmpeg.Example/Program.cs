@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Text;
 
@@ -36,6 +37,29 @@ namespace FFmpeg.Example
 			Console.WriteLine($"png: codec id {(int)png.id}, mime type {string.Join(", ", png.mime_types)}");
 			AVCodecDescriptor h264 = AVCodecDescriptor.Find("h264");
 			Console.WriteLine($"h264: codec id {(int)h264.id}, {h264.profiles.Count} profiles");
+
+			// A bitmap becomes an rgb24 frame, goes through the png encoder and decoder, and comes
+			// back as a bitmap.
+			using (var bitmap = new Bitmap(64, 48))
+			{
+				for (int y = 0; y < 48; y++) for (int x = 0; x < 64; x++) bitmap.SetPixel(x, y, Color.FromArgb(x * 4, y * 5, 128));
+				AVCodec encoder = AVCodec.FindEncoder(png.id), decoder = AVCodec.FindDecoder(png.id);
+				using var frame = AVFrame.FromImage(bitmap, AVPixelFormat.RGB24, false);
+				using var options = new AVDictionary();
+				options["video_size"] = "64x48";
+				options["pixel_format"] = "rgb24";
+				options["time_base"] = "1/25";
+				using var enc = new AVCodecContext(encoder);
+				using var packet = new AVPacket();
+				bool encoded = enc.Open(encoder, options).Succeeded && enc.SendFrame(frame).Succeeded && enc.ReceivePacket(packet).Succeeded;
+				Console.WriteLine($"frame {frame.width}x{frame.height} {((AVPixelFormat)frame.format).name} from a bitmap, png encoder open {enc.IsOpened}, packet received {encoded}");
+				using var dec = new AVCodecContext(decoder);
+				using var decoded = new AVFrame();
+				bool done = dec.Open(decoder).Succeeded && dec.SendPacket(packet).Succeeded && dec.ReceiveFrame(decoded).Succeeded;
+				using var back = decoded.ToBitmap();
+				Console.WriteLine($"decoded {done}: {decoded.width}x{decoded.height} {((AVPixelFormat)decoded.format).name}, pixel (10,20) {bitmap.GetPixel(10, 20)} -> bitmap {back.GetPixel(10, 20)}");
+				Console.WriteLine($"drained: {dec.SendPacket(null).Succeeded}, then {dec.ReceiveFrame(decoded).Text}");
+			}
 
 			AVLog.log(AVLogLevel.INFO, "logged through AVLog: 100% done\n");
 		}
