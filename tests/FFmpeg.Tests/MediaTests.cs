@@ -222,6 +222,7 @@ namespace FFmpeg.Tests
 
 			Assert.True(dec.SendPacket(null).Succeeded);
 			Assert.Equal(AVRESULT.EOF, dec.ReceiveFrame(decoded));
+			Assert.Equal(AVRESULT.EOF, dec.SendPacket(packet));
 			dec.Flush();
 			Assert.True(dec.SendPacket(packet).Succeeded);
 			Assert.True(dec.Close().Succeeded);
