@@ -214,11 +214,13 @@ namespace FFmpeg
 		}
 
 		/// <summary>
-		/// Releases the native data the wrapper owns: the destructor and free functions set for it,
-		/// then the block from AllocPointer. The pointer is cleared, so this runs once per pointer.
+		/// Releases the child wrappers and the native data the wrapper owns: the destructor and free
+		/// functions set for it, then the block from AllocPointer. The pointer is cleared, so this
+		/// runs once per pointer.
 		/// </summary>
 		internal virtual unsafe void _Free()
 		{
+			_FreeObjects();
 			void* p = m_pPointer;
 			if (p != null)
 			{

@@ -143,10 +143,6 @@ namespace FFmpeg
 		/// second release later.
 		/// </summary>
 		public override void Free() { Module1.av_frame_unref(av_ptr); m_pDescructor = null; base.Free(); }
-		/// <summary>
-		/// The children (the locked bitmap of FromImage among them) are released with the frame.
-		/// </summary>
-		internal override void _Free() { _FreeObjects(); base._Free(); }
 		#endregion
 	}
 	#endregion
