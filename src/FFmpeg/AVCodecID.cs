@@ -13,7 +13,6 @@ namespace FFmpeg
     public struct AVCodecID
     {
         private Int32 m_nValue;
-        public AVCodecID(Int32 value) { m_nValue = value; }
         public static implicit operator Int32(AVCodecID a) { return a.m_nValue; }
         public static implicit operator AVCodecID(Int32 a) { AVCodecID avcodecid; avcodecid.m_nValue = a; return avcodecid; }
     }

@@ -59,7 +59,7 @@ namespace FFmpeg.Tests
 			Assert.Equal(png._Pointer, AVCodecDescriptor.Find(png.id)._Pointer);
 			Assert.Contains(all, d => d._Pointer == png._Pointer);
 			Assert.Null(AVCodecDescriptor.Find("no_such_codec"));
-			Assert.Null(AVCodecDescriptor.Find(new AVCodecID(-5)));
+			Assert.Null(AVCodecDescriptor.Find((AVCodecID)(-5)));
 
 			Assert.Equal(new[] { "image/png" }, png.mime_types.ToArray());
 			Assert.Equal(1, png.mime_types.Count);
