@@ -48,9 +48,13 @@ namespace FFmpeg
 			frame.av_ptr->format = AVPixelFormat.BGRA;
 			if (_format == AVPixelFormat.BGRA) return frame;
 
+			// libswscale reads past the ends of the rows, so it scales from a padded copy.
+			AVFrame bgra = new AVFrame();
 			AVFrame result = new AVFrame();
-			bool bVALID = result.Alloc(_format, data.Width, data.Height) >= 0 && Scale(frame, &result.av_ptr->data, &result.av_ptr->linesize, _format) >= 0;
+			bool bVALID = bgra.Alloc(AVPixelFormat.BGRA, data.Width, data.Height) >= 0 && frame.Copy(bgra) >= 0
+				&& result.Alloc(_format, data.Width, data.Height) >= 0 && Scale(bgra, result) >= 0;
 			frame.Dispose();
+			bgra.Dispose();
 			if (!bVALID) { result.Dispose(); result = null; }
 			return result;
 		}
@@ -60,23 +64,29 @@ namespace FFmpeg
 		/// </summary>
 		public static Bitmap ToBitmap(AVFrame _frame)
 		{
-			Bitmap bitmap = new Bitmap(_frame.width, _frame.height, PixelFormat.Format32bppArgb);
-			BitmapData data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
-			byte* dst = (byte*)data.Scan0;
-			int linesize = data.Stride;
-			int nRES = Scale(_frame, &dst, &linesize, AVPixelFormat.BGRA);
-			bitmap.UnlockBits(data);
-			if (nRES < 0) { bitmap.Dispose(); bitmap = null; }
+			// libswscale writes past the ends of the rows, so it scales into a padded frame
+			// whose rows are then copied into the bitmap.
+			AVFrame bgra = new AVFrame();
+			Bitmap bitmap = null;
+			if (bgra.Alloc(AVPixelFormat.BGRA, _frame.width, _frame.height) >= 0 && Scale(_frame, bgra) >= 0)
+			{
+				bitmap = new Bitmap(_frame.width, _frame.height, PixelFormat.Format32bppArgb);
+				BitmapData data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+				Module1.av_image_copy_plane((byte*)data.Scan0, data.Stride, bgra.av_ptr->data, bgra.av_ptr->linesize, data.Width * 4, data.Height);
+				bitmap.UnlockBits(data);
+			}
+			bgra.Dispose();
 			return bitmap;
 		}
 
-		// Converts the frame's picture into planes of the same size in another format (libswscale).
-		private static int Scale(AVFrame _frame, byte** dst, int* dst_linesize, AVPixelFormat dst_format)
+		// Converts the frame's picture into a frame of the same size in another format (libswscale).
+		private static int Scale(AVFrame _frame, AVFrame _result)
 		{
 			global::AVFrame* src = _frame.av_ptr;
-			void* ctx = Module1.sws_getContext(src->width, src->height, (AVPixelFormat)src->format, src->width, src->height, dst_format, (int)SwsFlags.Bicubic, null, null, null);
+			global::AVFrame* dst = _result.av_ptr;
+			void* ctx = Module1.sws_getContext(src->width, src->height, (AVPixelFormat)src->format, src->width, src->height, (AVPixelFormat)dst->format, (int)SwsFlags.Bicubic, null, null, null);
 			if (ctx == null) return AVRESULT.EINVAL;
-			int nRES = Module1.sws_scale(ctx, &src->data, &src->linesize, 0, src->height, dst, dst_linesize);
+			int nRES = Module1.sws_scale(ctx, &src->data, &src->linesize, 0, src->height, &dst->data, &dst->linesize);
 			Module1.sws_freeContext(ctx);
 			return nRES;
 		}

@@ -163,6 +163,23 @@ namespace FFmpeg.Tests
 				AssertPixels(back, false);
 			}
 			Assert.Null(AVFrame.FromImage(bitmap, AVPixelFormat.NONE, false));
+
+			// A width that is not a multiple of 16: libswscale must not write past the bitmap.
+			using (var frame = new AVFrame())
+			{
+				Assert.Equal(0, frame.Alloc(AVPixelFormat.YUV420P, 8, 6));
+				byte** planes = (byte**)frame._Pointer;
+				int* linesizes = (int*)(planes + 8);
+				byte[] yuv = { 100, 150, 80 };
+				for (int p = 0; p < 3; p++) new Span<byte>(planes[p], linesizes[p] * (p == 0 ? 6 : 3)).Fill(yuv[p]);
+				using var back = AVFrame.ToBitmap(frame);
+				for (int i = 0; i < 48; i++)
+				{
+					// BT.601, limited range: (Y, U, V) = (100, 150, 80) is (21, 128, 142).
+					Color p = back.GetPixel(i % 8, i / 8);
+					Assert.InRange(p.R, 18, 24); Assert.InRange(p.G, 125, 131); Assert.InRange(p.B, 139, 145);
+				}
+			}
 		}
 
 		[Fact]
