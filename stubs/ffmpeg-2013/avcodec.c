@@ -4,7 +4,6 @@
  * buffers, packets and the old resampler's context. See ffmpeg2013.h.
  */
 #include <errno.h>
-#include <math.h>
 #include <stdlib.h>
 #include <string.h>
 #include <libavutil/imgutils.h>
@@ -14,6 +13,7 @@
 #define CODEC_CAP_VARIABLE_FRAME_SIZE 0x10000
 
 void av_free_packet(AVPacket *pkt);
+AVFrame *avcodec_alloc_frame(void);
 
 static uint8_t *new_packet_data(AVPacket *pkt, int size)
 {
@@ -109,6 +109,9 @@ int avcodec_open2(AVCodecContext *c, const AVCodec *codec, void **options)
 		c->bit_rate = c->sample_rate * c->channels * 16;
 		c->frame_size = 0;
 	}
+	c->coded_frame = avcodec_alloc_frame();
+	if (!c->coded_frame)
+		return AVERROR(ENOMEM);
 	c->codec = codec;
 	c->codec_type = codec->type;
 	c->codec_id = codec->id;
@@ -116,10 +119,13 @@ int avcodec_open2(AVCodecContext *c, const AVCodec *codec, void **options)
 	return 0;
 }
 
+/* Frees the coded frame open gave the context. */
 int avcodec_close(AVCodecContext *c)
 {
-	if (c)
+	if (c) {
 		c->codec = NULL;
+		av_freep(&c->coded_frame);
+	}
 	return 0;
 }
 
@@ -143,6 +149,7 @@ static int encode(AVCodecContext *c, enum AVMediaType type, AVPacket *pkt, const
 	pkt->pts = pkt->dts = frame->pts;
 	pkt->flags |= AV_PKT_FLAG_KEY;
 	c->frame_number++;
+	c->coded_frame->coded_picture_number = c->frame_number;
 	*got_packet = 1;
 	return 0;
 }
@@ -200,9 +207,8 @@ void delete(void *p)
 	free(p);
 }
 
-/* The old resampler's context: a bank of windowed-sinc filters, one per phase. */
+/* The old resampler's context. Nothing calls av_resample, so it holds only the settings it was made with. */
 typedef struct AVResampleContext {
-	double *filter_bank;
 	int filter_length, phase_count, linear;
 	int src_incr, dst_incr;
 } AVResampleContext;
@@ -211,7 +217,7 @@ AVResampleContext *av_resample_init(int out_rate, int in_rate, int filter_length
 	int linear, double cutoff)
 {
 	AVResampleContext *c;
-	double factor;
+	(void)cutoff;
 	if (out_rate <= 0 || in_rate <= 0 || filter_length <= 0 || log2_phase_count < 0 || log2_phase_count > 16)
 		return NULL;
 	c = av_mallocz(sizeof(*c));
@@ -222,30 +228,10 @@ AVResampleContext *av_resample_init(int out_rate, int in_rate, int filter_length
 	c->linear = linear;
 	c->src_incr = out_rate;
 	c->dst_incr = in_rate * c->phase_count;
-	c->filter_bank = av_malloc_array((size_t)filter_length * (c->phase_count + 1), sizeof(double));
-	if (!c->filter_bank) {
-		av_free(c);
-		return NULL;
-	}
-	factor = (out_rate < in_rate ? (double)out_rate / in_rate : 1.0) * cutoff;
-	for (int p = 0; p <= c->phase_count; p++) {
-		double sum = 0, *f = c->filter_bank + (size_t)p * filter_length;
-		for (int i = 0; i < filter_length; i++) {
-			double x = M_PI * ((i - (filter_length - 1) / 2.0) - (double)p / c->phase_count) * factor;
-			double w = 0.5 + 0.5 * cos(2 * M_PI * (i + 0.5) / filter_length - M_PI);
-			f[i] = (x == 0 ? 1.0 : sin(x) / x) * w;
-			sum += f[i];
-		}
-		for (int i = 0; i < filter_length; i++)
-			f[i] /= sum;
-	}
 	return c;
 }
 
 void av_resample_close(AVResampleContext *c)
 {
-	if (!c)
-		return;
-	av_free(c->filter_bank);
 	av_free(c);
 }

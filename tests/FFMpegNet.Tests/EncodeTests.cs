@@ -47,11 +47,13 @@ namespace FFMpegNetTests
                 (video.Width, video.Height, video.AVPixelFormat, video.MediaType, video.CodecID));
             Assert.Equal(25, video.TimeBase.Denominator);
 
+            var coded = video.GetCodedFrame();
             var frame = Picture(4, 2, 10);
             frame.Pts = 3;
             using (var packet = new AVPacket())
             {
                 Assert.Equal(12, video.Encode(packet, frame));
+                Assert.Equal(1, coded.CodedFrameNumber);
                 Assert.Equal(new ReadOnlySpan<byte>(frame._avFrame->data[0], 12).ToArray(), Bytes(packet));
                 Assert.Equal(3, packet.Pts);
                 Assert.Equal(AVPKTFLAG.KEY, packet.Flags);

@@ -52,6 +52,7 @@ namespace FFMpegNetTests
             var ctx = new ResampleContext(44100, 48000, 16, 10, 0, 0.8);
             Assert.True(ctx._resampleContext != null);
             ctx.Dispose();
+            ctx.Dispose();
         }
     }
 }

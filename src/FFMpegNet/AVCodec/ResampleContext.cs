@@ -28,10 +28,10 @@ namespace FFMpegNet.AVCodec
         {
             if (disposeManagedAndUnmanaged)
             {
-                // The pointer is not cleared, so disposing twice closes the context twice.
                 if (_resampleContext != null)
                 {
                     Module1.av_resample_close(_resampleContext);
+                    _resampleContext = null;
                 }
             }
         }
