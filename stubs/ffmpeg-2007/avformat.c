@@ -60,11 +60,24 @@ int url_fclose(ByteIOContext *s)
     return ret;
 }
 
+/* reads through the buffer, which fills up before it starts over: what was read since then can be gone back to */
 int get_buffer(ByteIOContext *s, unsigned char *buf, int size)
 {
-    int done = 0, n = 0;
-    while (done < size && (n = s->h->prot->url_read(s->h, buf + done, size - done)) > 0)
-        done += n;
+    int done = 0, n = 0, chunk;
+    while (done < size) {
+        if (s->buf_pos == s->buf_len) {
+            if (s->buf_len == IO_BUFFER_SIZE)
+                s->buf_pos = s->buf_len = 0;
+            if ((n = s->h->prot->url_read(s->h, s->buffer + s->buf_len, IO_BUFFER_SIZE - s->buf_len)) <= 0)
+                break;
+            s->buf_len += n;
+            s->pos += n;
+        }
+        chunk = size - done < s->buf_len - s->buf_pos ? size - done : s->buf_len - s->buf_pos;
+        memcpy(buf + done, s->buffer + s->buf_pos, chunk);
+        s->buf_pos += chunk;
+        done += chunk;
+    }
     if (done < size)
         s->eof_reached = 1;
     if (n < 0)
@@ -85,10 +98,21 @@ static void put_buffer(ByteIOContext *s, const unsigned char *buf, int size)
 
 int64_t url_fseek(ByteIOContext *s, int64_t offset, int whence)
 {
+    int64_t start = s->pos - s->buf_len;
+
+    if (whence == SEEK_CUR) /* the source is ahead by what is buffered and not read yet */
+        offset += start + s->buf_pos, whence = SEEK_SET;
+    /* a place still in the buffer needs no seek of the source, so a streamed one can go back there too */
+    if (whence == SEEK_SET && s->buf_len > 0 && offset >= start && offset <= s->pos) {
+        s->eof_reached = 0;
+        s->buf_pos = (int)(offset - start);
+        return offset;
+    }
     if (s->h->is_streamed)
         return -1;
     s->eof_reached = 0;
-    return s->h->prot->url_seek(s->h, offset, whence);
+    s->buf_pos = s->buf_len = 0;
+    return s->pos = s->h->prot->url_seek(s->h, offset, whence);
 }
 
 static unsigned get_le(ByteIOContext *s, int bytes)
@@ -286,8 +310,11 @@ static int wav_write_packet(AVFormatContext *s, AVPacket *pkt)
 static int wav_write_trailer(AVFormatContext *s)
 {
     ByteIOContext *pb = &s->pb;
-    unsigned data = (unsigned)((WavContext *)s->priv_data)->data_left;
+    unsigned data;
 
+    if (!s->priv_data)
+        return -1; /* no header written */
+    data = (unsigned)((WavContext *)s->priv_data)->data_left;
     if (!pb->h->is_streamed) {
         url_fseek(pb, 4, SEEK_SET);
         put_le(pb, 36 + data, 4);

@@ -84,10 +84,16 @@ struct URLContext {
     char filename[1]; /* allocated as long as the URL */
 };
 
+#define IO_BUFFER_SIZE 32768
+
 /* C# only takes its address */
 typedef struct ByteIOContext {
     URLContext *h;
     int eof_reached, error;
+    /* reading: what was read of the source since the buffer last started over */
+    unsigned char buffer[IO_BUFFER_SIZE];
+    int buf_len, buf_pos; /* bytes in buffer; the next one to read */
+    int64_t pos;          /* position in the source of buffer[buf_len] */
 } ByteIOContext;
 
 typedef struct AVOutputFormat AVOutputFormat;

@@ -29,8 +29,12 @@ namespace Multimedia.Tests
 	 Assert.Equal(8000, s.CodecContext.SampleRate);
 	 Assert.Equal("FormatContext", input.ToString());
 	 input.Close();
-	 // closing closed the file: nothing holds it any more
+	 // closing closed the file: nothing holds it any more, and it opens again
 	 new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+	 new AvFormatContext(path).Dispose();
+	 // so does disposing
+	 new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+	 new AvFormatContext(path).Dispose();
       }
 
       [Fact]
@@ -55,7 +59,8 @@ namespace Multimedia.Tests
       [Fact]
       public void ReadsPacketsThenNull()
       {
-	 var input = new AvFormatContext(new MemoryStream(Media.Wav(Media.Samples, 1, 8000)));
+	 // a stream that cannot seek, as a pipe, giving a few bytes a read
+	 var input = new AvFormatContext(new ForwardOnly(Media.Wav(Media.Samples, 1, 8000)));
 	 var s = input.GetStreams()[0];
 	 var packets = new List<AvPacket>();
 	 for (AvPacket p; (p = input.ReadFrame(s)) != null; )
@@ -67,6 +72,13 @@ namespace Multimedia.Tests
 	 var bytes = packets.SelectMany(p => p.Data).ToArray();
 	 Assert.Equal(Media.Wav(Media.Samples, 1, 8000).Skip(44), bytes);
 	 input.Close();
+      }
+
+      class ForwardOnly : MemoryStream
+      {
+	 public ForwardOnly(byte[] bytes) : base(bytes) { }
+	 public override bool CanSeek => false;
+	 public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, Math.Min(count, 7));
       }
 
       [Fact]

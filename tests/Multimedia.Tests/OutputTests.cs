@@ -10,7 +10,7 @@ namespace Multimedia.Tests
    {
       static void WriteWav(string path, short[] samples)
       {
-	 var output = new AvFormatContext(path, AvOutputFormat.GuessOutputFormat(null, path, null));
+	 using var output = new AvFormatContext(path, AvOutputFormat.GuessOutputFormat(null, path, null));
 	 var stream = output.AddAudioStream(CodecId.PCM_S16LE);
 	 var c = stream.CodecContext;
 	 c.Channels = 2;
@@ -22,7 +22,8 @@ namespace Multimedia.Tests
 	 foreach (var packet in c.GetEncoder().Encode(new AvSamples(samples, 2, 8000)))
 	    output.WritePacket(packet, stream);
 	 output.WriteTrailer();
-	 output.Dispose();
+	 // closed inside using: Dispose leaves the freed context alone
+	 output.Close();
       }
 
       [Fact]
@@ -75,11 +76,14 @@ namespace Multimedia.Tests
 	 output = new AvFormatContext(Media.Temp("bad.wav"), wav);
 	 output.AddVideoStream(CodecId.RawVideo);
 	 Assert.Throws<Exception>(() => output.WriteHeader());
+	 // a trailer after it, as a finally writes one, is harmless
+	 output.WriteTrailer();
 	 output.Dispose();
-	 // encoding needs 16-bit samples, and a codec opened with a channel count and a rate
-	 var encoder = AvCodec.FindEncoder(CodecId.PCM_S16LE);
+	 // encoding needs 16-bit samples; an encoder of its own opens with the samples' channels and rate
+	 var encoder = wav.CreateAudioEncoder();
 	 Assert.Throws<ArgumentException>(() => encoder.Encode(new AvSamples(new float[4], 2, 8000)));
-	 Assert.Throws<InvalidOperationException>(() => encoder.Encode(new AvSamples(new short[4], 2, 8000)));
+	 var packet = Assert.Single(encoder.Encode(new AvSamples(new short[] { 1, -2, 256 }, 1, 8000)));
+	 Assert.Equal(new byte[] { 1, 0, 254, 255, 0, 1 }, packet.Data);
 	 Assert.Null(AvCodec.FindEncoder(CodecId.RawVideo));
       }
    }

@@ -58,6 +58,11 @@ namespace Multimedia.FFmpeg
       {
 	 if (samples.Format != AudioFormat.Signed16)
 	    throw new ArgumentException();
+	 // A context given no channels or rate (FindEncoder's own) takes the samples'.
+	 if (context.Channels == 0)
+	    context.Channels = samples.Channels;
+	 if (context.SampleRate == 0)
+	    context.SampleRate = samples.SampleRate;
 	 var ctx = Open();
 	 var frame = ctx->FrameSize > 1 ? ctx->FrameSize * ctx->Channels : samples.Count;
 	 var packets = new List<AvPacket>();

@@ -159,8 +159,8 @@ namespace Multimedia.FFmpeg
       public unsafe void Close()
       {
 	 Module1.av_close_input_file(this.op_Explicit());
-	 // Cleared so that Cleanup does not close the input a second time.
-	 opened = false;
+	 // The context is freed, so Dispose does not touch it again.
+	 this.Cleaned = true;
       }
 
       public unsafe AvPacket ReadFrame(AvStream stream)
@@ -221,9 +221,9 @@ namespace Multimedia.FFmpeg
 
       protected override unsafe void Cleanup(bool disposing)
       {
-	 // The map entry is removed first, while Handle is still readable for the filename. A missing
-	 // key is ignored.
-	 Utility.FormatStreamMap.Remove(new string((sbyte*)Handle->Filename));
+	 // The filename is read while Handle is still readable, and its entry removed once the close
+	 // (whose callback looks the stream up by it) is done. A missing key is ignored.
+	 var name = new string((sbyte*)Handle->Filename);
 
 	 // The handle is either closed as an opened input or freed if allocated here, never both.
 	 if (opened)
@@ -231,6 +231,7 @@ namespace Multimedia.FFmpeg
 	 else if (needExplicitFree)
 	    Module1.av_free(Handle);
 
+	 Utility.FormatStreamMap.Remove(name);
 	 this.Cleaned = true;
       }
    }

@@ -26,6 +26,9 @@ namespace Multimedia.FFmpeg
 	 Module1.InitPacket(Handle);
 	 Handle->Data = null;
 	 Handle->Length = 0;
+	 // The packet is allocated here, and any data av_read_frame or Encode puts in it is its own.
+	 needFree = true;
+	 needFreeData = true;
       }
 
       public unsafe byte[] Data
@@ -80,6 +83,18 @@ namespace Multimedia.FFmpeg
       {
 	 // GCHandle.ToIntPtr throws if dataHandle has not been allocated.
 	 get { return GCHandle.ToIntPtr(dataHandle); }
+      }
+
+      /// <summary>
+      /// Frees the data the packet owns, then the packet.
+      /// </summary>
+      protected override unsafe void Cleanup(bool disposing)
+      {
+	 if (needFreeData)
+	    Module1.av_free(Handle->Data);
+	 if (needFree)
+	    Module1.delete(Handle);
+	 this.Cleaned = true;
       }
    }
 }

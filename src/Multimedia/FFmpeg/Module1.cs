@@ -405,13 +405,14 @@ namespace Multimedia.FFmpeg
         }
 
         /// <summary>
-        /// Close callback. It closes the .NET stream but leaves its entry in FormatStreamMap. A
-        /// later open of the same in-memory key would therefore get back a closed stream.
+        /// Close callback. It closes the .NET stream and removes its entry from FormatStreamMap, so
+        /// a later open of the same path opens the file again.
         /// </summary>
         internal unsafe static int StreamClose(URLContext* context)
         {
             sbyte* urlPtr = &context->filename;
             Utility.FormatStreamMap[new string(urlPtr)].Close();
+            Utility.FormatStreamMap.Remove(new string(urlPtr));
             return 0;
         }
     }

@@ -13,7 +13,7 @@ namespace Multimedia.FFmpeg
    {
       /// <summary>
       /// One map shared by all format contexts, keyed by filename. Entries are added through
-      /// IOStream and removed in cleanup.
+      /// IOStream and removed when their stream is closed or in cleanup.
       /// </summary>
       static Dictionary<string, Stream> fmtMap;
       static bool Initialized;
