@@ -100,8 +100,6 @@ int64_t url_fseek(ByteIOContext *s, int64_t offset, int whence)
 {
     int64_t start = s->pos - s->buf_len;
 
-    if (whence == SEEK_CUR) /* the source is ahead by what is buffered and not read yet */
-        offset += start + s->buf_pos, whence = SEEK_SET;
     /* a place still in the buffer needs no seek of the source, so a streamed one can go back there too */
     if (whence == SEEK_SET && s->buf_len > 0 && offset >= start && offset <= s->pos) {
         s->eof_reached = 0;
