@@ -16,8 +16,9 @@ namespace FFMpegNetTests
         public void RegisteredCodecsAreListedFoundAndDescribed()
         {
             AVCodec.RegisterAll();
+            Assert.Null(AVCodec.Next(AVCodec.FindEncoder(AVCodecID.PCM_S16LE)));
             var names = new List<string>();
-            for (var c = AVCodec.Next(AVCodec.Empty()); c._avCodec != null; c = AVCodec.Next(c))
+            for (var c = AVCodec.Next(AVCodec.Empty()); c != null; c = AVCodec.Next(c))
                 names.Add(c.Name);
             Assert.Equal(new[] { "rawvideo", "pcm_s16le" }, names);
 

@@ -20,6 +20,7 @@ namespace FFMpegNetTests
             Assert.True(frame._avFrame->data[2] - frame._avFrame->data[0] == 8 * 4 + 4 * 2);
             Assert.Throws<ArgumentException>(() => frame.GetLineSize(8));
             frame.Release();
+            Assert.Throws<ArgumentException>(() => new AVVideoFrame(AVPixelFormat.YUV420P, 0, 4));
         }
 
         [Fact]
@@ -43,6 +44,8 @@ namespace FFMpegNetTests
             Assert.Throws<ArgumentOutOfRangeException>(() => new AVAudioFrame(AVSampleFormat.S16, 0, 2, 44100));
             Assert.Throws<ArgumentOutOfRangeException>(() => new AVAudioFrame(AVSampleFormat.S16, 16, 0, 44100));
             Assert.Throws<ArgumentOutOfRangeException>(() => new AVAudioFrame(AVSampleFormat.S16, 16, 2, 0));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new AVAudioFrame(AVSampleFormat.S16P, 16, 9, 44100));
+            new AVAudioFrame(AVSampleFormat.S16, 16, 9, 44100).Release();
         }
 
         [Fact]

@@ -18,8 +18,9 @@ namespace FFMpegNetTests
         [Fact]
         public void NextWalksAllFormatsAndTellsTheirInfo()
         {
+            Assert.Null(AVOutputFormat.Next(AVOutputFormat.GuessFormat("yuv4mpegpipe", null, null)));
             var formats = new List<AVOutputFormat>();
-            for (var f = AVOutputFormat.Next(null); f._avOutputFormat != null; f = AVOutputFormat.Next(f))
+            for (var f = AVOutputFormat.Next(null); f != null; f = AVOutputFormat.Next(f))
                 formats.Add(f);
             Assert.Equal(new[] { "rawvideo", "wav", "yuv4mpegpipe" }, formats.Select(f => f.Name));
 

@@ -69,7 +69,7 @@ namespace FFMpegNetTests
             Assert.Equal("data", Encoding.ASCII.GetString(wav, 36, 4));
             Assert.Equal(32, BitConverter.ToInt32(wav, 40));
             Assert.Equal(Enumerable.Range(0, 32).Select(i => (byte) i), wav.Skip(44));
-            Assert.Equal((1, 8000, 8), (stream.TimeBase.Numerator, stream.TimeBase.Denominator, stream.Duration));
+            Assert.Equal((1, 8000, 8L), (stream.TimeBase.Numerator, stream.TimeBase.Denominator, stream.Duration));
         }
 
         [Fact]

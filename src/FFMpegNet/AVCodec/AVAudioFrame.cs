@@ -23,7 +23,7 @@ namespace FFMpegNet.AVCodec
                 }
                 else
                 {
-                    // One buffer per channel; more than 8 channels would write past data[7].
+                    // One buffer per channel; Init allows at most 8 planes.
                     for (int i = 0; i < channels; i++)
                     {
                         _avFrame->data[i] = Module1.malloc((uint) size);
@@ -58,6 +58,10 @@ namespace FFMpegNet.AVCodec
             {
                 throw new ArgumentOutOfRangeException("sampleRate must be >0");
             }
+            if (channels > 8 && Module1.av_sample_fmt_is_planar((global::AVSampleFormat)sampleFormat) != 0)
+            {
+                throw new ArgumentOutOfRangeException("planar channels must be <=8 (AV_NUM_DATA_POINTERS)");
+            }
 
             _avFrame = Module1.avcodec_alloc_frame();
             _avFrame->format = (int)sampleFormat;
@@ -82,7 +86,7 @@ namespace FFMpegNet.AVCodec
             //If using planar mode set up channels
             if (channelSampleSize != 0)
             {
-                // Gives every channel plane the same line size; j is not limited to 8.
+                // Gives every channel plane the same line size.
                 for (int j = 0, i = channels; i != 0; j += 1, i--)
                 {
                     _avFrame->linesize[j] = buffer_size;

@@ -57,8 +57,9 @@ namespace FFMpegNet.AVCodec
         public static AVCodec Next(AVCodec c)
         {
             // c must not be null. A null _avCodec asks for the first codec, and at the end of the
-            // list the result wraps a null pointer.
+            // list the result is null.
             global::AVCodec* next = Module1.av_codec_next(c._avCodec);
+            if (next == null) return null;
             var constructed = new AVCodec();
             constructed._avCodec = next;
             return constructed;

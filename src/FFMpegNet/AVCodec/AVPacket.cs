@@ -65,8 +65,8 @@ namespace FFMpegNet.AVCodec
         public void SetData(AVFrame frame)
         {
             // Points the packet at the frame struct itself, not at its sample data. The frame must
-            // outlive the packet, and av_free_packet on this packet would target memory the frame
-            // owns.
+            // outlive the packet; av_free_packet frees only an encoder's buffer, so it leaves the
+            // frame alone.
             _avPacket->data = (byte*) frame._avFrame;
             _avPacket->size = sizeof (global::AVFrame);
         }

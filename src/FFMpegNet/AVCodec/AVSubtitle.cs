@@ -46,9 +46,9 @@ namespace FFMpegNet.AVCodec
         {
             if (disposeManagedAndUnmanaged)
             {
-                // Deletes the struct without checking for null and without clearing the pointer,
-                // so a second Dispose deletes it again.
+                // Clears the pointer, so a second Dispose deletes nothing.
                 Module1.delete(_avSubtitleRect);
+                _avSubtitleRect = null;
             }
         }
 
@@ -96,8 +96,9 @@ namespace FFMpegNet.AVCodec
         {
             if (disposeManagedAndUnmanaged)
             {
-                // Frees only the struct, not any rects it refers to; the pointer is not cleared.
+                // Frees only the struct, not any rects it refers to.
                 Module1.delete(_avSubtitle);
+                _avSubtitle = null;
             }
         }
 

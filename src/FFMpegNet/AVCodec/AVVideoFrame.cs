@@ -10,9 +10,10 @@ namespace FFMpegNet.AVCodec
             try
             {
                 _avFrame = Module1.avcodec_alloc_frame();
-                // The return value of avpicture_alloc is ignored, so a failed allocation is not
-                // detected here.
-                Module1.avpicture_alloc((AVPicture*) _avFrame, (global::AVPixelFormat) pixelFormat, width, height);
+                if (Module1.avpicture_alloc((AVPicture*) _avFrame, (global::AVPixelFormat) pixelFormat, width, height) < 0)
+                {
+                    throw new System.ArgumentException("Failed to allocate the picture");
+                }
                 _avFrame->width = width;
                 _avFrame->height = height;
                 _avFrame->format = (int) pixelFormat;

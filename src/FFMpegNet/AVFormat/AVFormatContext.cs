@@ -44,14 +44,16 @@ namespace FFMpegNet.AVFormat
         }
 
         /// <summary>
-        /// The ANSI copy of the filename is never freed. A negative result is a library error code.
+        /// A negative result is a library error code.
         /// </summary>
         public int OpenFile(string filename, AVIO.AVIO_FLAG options)
         {
             sbyte* _filename = (sbyte*) Marshal.StringToHGlobalAnsi(filename).ToPointer();
             // pb receives the opened I/O context, which WriteHeader and the frame writes need;
             // open the file before writing the header.
-            return Module1.avio_open(&(_avFormatContext->pb), _filename, (int) options);
+            int ret = Module1.avio_open(&(_avFormatContext->pb), _filename, (int) options);
+            Marshal.FreeHGlobal((System.IntPtr) _filename);
+            return ret;
         }
 
         public int CloseFile()

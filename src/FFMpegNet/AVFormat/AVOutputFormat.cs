@@ -104,7 +104,7 @@ namespace FFMpegNet.AVFormat
         /// If format is NULL, return the first output format, otherwise return the next after the specified format
         /// </summary>
         /// <param name="format">Could be nul</param>
-        /// <returns></returns>
+        /// <returns>null after the last format</returns>
         public static AVOutputFormat Next(AVOutputFormat format)
         {
             if (format == null)
@@ -115,6 +115,7 @@ namespace FFMpegNet.AVFormat
                 return ret;
             }
             var retNull = Module1.av_oformat_next(format._avOutputFormat);
+            if (retNull == null) return null;
             var retNext = new AVOutputFormat();
             retNext._avOutputFormat = retNull;
             return retNext;

@@ -80,13 +80,11 @@ namespace FFMpegNet.AVFormat
             }
         }
         
-        public int Duration
+        public long Duration
         {
             get
             {
-                // Duration is 64-bit natively; the cast keeps only the low 32 bits, so long
-                // durations in small time bases wrap.
-                return (int)(_avStream->duration);
+                return _avStream->duration;
             }
         }
         
