@@ -55,7 +55,10 @@ namespace Multimedia.Tests
 	 output.SetParameters();
 	 output.WriteHeader();
 	 for (AvPacket p; (p = input.ReadFrame(inStream)) != null; )
+	 {
+	    p.StreamIndex = 1; // as from an input's second stream: it goes to outStream all the same
 	    output.WritePacket(p, outStream);
+	 }
 	 output.WriteTrailer();
 	 output.Dispose();
 	 input.Close();

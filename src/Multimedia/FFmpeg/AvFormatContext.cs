@@ -195,6 +195,7 @@ namespace Multimedia.FFmpeg
 
       public unsafe void WritePacket(AvPacket packet, AvStream destStream)
       {
+	 packet.StreamIndex = destStream.Index;
 	 if (Module1.av_write_frame(Handle, packet.op_Explicit()) < 0)
 	    throw new Exception();
       }
