@@ -636,10 +636,13 @@ namespace FFmpeg
 				public virtual bool MoveNext()
 				{
 					// With m_pCurrent null, Next returns the first descriptor. This makes the
-					// first MoveNext after Reset yield item one.
+					// first MoveNext after Reset yield item one; after the last it stays ended.
+					if (m_bEnded)
+						return false;
 					AVCodecDescriptor prev = AVCodecDescriptor.Next(m_pCurrent);
 
 					m_pCurrent = prev;
+					m_bEnded = null == (AVCodecDescriptor)prev;
 
 					return null != (AVCodecDescriptor)prev;
 				}
@@ -660,6 +663,7 @@ namespace FFmpeg
 				public virtual void Reset()
 				{
 					m_pCurrent = null;
+					m_bEnded = false;
 				}
 
 				object IEnumerator.Current
@@ -693,6 +697,8 @@ namespace FFmpeg
 				#region Variables
 
 				protected AVCodecDescriptor m_pCurrent;
+
+				protected bool m_bEnded;
 
 				#endregion
 			}

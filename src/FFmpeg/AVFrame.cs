@@ -188,9 +188,9 @@ namespace FFmpeg
 					m_bDeleteBitmap = bDeleteBitmap;
 
 					var bounds = new System.Drawing.Rectangle(0, 0, m_pBitmap.Width, _image.Height);
-					// Locked read only as 32-bit premultiplied ARGB, so the data is in that layout
-					// whatever the bitmap's own format.
-					m_pData = m_pBitmap.LockBits(bounds, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+					// Locked read only as 32-bit straight ARGB (BGRA in memory), so the data is in
+					// that layout whatever the bitmap's own format.
+					m_pData = m_pBitmap.LockBits(bounds, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 					bVALID = true;
 				}
 				finally

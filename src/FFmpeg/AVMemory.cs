@@ -26,9 +26,10 @@ namespace FFmpeg
         /// </summary>
         protected AVMemory()
         {
-            // The increment is not atomic, so objects built on several threads at once can leave
-            // the count wrong.
-            ++s_MemoryReference;
+            // The count changes only under the lock of the memory list, so objects built on
+            // several threads at once keep it right.
+            lock(m_AllocatedMemory)
+                ++s_MemoryReference;
         }
         #endregion
 
@@ -46,16 +47,13 @@ namespace FFmpeg
         /// </summary>
         void DecMemoryReference()
         {
-            // The decrement is done outside the lock, so the test below can race with a
-            // constructor running on another thread.
-            --s_MemoryReference;
-
-            // If no more references then we can clean up all memory
-            if(s_MemoryReference == 0)
+            // The static list is used as the lock object, so other code that adds pointers
+            // needs to lock the same list; the count is tested under it too, so no constructor
+            // on another thread slips in between.
+            lock(m_AllocatedMemory)
             {
-                // The static list is used as the lock object, so other code that adds pointers
-                // needs to lock the same list.
-                lock(m_AllocatedMemory)
+                // If no more references then we can clean up all memory
+                if(--s_MemoryReference == 0)
                 {
                     while(m_AllocatedMemory.Count > 0)
                     {

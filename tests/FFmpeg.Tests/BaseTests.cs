@@ -13,6 +13,7 @@ namespace FFmpeg.Tests
 		class Counted : AVBase
 		{
 			public int Disposals;
+			public static long References => s_MemoryReference;
 			protected override void Dispose(bool disposing) { if (disposing) Disposals++; base.Dispose(disposing); }
 		}
 
@@ -46,6 +47,13 @@ namespace FFmpeg.Tests
 			dict.Dispose();
 			Assert.Equal(IntPtr.Zero, dict._Pointer);
 			dict.Dispose();
+
+			// wrappers built on several threads at once are all counted
+			long before = Counted.References;
+			var threads = Enumerable.Range(0, 4).Select(t => new System.Threading.Thread(() => { for (int i = 0; i < 100000; i++) new Counted(); })).ToList();
+			threads.ForEach(t => t.Start());
+			threads.ForEach(t => t.Join());
+			Assert.True(Counted.References - before >= 400000);
 		}
 
 		[Fact]
