@@ -53,6 +53,7 @@ namespace Multimedia.Tests
 	 Assert.Equal((int)FrameFormat.PlanarYUV420, c.PictureFormat);
 	 Assert.Equal(40, s.TimeBase.Milliseconds);
 	 input.Close();
+	 input.Close();
 	 Assert.False(stream.CanRead);
       }
 

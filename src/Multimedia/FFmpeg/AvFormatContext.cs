@@ -158,8 +158,10 @@ namespace Multimedia.FFmpeg
 
       public unsafe void Close()
       {
+	 if (this.Cleaned)
+	    return;
 	 Module1.av_close_input_file(this.op_Explicit());
-	 // The context is freed, so Dispose does not touch it again.
+	 // The context is freed, so Dispose and a second Close do not touch it again.
 	 this.Cleaned = true;
       }
 
