@@ -12,7 +12,7 @@ namespace FFmpeg
 		/// The class descriptor is wrapped with this context as parent so it stays valid while the
 		/// context lives.
 		/// </summary>
-		public AVClass av_class { get { return atr(av_ptr->av_class, this); } }
+		public AVClass av_class { get { return ptrToAVClass(av_ptr->av_class, this); } }
 		#endregion
 	}
 	#endregion

@@ -363,7 +363,7 @@ namespace FFmpeg
 			return true;
 		}
 
-		internal static unsafe AVOption atm(void* p, AVBase _parent)
+		internal static unsafe AVOption ptrToAVOption(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -383,7 +383,7 @@ namespace FFmpeg
 		/// registers itself with _parent. A null p gives null. A cached child of another type makes
 		/// the cast throw.
 		/// </summary>
-		internal static unsafe AVBase atn(void* p, AVBase _parent)
+		internal static unsafe AVBase ptrToAVBase(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -397,7 +397,7 @@ namespace FFmpeg
 			return new AVBase(p, _parent);
 		}
 
-		internal static unsafe AVDictionary ato(void* p, AVBase _parent)
+		internal static unsafe AVDictionary ptrToAVDictionary(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -411,7 +411,7 @@ namespace FFmpeg
 			return new AVDictionary(p, _parent);
 		}
 
-		internal static unsafe AVOptionRanges atp(void* p, AVBase _parent)
+		internal static unsafe AVOptionRanges ptrToAVOptionRanges(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -425,7 +425,7 @@ namespace FFmpeg
 			return new AVOptionRanges(p, _parent);
 		}
 
-		internal static unsafe AVOptionRange atq(void* p, AVBase _parent)
+		internal static unsafe AVOptionRange ptrToAVOptionRange(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -439,7 +439,7 @@ namespace FFmpeg
 			return new AVOptionRange(p, _parent);
 		}
 
-		internal static unsafe AVClass atr(void* p, AVBase _parent)
+		internal static unsafe AVClass ptrToAVClass(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -453,7 +453,7 @@ namespace FFmpeg
 			return new AVClass(p, _parent);
 		}
 
-		internal static unsafe AVDictionaryEntry ats(void* p, AVBase _parent)
+		internal static unsafe AVDictionaryEntry CreateDictionaryEntry(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -467,7 +467,7 @@ namespace FFmpeg
 			return new AVDictionaryEntry(p, _parent);
 		}
 
-		internal static unsafe AVStereo3D att(void* p, AVBase _parent)
+		internal static unsafe AVStereo3D ptrToAVStereo3D(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -481,7 +481,7 @@ namespace FFmpeg
 			return new AVStereo3D(p, _parent);
 		}
 
-		internal static unsafe AVProfile atu(void* p, AVBase _parent)
+		internal static unsafe AVProfile ptrToAVProfile(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -499,24 +499,24 @@ namespace FFmpeg
 		/// The short instance helpers below forward to the static factory with this object as the
 		/// parent.
 		/// </summary>
-		internal unsafe AVOption atv(void* p)
+		internal unsafe AVOption ptrToAVOption(void* p)
 		{
-			return atm(p, this);
+			return ptrToAVOption(p, this);
 		}
 
-		internal unsafe AVOptionRange atw(void* p)
+		internal unsafe AVOptionRange ptrToAVOptionRange(void* p)
 		{
-			return atq(p, this);
+			return ptrToAVOptionRange(p, this);
 		}
 
-		internal unsafe AVProfile atx(void* p)
+		internal unsafe AVProfile ptrToAVProfile(void* p)
 		{
-			return atu(p, this);
+			return ptrToAVProfile(p, this);
 		}
 
-		internal unsafe AVDictionaryEntry aty(void* p)
+		internal unsafe AVDictionaryEntry CreateDictionaryEntry(void* p)
 		{
-			return ats(p, this);
+			return CreateDictionaryEntry(p, this);
 		}
 
 		/// <summary>
@@ -875,7 +875,7 @@ namespace FFmpeg
 			m_hLibSwresample = null;
 		}
 
-		internal static unsafe AVRational atz(void* p, AVBase _parent)
+		internal static unsafe AVRational ptrToAVRational(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -889,7 +889,7 @@ namespace FFmpeg
 			return new AVRational(p, _parent);
 		}
 
-		internal static unsafe AVCodecHWConfig aua(void* p, AVBase _parent)
+		internal static unsafe AVCodecHWConfig ptrToAVCodecHWConfig(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -903,7 +903,7 @@ namespace FFmpeg
 			return new AVCodecHWConfig(p, _parent);
 		}
 
-		internal static unsafe AVComponentDescriptor aub(void* p, AVBase _parent)
+		internal static unsafe AVComponentDescriptor ptrToAVComponentDescriptor(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -917,7 +917,7 @@ namespace FFmpeg
 			return new AVComponentDescriptor(p, _parent);
 		}
 
-		internal static unsafe AVPicture auc(void* p, AVBase _parent)
+		internal static unsafe AVPicture ptrToAVPicture(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -931,7 +931,7 @@ namespace FFmpeg
 			return new AVPicture(p, _parent);
 		}
 
-		internal static unsafe AVSubtitleRect aud(void* p, AVBase _parent)
+		internal static unsafe AVSubtitleRect ptrToAVSubtitleRect(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -945,7 +945,7 @@ namespace FFmpeg
 			return new AVSubtitleRect(p, _parent);
 		}
 
-		internal static unsafe AVBufferRef aue(void* p, AVBase _parent)
+		internal static unsafe AVBufferRef ptrToAVBufferRef(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -959,7 +959,7 @@ namespace FFmpeg
 			return new AVBufferRef(p, _parent);
 		}
 
-		internal static unsafe AVPacketSideData auf(void* p, AVBase _parent)
+		internal static unsafe AVPacketSideData ptrToAVPacketSideData(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -973,7 +973,7 @@ namespace FFmpeg
 			return new AVPacketSideData(p, _parent);
 		}
 
-		internal static unsafe AVFrameSideData aug(void* p, AVBase _parent)
+		internal static unsafe AVFrameSideData ptrToAVFrameSideData(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -987,7 +987,7 @@ namespace FFmpeg
 			return new AVFrameSideData(p, _parent);
 		}
 
-		internal static unsafe AVCodec auh(void* p, AVBase _parent)
+		internal static unsafe AVCodec ptrToAVCodec(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1001,7 +1001,7 @@ namespace FFmpeg
 			return new AVCodec(p, _parent);
 		}
 
-		internal static unsafe RcOverride aui(void* p, AVBase _parent)
+		internal static unsafe RcOverride ptrToRcOverride(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1015,7 +1015,7 @@ namespace FFmpeg
 			return new RcOverride(p, _parent);
 		}
 
-		internal static unsafe AVFrame auk(void* p, AVBase _parent)
+		internal static unsafe AVFrame ptrToAVFrame(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1029,7 +1029,7 @@ namespace FFmpeg
 			return new AVFrame(p, _parent);
 		}
 
-		internal static unsafe AVCodecDescriptor aul(void* p, AVBase _parent)
+		internal static unsafe AVCodecDescriptor ptrToAVCodecDescriptor(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1043,7 +1043,7 @@ namespace FFmpeg
 			return new AVCodecDescriptor(p, _parent);
 		}
 
-		internal static unsafe AVCodecParser aum(void* p, AVBase _parent)
+		internal static unsafe AVCodecParser ptrToAVCodecParser(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1057,7 +1057,7 @@ namespace FFmpeg
 			return new AVCodecParser(p, _parent);
 		}
 
-		internal static unsafe AVBitStreamFilter aun(void* p, AVBase _parent)
+		internal static unsafe AVBitStreamFilter ptrToAVBitStreamFilter(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1071,7 +1071,7 @@ namespace FFmpeg
 			return new AVBitStreamFilter(p, _parent);
 		}
 
-		internal static unsafe AVCodecParameters auq(void* p, AVBase _parent)
+		internal static unsafe AVCodecParameters ptrToAVCodecParameters(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1085,92 +1085,92 @@ namespace FFmpeg
 			return new AVCodecParameters(p, _parent);
 		}
 
-		internal unsafe AVRational aur(void* p)
+		internal unsafe AVRational ptrToAVRational(void* p)
 		{
-			return atz(p, this);
+			return ptrToAVRational(p, this);
 		}
 
-		internal unsafe AVClass aus(void* p)
+		internal unsafe AVClass ptrToAVClass(void* p)
 		{
-			return atr(p, this);
+			return ptrToAVClass(p, this);
 		}
 
-		internal unsafe AVCodecHWConfig aut(void* p)
+		internal unsafe AVCodecHWConfig ptrToAVCodecHWConfig(void* p)
 		{
-			return aua(p, this);
+			return ptrToAVCodecHWConfig(p, this);
 		}
 
-		internal unsafe AVComponentDescriptor auu(void* p)
+		internal unsafe AVComponentDescriptor ptrToAVComponentDescriptor(void* p)
 		{
-			return aub(p, this);
+			return ptrToAVComponentDescriptor(p, this);
 		}
 
-		internal unsafe AVPicture auv(void* p)
+		internal unsafe AVPicture ptrToAVPicture(void* p)
 		{
-			return auc(p, this);
+			return ptrToAVPicture(p, this);
 		}
 
-		internal unsafe AVSubtitleRect auw(void* p)
+		internal unsafe AVSubtitleRect ptrToAVSubtitleRect(void* p)
 		{
-			return aud(p, this);
+			return ptrToAVSubtitleRect(p, this);
 		}
 
-		internal unsafe AVDictionary aux(void* p)
+		internal unsafe AVDictionary ptrToAVDictionary(void* p)
 		{
-			return ato(p, this);
+			return ptrToAVDictionary(p, this);
 		}
 
-		internal unsafe AVBufferRef auy(void* p)
+		internal unsafe AVBufferRef ptrToAVBufferRef(void* p)
 		{
-			return aue(p, this);
+			return ptrToAVBufferRef(p, this);
 		}
 
-		internal unsafe AVPacketSideData auz(void* p)
+		internal unsafe AVPacketSideData ptrToAVPacketSideData(void* p)
 		{
-			return auf(p, this);
+			return ptrToAVPacketSideData(p, this);
 		}
 
-		internal unsafe AVFrameSideData ava(void* p)
+		internal unsafe AVFrameSideData ptrToAVFrameSideData(void* p)
 		{
-			return aug(p, this);
+			return ptrToAVFrameSideData(p, this);
 		}
 
-		internal unsafe AVCodec avb(void* p)
+		internal unsafe AVCodec ptrToAVCodec(void* p)
 		{
-			return auh(p, this);
+			return ptrToAVCodec(p, this);
 		}
 
-		internal unsafe RcOverride avc(void* p)
+		internal unsafe RcOverride ptrToRcOverride(void* p)
 		{
-			return aui(p, this);
+			return ptrToRcOverride(p, this);
 		}
 
-		internal unsafe AVFrame ave(void* p)
+		internal unsafe AVFrame ptrToAVFrame(void* p)
 		{
-			return auk(p, this);
+			return ptrToAVFrame(p, this);
 		}
 
-		internal unsafe AVCodecDescriptor avf(void* p)
+		internal unsafe AVCodecDescriptor ptrToAVCodecDescriptor(void* p)
 		{
-			return aul(p, this);
+			return ptrToAVCodecDescriptor(p, this);
 		}
 
-		internal unsafe AVCodecParser avg(void* p)
+		internal unsafe AVCodecParser ptrToAVCodecParser(void* p)
 		{
-			return aum(p, this);
+			return ptrToAVCodecParser(p, this);
 		}
 
-		internal unsafe AVBitStreamFilter avh(void* p)
+		internal unsafe AVBitStreamFilter ptrToAVBitStreamFilter(void* p)
 		{
-			return aun(p, this);
+			return ptrToAVBitStreamFilter(p, this);
 		}
 
-		internal unsafe AVCodecParameters avk(void* p)
+		internal unsafe AVCodecParameters ptrToAVCodecParameters(void* p)
 		{
-			return auq(p, this);
+			return ptrToAVCodecParameters(p, this);
 		}
 
-		internal static unsafe AVDeviceCapabilitiesQuery avl(void* p, AVBase _parent)
+		internal static unsafe AVDeviceCapabilitiesQuery ptrToAVDeviceCapabilitiesQuery(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1184,7 +1184,7 @@ namespace FFmpeg
 			return new AVDeviceCapabilitiesQuery(p, _parent);
 		}
 
-		internal static unsafe AVFormatContext avm(void* p, AVBase _parent)
+		internal static unsafe AVFormatContext ptrToAVFormatContext(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1198,7 +1198,7 @@ namespace FFmpeg
 			return new AVFormatContext(p, _parent);
 		}
 
-		internal static unsafe AVDeviceInfo avn(void* p, AVBase _parent)
+		internal static unsafe AVDeviceInfo ptrToAVDeviceInfo(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1212,17 +1212,17 @@ namespace FFmpeg
 			return new AVDeviceInfo(p, _parent);
 		}
 
-		internal unsafe AVFormatContext avo(void* p)
+		internal unsafe AVFormatContext ptrToAVFormatContext(void* p)
 		{
-			return avm(p, this);
+			return ptrToAVFormatContext(p, this);
 		}
 
-		internal unsafe AVDeviceInfo avp(void* p)
+		internal unsafe AVDeviceInfo ptrToAVDeviceInfo(void* p)
 		{
-			return avn(p, this);
+			return ptrToAVDeviceInfo(p, this);
 		}
 
-		internal static unsafe AVOptions awa(void* p, AVBase _parent)
+		internal static unsafe AVOptions ptrToAVOptions(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1236,12 +1236,12 @@ namespace FFmpeg
 			return new AVOptions(p, _parent);
 		}
 
-		internal unsafe AVOptions awm(void* p)
+		internal unsafe AVOptions ptrToAVOptions(void* p)
 		{
-			return awa(p, this);
+			return ptrToAVOptions(p, this);
 		}
 
-		internal static unsafe AVCodecTag awo(void* p, AVBase _parent)
+		internal static unsafe AVCodecTag ptrToAVCodecTag(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1255,7 +1255,7 @@ namespace FFmpeg
 			return new AVCodecTag(p, _parent);
 		}
 
-		internal static unsafe AVCodecContext awp(void* p, AVBase _parent)
+		internal static unsafe AVCodecContext ptrToAVCodecContext(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1269,7 +1269,7 @@ namespace FFmpeg
 			return new AVCodecContext(p, _parent);
 		}
 
-		internal static unsafe AVPacket awq(void* p, AVBase _parent)
+		internal static unsafe AVPacket ptrToAVPacket(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1283,7 +1283,7 @@ namespace FFmpeg
 			return new AVPacket(p, _parent);
 		}
 
-		internal static unsafe AVInputFormat awr(void* p, AVBase _parent)
+		internal static unsafe AVInputFormat ptrToAVInputFormat(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1297,7 +1297,7 @@ namespace FFmpeg
 			return new AVInputFormat(p, _parent);
 		}
 
-		internal static unsafe AVOutputFormat aws(void* p, AVBase _parent)
+		internal static unsafe AVOutputFormat ptrToAVOutputFormat(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1311,7 +1311,7 @@ namespace FFmpeg
 			return new AVOutputFormat(p, _parent);
 		}
 
-		internal static unsafe AVIOContext awt(void* p, AVBase _parent)
+		internal static unsafe AVIOContext ptrToAVIOContext(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1325,7 +1325,7 @@ namespace FFmpeg
 			return new AVIOContext(p, _parent);
 		}
 
-		internal static unsafe AVProgram awu(void* p, AVBase _parent)
+		internal static unsafe AVProgram ptrToAVProgram(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1339,7 +1339,7 @@ namespace FFmpeg
 			return new AVProgram(p, _parent);
 		}
 
-		internal static unsafe AVChapter awv(void* p, AVBase _parent)
+		internal static unsafe AVChapter ptrToAVChapter(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1353,7 +1353,7 @@ namespace FFmpeg
 			return new AVChapter(p, _parent);
 		}
 
-		internal static unsafe AVStream aww(void* p, AVBase _parent)
+		internal static unsafe AVStream ptrToAVStream(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1367,7 +1367,7 @@ namespace FFmpeg
 			return new AVStream(p, _parent);
 		}
 
-		internal static unsafe URLProtocol awx(void* p, AVBase _parent)
+		internal static unsafe URLProtocol ptrToURLProtocol(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1381,7 +1381,7 @@ namespace FFmpeg
 			return new URLProtocol(p, _parent);
 		}
 
-		internal static unsafe URLContext awy(void* p, AVBase _parent)
+		internal static unsafe URLContext ptrToURLContext(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1395,7 +1395,7 @@ namespace FFmpeg
 			return new URLContext(p, _parent);
 		}
 
-		internal static unsafe AVIODirEntry awz(void* p, AVBase _parent)
+		internal static unsafe AVIODirEntry ptrToAVIODirEntry(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1409,67 +1409,67 @@ namespace FFmpeg
 			return new AVIODirEntry(p, _parent);
 		}
 
-		internal unsafe AVCodecTag axa(void* p)
+		internal unsafe AVCodecTag ptrToAVCodecTag(void* p)
 		{
-			return awo(p, this);
+			return ptrToAVCodecTag(p, this);
 		}
 
-		internal unsafe AVCodecContext axb(void* p)
+		internal unsafe AVCodecContext ptrToAVCodecContext(void* p)
 		{
-			return awp(p, this);
+			return ptrToAVCodecContext(p, this);
 		}
 
-		internal unsafe AVPacket axc(void* p)
+		internal unsafe AVPacket ptrToAVPacket(void* p)
 		{
-			return awq(p, this);
+			return ptrToAVPacket(p, this);
 		}
 
-		internal unsafe AVInputFormat axd(void* p)
+		internal unsafe AVInputFormat ptrToAVInputFormat(void* p)
 		{
-			return awr(p, this);
+			return ptrToAVInputFormat(p, this);
 		}
 
-		internal unsafe AVOutputFormat axe(void* p)
+		internal unsafe AVOutputFormat ptrToAVOutputFormat(void* p)
 		{
-			return aws(p, this);
+			return ptrToAVOutputFormat(p, this);
 		}
 
-		internal unsafe AVIOContext axf(void* p)
+		internal unsafe AVIOContext ptrToAVIOContext(void* p)
 		{
-			return awt(p, this);
+			return ptrToAVIOContext(p, this);
 		}
 
-		internal unsafe AVProgram axg(void* p)
+		internal unsafe AVProgram ptrToAVProgram(void* p)
 		{
-			return awu(p, this);
+			return ptrToAVProgram(p, this);
 		}
 
-		internal unsafe AVChapter axh(void* p)
+		internal unsafe AVChapter ptrToAVChapter(void* p)
 		{
-			return awv(p, this);
+			return ptrToAVChapter(p, this);
 		}
 
-		internal unsafe AVStream axi(void* p)
+		internal unsafe AVStream ptrToAVStream(void* p)
 		{
-			return aww(p, this);
+			return ptrToAVStream(p, this);
 		}
 
-		internal unsafe URLProtocol axj(void* p)
+		internal unsafe URLProtocol ptrToURLProtocol(void* p)
 		{
-			return awx(p, this);
+			return ptrToURLProtocol(p, this);
 		}
 
-		internal unsafe URLContext axk(void* p)
+		internal unsafe URLContext ptrToURLContext(void* p)
 		{
-			return awy(p, this);
+			return ptrToURLContext(p, this);
 		}
 
-		internal unsafe AVIODirEntry axl(void* p)
+		internal unsafe AVIODirEntry ptrToAVIODirEntry(void* p)
 		{
-			return awz(p, this);
+			return ptrToAVIODirEntry(p, this);
 		}
 
-		internal static unsafe SwsVector axm(void* p, AVBase _parent)
+		internal static unsafe SwsVector ptrToSwsVector(void* p, AVBase _parent)
 		{
 			if (p == null)
 			{
@@ -1483,9 +1483,9 @@ namespace FFmpeg
 			return new SwsVector(p, _parent);
 		}
 
-		internal unsafe SwsVector axn(void* p)
+		internal unsafe SwsVector ptrToSwsVector(void* p)
 		{
-			return axm(p, this);
+			return ptrToSwsVector(p, this);
 		}
 	}
 }

@@ -17,7 +17,7 @@ internal unsafe AVBufferSinkParams (void* _pointer, AVBase _parent)
 	base(_pointer, _parent)
 { bool bDone=false; try {
 	if (_pointer==null) { bDone=true; return; }
-	AVBufferSinkParams.AVPixelFormats clsPixelFormats=awb(((global::AVBufferSinkParams*)_pointer)->pixel_fmts, this);
+	AVBufferSinkParams.AVPixelFormats clsPixelFormats=ptrToAVPixelFormats(((global::AVBufferSinkParams*)_pointer)->pixel_fmts, this);
 	m_Formats=clsPixelFormats;
 	bDone=true;
 } finally { if (!bDone) base.Dispose(true); }}

@@ -13,11 +13,11 @@ namespace FFmpeg
 		/// <summary>
 		/// The registered encoder for the id, or null when there is none.
 		/// </summary>
-		public static AVCodec FindEncoder(AVCodecID id) { LibAVCodec.RegisterAll(); return auh(LibAVCodec.avcodec_find_encoder(id), null); }
+		public static AVCodec FindEncoder(AVCodecID id) { LibAVCodec.RegisterAll(); return ptrToAVCodec(LibAVCodec.avcodec_find_encoder(id), null); }
 		/// <summary>
 		/// The registered decoder for the id, or null when there is none.
 		/// </summary>
-		public static AVCodec FindDecoder(AVCodecID id) { LibAVCodec.RegisterAll(); return auh(LibAVCodec.avcodec_find_decoder(id), null); }
+		public static AVCodec FindDecoder(AVCodecID id) { LibAVCodec.RegisterAll(); return ptrToAVCodec(LibAVCodec.avcodec_find_decoder(id), null); }
 		#endregion
 	}
 	#endregion

@@ -72,7 +72,7 @@ namespace FFmpeg
 		/// <summary>
 		/// The class descriptor is wrapped with this context as parent.
 		/// </summary>
-		public AVClass av_class { get { return atr(av_ptr->av_class, this); } }
+		public AVClass av_class { get { return ptrToAVClass(av_ptr->av_class, this); } }
 
 		// Delegate Properties
 		public DrawHorizBandHandler draw_horiz_band { get { lock (this) return m_pDrawHorizBand; } }

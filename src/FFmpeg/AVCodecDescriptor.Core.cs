@@ -32,7 +32,7 @@ namespace FFmpeg
 			for (int i = 0; i <= index; i++)
 				if (profiles[i].profile == (int)Profile.UNKNOWN)
 					return null;
-			return atx(&profiles[index]);
+			return ptrToAVProfile(&profiles[index]);
 		}
 		#endregion
 

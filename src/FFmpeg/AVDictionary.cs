@@ -234,7 +234,7 @@ namespace FFmpeg
 
                 var ptr2 = av_dict_get(ptr, key2, null, (int)flags);
 
-                entry = AVBase.ats(ptr2, this);
+                entry = AVBase.CreateDictionaryEntry(ptr2, this);
             }
             finally
             {
@@ -305,7 +305,7 @@ namespace FFmpeg
 					// dictionary is empty.
 					if (null == m_pEntry && !MoveNext()) return null;
 
-					return AVBase.ats(m_pEntry, m_pDictionary);
+					return AVBase.CreateDictionaryEntry(m_pEntry, m_pDictionary);
 				}
 			}
 

@@ -17,7 +17,7 @@ public AVClass av_class {
 	get {
 		unsafe {
 			global::AVFilterContext* __this=(global::AVFilterContext*)m_pPointer;
-			return atr(__this->av_class, this);
+			return ptrToAVClass(__this->av_class, this);
 		}
 	}
 }

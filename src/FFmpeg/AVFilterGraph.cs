@@ -12,14 +12,14 @@ public AVClass av_class {
 	get {
 		unsafe {
 			global::AVFilterGraph *__this=(global::AVFilterGraph *)m_pPointer;
-			return atr(__this->av_class, this);
+			return ptrToAVClass(__this->av_class, this);
 		}
 	}
 }
 public string scale_sws_opts {
 	set {
 		global::AVFilterGraph *__this=(global::AVFilterGraph *)m_pPointer;
-		awa(__this, this).set("scale_sws_opts", value, AVOptSearch.None);
+		ptrToAVOptions(__this, this).set("scale_sws_opts", value, AVOptSearch.None);
 	}
 }
 
@@ -31,12 +31,12 @@ public string resample_lavr_opts {
 	get {
 		global::AVFilterGraph *__this=(global::AVFilterGraph *)m_pPointer;
 		string retval;
-		awa(__this, this).get("aresample_swr_opts", AVOptSearch.None, out retval);
+		ptrToAVOptions(__this, this).get("aresample_swr_opts", AVOptSearch.None, out retval);
 		return retval;
 	}
 	set {
 		global::AVFilterGraph *__this=(global::AVFilterGraph *)m_pPointer;
-		awa(__this, this).set("aresample_swr_opts", value, AVOptSearch.None);
+		ptrToAVOptions(__this, this).set("aresample_swr_opts", value, AVOptSearch.None);
 	}
 }
 internal AVFilterExecuteDelegate m_pExecute=null;
@@ -46,7 +46,7 @@ public AVFilterExecuteDelegate execute {
 public string aresample_swr_opts {
 	set {
 		global::AVFilterGraph *__this=(global::AVFilterGraph *)m_pPointer;
-		awa(__this, this).set("aresample_swr_opts", value, AVOptSearch.None);
+		ptrToAVOptions(__this, this).set("aresample_swr_opts", value, AVOptSearch.None);
 	}
 }
 /// <summary>
@@ -86,7 +86,7 @@ public AVFilterContext GetFilter (string name) {
 	try {
 		global::AVFilterGraph *__this=(global::AVFilterGraph *)m_pPointer;
 		IntPtr name_ptr=AllocString(name); name_=(sbyte*)name_ptr;
-		retval=avq(avfilter_graph_get_filter(__this, name_), this);
+		retval=ptrToAVFilterContext(avfilter_graph_get_filter(__this, name_), this);
 		return retval;
 	} finally {
 		FreeMemory((IntPtr)name_);

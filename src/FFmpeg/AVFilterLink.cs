@@ -15,7 +15,7 @@ public AVFilterContext src {
 	get {
 		unsafe {
 			global::AVFilterLink *src_ = (global::AVFilterLink *)m_pPointer;
-			return avq(src_->src, this);
+			return ptrToAVFilterContext(src_->src, this);
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace FFmpeg
 		/// </summary>
 		public override int Alloc(AVPixelFormat pix_fmt, int width, int height, int align) { av_ptr->format = pix_fmt; av_ptr->width = width; av_ptr->height = height; return Module1.av_frame_get_buffer(av_ptr, align); }
 
-		internal AVBufferRef GetBuf(int index) { return aue((&av_ptr->buf)[index], this); }
+		internal AVBufferRef GetBuf(int index) { return ptrToAVBufferRef((&av_ptr->buf)[index], this); }
 		internal void SetBuf(int index, AVBufferRef value) { (&av_ptr->buf)[index] = (value != null) ? (global::AVBufferRef*)value._Pointer : null; }
 
 		/// <summary>
@@ -104,13 +104,13 @@ namespace FFmpeg
 		/// Returns the buffer reference behind a plane; the frame is the parent so it stays alive
 		/// while the reference is in use.
 		/// </summary>
-		public AVBufferRef GetPlaneBuffer(int plane) { return aue((void*)Module1.av_frame_get_plane_buffer(av_ptr, plane), this); }
+		public AVBufferRef GetPlaneBuffer(int plane) { return ptrToAVBufferRef((void*)Module1.av_frame_get_plane_buffer(av_ptr, plane), this); }
 
 		/// <summary>
 		/// The frame owns the new side data; a null result means allocation failed.
 		/// </summary>
-		public AVFrameSideData NewSideData(AVFrameSideDataType type, int size) { return aug((void*)Module1.av_frame_new_side_data(av_ptr, type, size), this); }
-		public AVFrameSideData GetSideData(AVFrameSideDataType type) { return aug((void*)Module1.av_frame_get_side_data(av_ptr, type), this); }
+		public AVFrameSideData NewSideData(AVFrameSideDataType type, int size) { return ptrToAVFrameSideData((void*)Module1.av_frame_new_side_data(av_ptr, type, size), this); }
+		public AVFrameSideData GetSideData(AVFrameSideDataType type) { return ptrToAVFrameSideData((void*)Module1.av_frame_get_side_data(av_ptr, type), this); }
 		public void RemoveSideData(AVFrameSideDataType type) { Module1.av_frame_remove_side_data(av_ptr, type); }
 
 		/**
