@@ -765,36 +765,36 @@ namespace FFmpeg
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public static bool operator ==(AVBase A_0, IntPtr A_1)
+		public static bool operator ==(AVBase _object, IntPtr p)
 		{
-			if ((object)A_0 == null)
+			if ((object)_object == null)
 			{
-				return A_1 == IntPtr.Zero;
+				return p == IntPtr.Zero;
 			}
-			return A_0._Pointer == A_1;
+			return _object._Pointer == p;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public static bool operator ==(AVBase A_0, AVBase A_1)
+		public static bool operator ==(AVBase _left, AVBase _right)
 		{
-			if ((object)A_0 != null && (object)A_1 != null)
+			if ((object)_left != null && (object)_right != null)
 			{
-				return A_0._Pointer == A_1._Pointer;
+				return _left._Pointer == _right._Pointer;
 			}
-			return (object)A_1 == (object)A_0;
+			return (object)_right == (object)_left;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public static bool operator !=(AVBase A_0, IntPtr A_1)
+		public static bool operator !=(AVBase _object, IntPtr p)
 		{
-			bool flag = (((object)A_0 != null) ? (A_0._Pointer == A_1) : (A_1 == IntPtr.Zero));
+			bool flag = (((object)_object != null) ? (_object._Pointer == p) : (p == IntPtr.Zero));
 			return !flag;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public static bool operator !=(AVBase A_0, AVBase A_1)
+		public static bool operator !=(AVBase _left, AVBase _right)
 		{
-			return !(A_0 == A_1);
+			return !(_left == _right);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -829,9 +829,9 @@ namespace FFmpeg
 		/// children may already have been collected.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

@@ -76,11 +76,11 @@ namespace FFmpeg
         /// Free memory correctly should no more references to it exist.
         /// </summary>
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
             // The reference count is released only on the false path, so a call of Dispose(true)
             // leaves the count unchanged.
-            if(!A_0)
+            if(!disposing)
             {
                 DecMemoryReference();
             }
