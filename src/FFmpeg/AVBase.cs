@@ -159,9 +159,7 @@ namespace FFmpeg
 			int result = 0;
 			if (!m_bDisposed && m_lRefCount > 0)
 			{
-				int num = m_lRefCount - 1;
-				m_lRefCount = num;
-				result = num;
+				result = --m_lRefCount;
 				if (result == 0)
 				{
 					InternalRelease();
@@ -172,9 +170,7 @@ namespace FFmpeg
 
 		private int InternalAddRef()
 		{
-			int num = m_lInternalRefCount + 1;
-			m_lInternalRefCount = num;
-			return num;
+			return ++m_lInternalRefCount;
 		}
 
 		/// <summary>
@@ -183,10 +179,8 @@ namespace FFmpeg
 		/// </summary>
 		private int InternalRelease()
 		{
-			int num = m_lInternalRefCount - 1;
-			m_lInternalRefCount = num;
-			int num2 = num;
-			if (num2 == 0)
+			int result = --m_lInternalRefCount;
+			if (result == 0)
 			{
 				_Free();
 				if (!m_bDisposed && this != null)
@@ -194,7 +188,7 @@ namespace FFmpeg
 					((IDisposable)this).Dispose();
 				}
 			}
-			return num2;
+			return result;
 		}
 
 		/// <summary>
@@ -269,7 +263,7 @@ namespace FFmpeg
 			{
 				return true;
 			}
-			if (obj is AVBase aVBase && aVBase != null && (nint)aVBase.m_pPointer == (nint)m_pPointer)
+			if (obj is AVBase aVBase && aVBase.m_pPointer == m_pPointer)
 			{
 				return true;
 			}
@@ -280,17 +274,16 @@ namespace FFmpeg
 		{
 			get
 			{
-				nint result = new IntPtr(m_pPointer);
-				return result;
+				return new IntPtr(m_pPointer);
 			}
 			// Setting a different pointer frees whatever the wrapper owned for the old pointer
 			// before it takes the new one. Setting the same pointer does nothing.
 			internal set
 			{
-				if ((nint)m_pPointer != (nint)((IntPtr)value).ToPointer())
+				if ((nint)m_pPointer != value)
 				{
 					_Free();
-					m_pPointer = ((IntPtr)value).ToPointer();
+					m_pPointer = value.ToPointer();
 				}
 			}
 		}
@@ -787,8 +780,7 @@ namespace FFmpeg
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool operator !=(AVBase _object, IntPtr p)
 		{
-			bool flag = (((object)_object != null) ? (_object._Pointer == p) : (p == IntPtr.Zero));
-			return !flag;
+			return !(((object)_object != null) ? (_object._Pointer == p) : (p == IntPtr.Zero));
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -817,10 +809,9 @@ namespace FFmpeg
 			}
 			else
 			{
-				int num = 1;
-				result = num;
+				result = 1;
 			}
-			return (byte)result != 0;
+			return result != 0;
 		}
 
 		/// <summary>
