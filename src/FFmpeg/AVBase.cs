@@ -69,7 +69,7 @@ namespace FFmpeg
 			m_pFreep = null;
 			m_pPointer = _pointer;
 			m_pParent = _parent;
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				EnsureLibraryLoaded();
@@ -96,11 +96,11 @@ namespace FFmpeg
 					// to zero, which frees the native data.
 					AddRef();
 				}
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
 					// Construction failed partway, so the base is disposed here and no partly
 					// registered wrapper is left alive with its counters or lists half set.
@@ -141,13 +141,13 @@ namespace FFmpeg
 		/// </summary>
 		internal int AddRef()
 		{
-			int num = 0;
+			int previous = 0;
 			if (!m_bDisposed)
 			{
-				num = m_lRefCount;
+				previous = m_lRefCount;
 				m_lRefCount = m_lRefCount + 1;
 			}
-			return num;
+			return previous;
 		}
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace FFmpeg
 			{
 				return true;
 			}
-			if (obj is AVBase aVBase && aVBase.m_pPointer == m_pPointer)
+			if (obj is AVBase other && other.m_pPointer == m_pPointer)
 			{
 				return true;
 			}
@@ -562,14 +562,14 @@ namespace FFmpeg
 			{
 				return false;
 			}
-			AVBase aVBase = GetObject(p);
-			if (aVBase != null)
+			AVBase oldObject = GetObject(p);
+			if (oldObject != null)
 			{
 				// The old child's internal count is raised for a moment so that RemoveObject
 				// cannot take it to zero and free it while the swap is still in progress. The
 				// finally block drops that extra reference, so the free happens only after the new
 				// child is added.
-				aVBase.m_lInternalRefCount = aVBase.m_lInternalRefCount + 1;
+				oldObject.m_lInternalRefCount = oldObject.m_lInternalRefCount + 1;
 			}
 			try
 			{
@@ -578,7 +578,7 @@ namespace FFmpeg
 			}
 			finally
 			{
-				aVBase?.InternalRelease();
+				oldObject?.InternalRelease();
 			}
 		}
 
@@ -665,12 +665,12 @@ namespace FFmpeg
 		/// </summary>
 		protected nint AllocMemory(string _key, int _size)
 		{
-			nint num = AllocMemory(_size);
-			if (num != IntPtr.Zero && !string.IsNullOrEmpty(_key))
+			nint memory = AllocMemory(_size);
+			if (memory != IntPtr.Zero && !string.IsNullOrEmpty(_key))
 			{
-				SetMemory(_key, num);
+				SetMemory(_key, memory);
 			}
-			return num;
+			return memory;
 		}
 
 		public static nint AllocString(string _value)
@@ -689,29 +689,29 @@ namespace FFmpeg
 				return IntPtr.Zero;
 			}
 			byte[] bytes = (bUnicode ? System.Text.Encoding.Unicode : System.Text.Encoding.UTF8).GetBytes(_value + "\0");
-			nint num = AllocMemory(bytes.Length);
-			Marshal.Copy(bytes, 0, num, bytes.Length);
-			return num;
+			nint memory = AllocMemory(bytes.Length);
+			Marshal.Copy(bytes, 0, memory, bytes.Length);
+			return memory;
 		}
 
 		protected nint AllocString(string _key, string _value, [MarshalAs(UnmanagedType.U1)] bool bUnicode)
 		{
-			nint num = AllocString(_value, bUnicode);
-			if (num != IntPtr.Zero && !string.IsNullOrEmpty(_key))
+			nint memory = AllocString(_value, bUnicode);
+			if (memory != IntPtr.Zero && !string.IsNullOrEmpty(_key))
 			{
-				SetMemory(_key, num);
+				SetMemory(_key, memory);
 			}
-			return num;
+			return memory;
 		}
 
 		protected nint AllocString(string _key, string _value)
 		{
-			nint num = AllocString(_value, false);
-			if (num != IntPtr.Zero && !string.IsNullOrEmpty(_key))
+			nint memory = AllocString(_value, false);
+			if (memory != IntPtr.Zero && !string.IsNullOrEmpty(_key))
 			{
-				SetMemory(_key, num);
+				SetMemory(_key, memory);
 			}
-			return num;
+			return memory;
 		}
 
 		/// <summary>
