@@ -5,11 +5,11 @@ namespace FFmpeg
     #region delegates
 
     /// <summary>
-    /// A_1 is a buffer pointer and A_2 a byte count; the returned int reports back to native code.
+    /// buffer is a buffer pointer and size a byte count; the returned int reports back to native code.
     /// </summary>
-    public delegate int AVFifoWriteDelegate( IntPtr A_0, IntPtr A_1, int A_2 );
+    public delegate int AVFifoWriteDelegate( IntPtr opaque, IntPtr buffer, int size );
 
-    public delegate void AVFifoReadDelegate( IntPtr A_0, IntPtr A_1, int A_2 );
+    public delegate void AVFifoReadDelegate( IntPtr opaque, IntPtr buffer, int size );
 
     public enum AVMatrixEncoding
     {

@@ -63,12 +63,12 @@ namespace FFmpeg
 		/// <summary>
 		/// Equal when both are null or cmp_q finds the values equal.
 		/// </summary>
-		public static bool operator ==(AVRational A_0, AVRational A_1)
+		public static bool operator ==(AVRational a, AVRational b)
 		{
-			if ((object)A_0 == null || (object)A_1 == null)
-				return (object)A_0 == (object)A_1;
+			if ((object)a == null || (object)b == null)
+				return (object)a == (object)b;
 
-			return cmp_q(A_0, A_1) == 0;
+			return cmp_q(a, b) == 0;
 		}
 
 		/// <summary>

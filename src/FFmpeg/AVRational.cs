@@ -49,24 +49,24 @@ namespace FFmpeg
 		public override int _StructureSize { get { return 8; } }
 
 
-        public static explicit operator double(AVRational A_0)
+        public static explicit operator double(AVRational a)
         {
-            return A_0.ToDouble();
+            return a.ToDouble();
         }
 
-        public static explicit operator long(AVRational A_0)
+        public static explicit operator long(AVRational a)
         {
-            return A_0.ToLong();
+            return a.ToLong();
         }
 
-        public static explicit operator AVRationalUnmanaged*(AVRational A_0)
+        public static explicit operator AVRationalUnmanaged*(AVRational a)
         {
-            return (AVRationalUnmanaged*)A_0.m_pPointer;
+            return (AVRationalUnmanaged*)a.m_pPointer;
         }
 
-        public static bool operator !=(AVRational A_0, AVRational A_1)
+        public static bool operator !=(AVRational a, AVRational b)
         {
-            return !(A_0 == A_1);
+            return !(a == b);
         }
 
         public static AVRational AVTimeBaseQ
