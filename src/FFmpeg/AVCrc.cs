@@ -14,7 +14,7 @@ namespace FFmpeg
         public AVCRC(IntPtr ctx, bool le, Int32 bits, uint poly, Int32 ctx_size)
             : base((void*)0, null)
         {
-            bool Test = false;
+            bool bVALID = false;
 
             try
             {
@@ -37,11 +37,11 @@ namespace FFmpeg
 
                 Module1.av_crc_init((UInt32*)ctx.ToPointer(), le2, bits, poly, ctx_size);
 
-                Test = true;
+                bVALID = true;
             }
             finally
             {
-                if (!Test)
+                if (!bVALID)
                     this.Dispose(true);
             }
         }
@@ -51,7 +51,7 @@ namespace FFmpeg
         public AVCRC(AVCRCId id)
             : base((void*)0, null)
         {
-            bool Test = false;
+            bool bVALID = false;
 
             try
             {
@@ -59,11 +59,11 @@ namespace FFmpeg
 
                 this.m_pPointer = ptr;
 
-                Test = true;
+                bVALID = true;
             }
             finally
             {
-                if (!Test)
+                if (!bVALID)
                     this.Dispose(true);
             }
         }

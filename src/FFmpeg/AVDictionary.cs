@@ -226,9 +226,9 @@ namespace FFmpeg
 
             try
             {
-                IntPtr IntPtr = FFmpeg.AVBase.AllocString(key);
+                IntPtr keyPtr = FFmpeg.AVBase.AllocString(key);
 
-                key2 = (sbyte*)IntPtr.ToPointer();
+                key2 = (sbyte*)keyPtr.ToPointer();
 
                 var ptr = (AVDictionaryUnmanaged*)this.m_pPointer;
 

@@ -182,17 +182,17 @@ namespace FFmpeg
 		public AVMotionVector() 
 			: base(null, null)
 		{
-			bool Test = false;
+			bool bVALID = false;
 
 			try
 			{
 				this.AllocPointer(this._StructureSize);
 
-				Test = true;
+				bVALID = true;
 			}
 			finally
 			{
-				if (!Test)
+				if (!bVALID)
 				{
 					this.Dispose(true);
 				}

@@ -566,20 +566,20 @@ namespace FFmpeg
 
                 // ToLower uses the current culture. Under some cultures the case mapping of 'I'
                 // differs, so a name containing it may not match.
-                IntPtr pv1 = AVBase.AllocString(name.ToLower());
-                sbyte* pv2 = (sbyte*)pv1.ToPointer();
+                IntPtr namePtr = AVBase.AllocString(name.ToLower());
+                sbyte* pszName = (sbyte*)namePtr.ToPointer();
 
                 // The try starts only after the allocation succeeds, so the finally block frees
                 // only memory that was actually obtained, and frees it even if the native call
                 // throws.
                 try
                 {
-                    i.m_nValue = (int)Module1.av_get_pix_fmt(pv2);
+                    i.m_nValue = (int)Module1.av_get_pix_fmt(pszName);
                     return i;
                 }
                 finally
                 {
-                    AVBase.FreeMemory((IntPtr)pv2);
+                    AVBase.FreeMemory((IntPtr)pszName);
                 }
             }
         }

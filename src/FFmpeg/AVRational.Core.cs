@@ -10,17 +10,17 @@ namespace FFmpeg
 		public AVRational(int num, int den)
 			: base(null, null)
 		{
-			bool Test = false;
+			bool bVALID = false;
 			try
 			{
 				this.AllocPointer(this._StructureSize);
 				this.num = num;
 				this.den = den;
-				Test = true;
+				bVALID = true;
 			}
 			finally
 			{
-				if (!Test)
+				if (!bVALID)
 					this.Dispose(true);
 			}
 		}
