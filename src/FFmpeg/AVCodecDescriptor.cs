@@ -33,9 +33,7 @@ namespace FFmpeg
 				if (null == ptr)
 					throw new NullReferenceException();
 
-				AVCodecID value = (AVCodecID)(int)ptr->id;
-
-				return value;
+				return (AVCodecID)(int)ptr->id;
 			}
 		}
 
@@ -411,11 +409,9 @@ namespace FFmpeg
 			/// </summary>
 			public AVProfile[] ToArray()
 			{
-				AVProfile[] array = null;
-
 				List<AVProfile> list = new List<AVProfile>();
 
-				int index = 0 + 1;
+				int index = 1;
 
                 AVProfile profile = m_Parent.GetProfile(0);
 
@@ -425,20 +421,12 @@ namespace FFmpeg
 					{
                         list.Add(profile);
 
-                        // num holds the index to read next, while index already points one past
-                        // it.
-                        int num = index;
-
-                        index = num + 1;
-
-                        profile = m_Parent.GetProfile(num);
+                        profile = m_Parent.GetProfile(index++);
 					}
 					while (null != profile);
 				}
 
-                array = list.ToArray();
-
-				return array;
+				return list.ToArray();
 			}
 
 			#endregion

@@ -22,20 +22,7 @@ namespace FFmpeg
 
                 this.m_pPointer = crc_table;
 
-                int int_0;
-
-                if (!le)
-                {
-                    int_0 = 0;
-                }
-                else
-                {
-                    int_0 = 1;
-                }
-
-                int le2 = int_0;
-
-                Module1.av_crc_init((UInt32*)ctx.ToPointer(), le2, bits, poly, ctx_size);
+                Module1.av_crc_init((UInt32*)ctx.ToPointer(), le ? 1 : 0, bits, poly, ctx_size);
 
                 bVALID = true;
             }
@@ -113,9 +100,7 @@ namespace FFmpeg
 
 		public uint CRC(byte[] buffer)
 		{
-			Int32 l = buffer.Length;
-
-			return this.CRC(0, buffer, 0, l);
+			return this.CRC(0, buffer, 0, buffer.Length);
 		}
 
 		/// <summary>
@@ -125,8 +110,6 @@ namespace FFmpeg
 		public uint CRC(uint crc, byte[] buffer, int index, int count)
 		{
 			IntPtr ptr = AVBase.AllocMemory(count);
-
-			IntPtr ptr_1 = ptr;
 
 			uint value;
 
@@ -138,7 +121,7 @@ namespace FFmpeg
 			}
 			finally
 			{
-				FreeMemory(ptr_1);
+				FreeMemory(ptr);
 			}
 
 			return value;
@@ -159,8 +142,7 @@ namespace FFmpeg
 		/// </summary>
 		public uint CRC(IntPtr buffer, int length)
 		{
-			IntPtr buffer2 = buffer;
-			return Module1.av_crc((UInt32*)this.m_pPointer, 0, (byte*)buffer2.ToPointer(), (ulong)length);
+			return Module1.av_crc((UInt32*)this.m_pPointer, 0, (byte*)buffer.ToPointer(), (ulong)length);
 		}
 
 		/// <summary>

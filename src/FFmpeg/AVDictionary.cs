@@ -61,9 +61,7 @@ namespace FFmpeg
 		{
 			get 
 			{
-				int value = av_dict_count((AVDictionaryUnmanaged*)m_pPointer);
-
-				return value;
+				return av_dict_count((AVDictionaryUnmanaged*)m_pPointer);
 			}
 		}
 
@@ -121,9 +119,7 @@ namespace FFmpeg
 
 		public int GetCount()
 		{
-			int value = av_dict_count((AVDictionaryUnmanaged*)m_pPointer);
-
-			return value;
+			return av_dict_count((AVDictionaryUnmanaged*)m_pPointer);
 		}
 
 		/// <summary>
@@ -178,9 +174,7 @@ namespace FFmpeg
 		{
 			string key = this.GetKey(index);
 
-			string value = this.GetValue(key);
-
-			return value;
+			return this.GetValue(key);
 		}
 
 
@@ -205,9 +199,7 @@ namespace FFmpeg
 
 		public bool IsExists(string key)
 		{
-			bool b = this.IndexOf(key) >= 0;
-
-			return (b != false);
+			return this.IndexOf(key) >= 0;
 		}
 
 		#endregion
@@ -274,9 +266,7 @@ namespace FFmpeg
 		public virtual object Clone()
 		{
             // Builds a new dictionary from this one with no flags, giving a separate native copy.
-            var obj = new AVDictionary(this, AVDictFlags.NONE) as object;
-
-            return obj;
+            return new AVDictionary(this, AVDictFlags.NONE);
 		}
 
 		#endregion
@@ -425,9 +415,7 @@ namespace FFmpeg
 				{
 					// Pre-increments, then checks the index against the live count, so entries
 					// added during enumeration change where the walk ends.
-					bool value = (++m_nIndex > -1) && m_nIndex < m_pCollection.m_pDictionary.GetCount();
-
-					return value;
+					return (++m_nIndex > -1) && m_nIndex < m_pCollection.m_pDictionary.GetCount();
 				}
 
 				public virtual string Current
@@ -529,13 +517,9 @@ namespace FFmpeg
 			/// </summary>
 			protected override string GetItem(int _index)
 			{
-				AVDictionary dictionary = m_pDictionary;
+				string key = m_pDictionary.GetKey(_index);
 
-				AVDictionary dictionary2 = dictionary;
-
-				string key = dictionary2.GetKey(_index);
-
-				return dictionary.GetValue(key);
+				return m_pDictionary.GetValue(key);
 			}
 
 			public string this[string key]
@@ -554,15 +538,9 @@ namespace FFmpeg
 			{
 				get 
 				{
-					AVDictionary dictionary = m_pDictionary;
+					string key = m_pDictionary.GetKey(index);
 
-					AVDictionary dictionary2 = dictionary;
-
-					string key = dictionary2.GetKey(index);
-
-					string value = dictionary.GetValue(key);
-
-					return value;
+					return m_pDictionary.GetValue(key);
 				}
 				set
 				{

@@ -22,9 +22,7 @@ namespace FFmpeg
 		/// </summary>
 		public static AVLogLevel LOG_C(int x)
 		{
-			AVLogLevel value = (AVLogLevel)(x << 8);
-
-			return value;
+			return (AVLogLevel)(x << 8);
 		}
 
 		/// <summary>
@@ -39,9 +37,7 @@ namespace FFmpeg
 
 				try
 				{
-					IntPtr intptr_0 = AVBase.AllocString(text);
-
-					text_sb = (sbyte *)intptr_0.ToPointer();
+					text_sb = (sbyte *)AVBase.AllocString(text).ToPointer();
 
 					av_log(avcl.ToPointer(), (int)level, text_sb);
 				}
@@ -81,20 +77,12 @@ namespace FFmpeg
 
 		public static unsafe AVClassCategory default_get_category(AVBase ptr)
 		{
-            var ptr2 = ((ptr != null) ? ptr._Pointer : default(IntPtr));
-
-            var avclassCategory = av_default_get_category(ptr2.ToPointer());
-
-            AVClassCategory AVClassCategory = (AVClassCategory)avclassCategory;
-
-            return AVClassCategory;
+            return (AVClassCategory)av_default_get_category(((ptr != null) ? ptr._Pointer : default(IntPtr)).ToPointer());
 		}
 
 		public static unsafe AVClassCategory default_get_category(IntPtr ptr)
 		{
-			AVClassCategory AVClassCategory = (AVClassCategory)AVLog.av_default_get_category(ptr.ToPointer());
-
-            return AVClassCategory;
+			return (AVClassCategory)AVLog.av_default_get_category(ptr.ToPointer());
 		}
 
 		#endregion
@@ -106,11 +94,7 @@ namespace FFmpeg
         {
             get
             {
-                int avLogGetLevel = Module1.av_log_get_level();
-
-                AVLogLevel AVLogLevel = (AVLogLevel)avLogGetLevel;
-
-                return AVLogLevel;
+                return (AVLogLevel)Module1.av_log_get_level();
             }
             set
             {
@@ -123,11 +107,7 @@ namespace FFmpeg
         {
             get
             {
-                int avLogGetFlags = Module1.av_log_get_flags();
-
-                AVLogFlags AVLogFlags = (AVLogFlags)avLogGetFlags;
-
-                return AVLogFlags;
+                return (AVLogFlags)Module1.av_log_get_flags();
             }
             set
             {
@@ -218,9 +198,7 @@ namespace FFmpeg
 					throw new NullReferenceException();
 				}
 				
-				int int_0 = unmanaged_avmotionvector->source;
-				
-				return int_0;
+				return unmanaged_avmotionvector->source;
 			}
 			set
 			{

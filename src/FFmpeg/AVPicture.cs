@@ -127,7 +127,7 @@ namespace FFmpeg
 		/// <summary>
 		/// The raw int is stored as a pixel format without range checks.
 		/// </summary>
-		public virtual int format { get { return (int)m_nFormat; } set { AVPixelFormat fmt = (AVPixelFormat)value; m_nFormat = fmt; } }
+		public virtual int format { get { return (int)m_nFormat; } set { m_nFormat = (AVPixelFormat)value; } }
 		#endregion
 
 		#region AVPicture Methods

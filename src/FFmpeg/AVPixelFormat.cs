@@ -410,8 +410,7 @@ namespace FFmpeg
                     sbyte* pszName = Module1.av_get_pix_fmt_name((global::AVPixelFormat)m_nValue);
                     // The returned pointer is only read into a managed string and never freed, so
                     // the text is owned by the library.
-                    string strName = ((pszName == (sbyte*)0)) ? this.ToString() : new string(pszName);
-                    return strName;
+                    return ((pszName == (sbyte*)0)) ? this.ToString() : new string(pszName);
                 }
             }
         }
@@ -447,8 +446,7 @@ namespace FFmpeg
                     global::AVPixFmtDescriptor* pDesc = Module1.av_pix_fmt_desc_get((global::AVPixelFormat)m_nValue);
                     // The descriptor wraps native memory obtained from the library. The second
                     // argument is null, so no owner object is attached.
-                    AVPixFmtDescriptor desc = (pDesc != null) ? new AVPixFmtDescriptor(pDesc, null) : null;
-                    return desc;
+                    return (pDesc != null) ? new AVPixFmtDescriptor(pDesc, null) : null;
                 }
             }
         }
@@ -547,10 +545,7 @@ namespace FFmpeg
             // becomes 0 or 1.
             int iAlpha = (!has_alpha) ? 0 : 1;
 
-            AVPixelFormat srcFmt = src_pix_fmt;
-            AVPixelFormat dstFmt = dst_pix_fmt;
-
-            return (FFLoss)Module1.av_get_pix_fmt_loss((global::AVPixelFormat)dstFmt.m_nValue, (global::AVPixelFormat)srcFmt.m_nValue, iAlpha);
+            return (FFLoss)Module1.av_get_pix_fmt_loss((global::AVPixelFormat)dst_pix_fmt.m_nValue, (global::AVPixelFormat)src_pix_fmt.m_nValue, iAlpha);
         }
 
         /// <summary>

@@ -21,9 +21,7 @@ namespace FFmpeg
 				if (null == ptr)
 					throw new NullReferenceException();
 
-				int value = (int)ptr->num;
-
-				return value;
+				return (int)ptr->num;
 			}
 			set
 			{
@@ -41,9 +39,7 @@ namespace FFmpeg
 		/// </summary>
 		public override int GetHashCode()
 		{
-			long l = this.ToLong();
-
-			return l.GetHashCode();
+			return this.ToLong().GetHashCode();
 		}
 
 		public override int _StructureSize { get { return 8; } }

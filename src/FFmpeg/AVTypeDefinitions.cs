@@ -271,7 +271,7 @@ namespace FFmpeg
         /// <summary>
         /// Get the index of a channel in the channel layout.
         /// </summary>
-        public int get_channel_index(AVChannelLayout channel) { AVChannelLayout _channel = channel; return Module1.av_get_channel_layout_channel_index((UInt64)m_nValue, (UInt64)_channel); }
+        public int get_channel_index(AVChannelLayout channel) { return Module1.av_get_channel_layout_channel_index((UInt64)m_nValue, (UInt64)channel); }
 
         /// <summary>
         /// Get the channel with the given index in the channel layout.
