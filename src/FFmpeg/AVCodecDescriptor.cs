@@ -33,7 +33,7 @@ namespace FFmpeg
 				if (null == ptr)
 					throw new NullReferenceException();
 
-				return (AVCodecID)(int)ptr->id;
+				return (AVCodecID)ptr->id;
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace FFmpeg
 			{
 				// Runs after the early return at the line above as well, so the native string is
 				// released on both paths.
-				AVBase.FreeMemory((IntPtr)((void*)name));
+				AVBase.FreeMemory((IntPtr)name);
 			}
 
 			return null;
@@ -630,9 +630,9 @@ namespace FFmpeg
 					AVCodecDescriptor prev = AVCodecDescriptor.Next(m_pCurrent);
 
 					m_pCurrent = prev;
-					m_bEnded = null == (AVCodecDescriptor)prev;
+					m_bEnded = null == prev;
 
-					return null != (AVCodecDescriptor)prev;
+					return null != prev;
 				}
 
 				public virtual AVCodecDescriptor Current
@@ -641,7 +641,7 @@ namespace FFmpeg
 					{
 						// Reading Current before MoveNext advances to the first descriptor. At the
 						// end of the list it stays null.
-						if (null == (AVCodecDescriptor)m_pCurrent)
+						if (null == m_pCurrent)
 							this.MoveNext();
 
 						return (m_pCurrent);

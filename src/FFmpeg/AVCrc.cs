@@ -12,7 +12,7 @@ namespace FFmpeg
         /// in place, and this object keeps the same pointer. le becomes 1 or 0 for the native flag.
         /// </summary>
         public AVCRC(IntPtr ctx, bool le, Int32 bits, uint poly, Int32 ctx_size)
-            : base((void*)0, null)
+            : base(null, null)
         {
             bool bVALID = false;
 
@@ -36,7 +36,7 @@ namespace FFmpeg
         /// Uses the library's built-in table for id. Nothing is allocated here.
         /// </summary>
         public AVCRC(AVCRCId id)
-            : base((void*)0, null)
+            : base(null, null)
         {
             bool bVALID = false;
 

@@ -230,7 +230,7 @@ namespace FFmpeg
             }
             finally
             {
-                AVBase.FreeMemory((IntPtr)((void*)key2));
+                AVBase.FreeMemory((IntPtr)key2);
             }
 
             return entry;

@@ -43,7 +43,7 @@ namespace FFmpeg
 				}
 				finally
 				{
-					AVBase.FreeMemory((IntPtr)((void *)text_sb));
+					AVBase.FreeMemory((IntPtr)text_sb);
 				}
 			}
 			return;
@@ -72,7 +72,7 @@ namespace FFmpeg
 
 		public static unsafe string default_item_name(IntPtr avcl)
 		{
-			return new string((sbyte *)AVLog.av_default_item_name(avcl.ToPointer()));
+			return new string(AVLog.av_default_item_name(avcl.ToPointer()));
 		}
 
 		public static unsafe AVClassCategory default_get_category(AVBase ptr)
@@ -120,7 +120,7 @@ namespace FFmpeg
         /// </summary>
         private static object s_csCallbackLock = new object();
 
-        private static AVLogCallback s_pCallback = (AVLogCallback)null;
+        private static AVLogCallback s_pCallback = null;
 
         // Callback.
         public static AVLogCallback Callback
@@ -209,7 +209,7 @@ namespace FFmpeg
 					throw new NullReferenceException();
 				}
 				
-				((AVMotionVectorUnmanaged *)m_pPointer)->source = value;
+				unmanaged_avmotionvector->source = value;
 			}
 		}
 

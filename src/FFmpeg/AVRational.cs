@@ -21,7 +21,7 @@ namespace FFmpeg
 				if (null == ptr)
 					throw new NullReferenceException();
 
-				return (int)ptr->num;
+				return ptr->num;
 			}
 			set
 			{
@@ -30,7 +30,7 @@ namespace FFmpeg
 				if (null == ptr)
 					throw new NullReferenceException();
 
-				((AVRationalUnmanaged*)m_pPointer)->num = value;
+				ptr->num = value;
 			}
 		}
 

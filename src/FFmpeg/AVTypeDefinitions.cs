@@ -24,7 +24,7 @@ namespace FFmpeg
         public static explicit operator UInt32(AVSampleFormat a) { return (UInt32)a.m_nValue; }
         public static implicit operator AVSampleFormat(global::AVSampleFormat a) { AVSampleFormat avsampleformat; avsampleformat.m_nValue = (Int32)a; return avsampleformat; }
         public static explicit operator AVSampleFormat(UInt32 a) { AVSampleFormat avsampleformat; avsampleformat.m_nValue = (Int32)a; return avsampleformat; }
-        public static implicit operator AVSampleFormat(Int32 a) { AVSampleFormat avsampleformat; avsampleformat.m_nValue = (Int32)a; return avsampleformat; }
+        public static implicit operator AVSampleFormat(Int32 a) { AVSampleFormat avsampleformat; avsampleformat.m_nValue = a; return avsampleformat; }
         public static implicit operator global::AVSampleFormat(AVSampleFormat a) { return (global::AVSampleFormat)a.m_nValue; }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace FFmpeg
         /// requested planar/packed format, the format returned is the same as the
         /// input.
         /// </summary>
-        public AVSampleFormat get_alt_sample_fmt(bool planar) { AVSampleFormat result; int _planar = (planar ? 1 : 0); result.m_nValue = (Int32)Module1.av_get_alt_sample_fmt((global::AVSampleFormat)m_nValue, (Int32)_planar); return result; }
+        public AVSampleFormat get_alt_sample_fmt(bool planar) { AVSampleFormat result; int _planar = (planar ? 1 : 0); result.m_nValue = (Int32)Module1.av_get_alt_sample_fmt((global::AVSampleFormat)m_nValue, _planar); return result; }
 
         /// <summary>
         /// Get the packed alternative form of the given sample format.
@@ -139,7 +139,7 @@ namespace FFmpeg
         /// bit.
         /// </summary>
         public AVChannelLayout(Int64 value) { m_nValue = (UInt64)value; }
-        public AVChannelLayout(UInt64 value) { m_nValue = (UInt64)value; }
+        public AVChannelLayout(UInt64 value) { m_nValue = value; }
         public static implicit operator UInt64(AVChannelLayout a) { return a.m_nValue; }
         public static explicit operator Int64(AVChannelLayout a) { return (Int64)a.m_nValue; }
         /// <summary>
@@ -148,7 +148,7 @@ namespace FFmpeg
         /// </summary>
         public static explicit operator AVChannelLayout(Int32 a) { AVChannelLayout avchannellayout; avchannellayout.m_nValue = (UInt64)a; return avchannellayout; }
         public static explicit operator AVChannelLayout(Int64 a) { AVChannelLayout avchannellayout; avchannellayout.m_nValue = (UInt64)a; return avchannellayout; }
-        public static implicit operator AVChannelLayout(UInt64 a) { AVChannelLayout avchannellayout; avchannellayout.m_nValue = (UInt64)a; return avchannellayout; }
+        public static implicit operator AVChannelLayout(UInt64 a) { AVChannelLayout avchannellayout; avchannellayout.m_nValue = a; return avchannellayout; }
 
         /// <summary>
         /// The empty mask, also returned by get_channel_layout when a name is not found.
@@ -230,7 +230,7 @@ namespace FFmpeg
         /// <summary>
         /// The count of channel bits set, e.g. 2 for LAYOUT_STEREO.
         /// </summary>
-        public int channels => Module1.av_get_channel_layout_nb_channels((UInt64)m_nValue);
+        public int channels => Module1.av_get_channel_layout_nb_channels(m_nValue);
 
 
         /// <summary>
@@ -271,12 +271,12 @@ namespace FFmpeg
         /// <summary>
         /// Get the index of a channel in the channel layout.
         /// </summary>
-        public int get_channel_index(AVChannelLayout channel) { return Module1.av_get_channel_layout_channel_index((UInt64)m_nValue, (UInt64)channel); }
+        public int get_channel_index(AVChannelLayout channel) { return Module1.av_get_channel_layout_channel_index(m_nValue, (UInt64)channel); }
 
         /// <summary>
         /// Get the channel with the given index in the channel layout.
         /// </summary>
-        public AVChannelLayout extract_channel(Int32 index) { AVChannelLayout result; result.m_nValue = Module1.av_channel_layout_extract_channel((UInt64)m_nValue, index); return result; }
+        public AVChannelLayout extract_channel(Int32 index) { AVChannelLayout result; result.m_nValue = Module1.av_channel_layout_extract_channel(m_nValue, index); return result; }
 
         /// <summary>
         /// An int argument selects this indexer and yields the channel bit at that position; a
@@ -303,7 +303,7 @@ namespace FFmpeg
             // still yields a string.
             get
             {
-                var p = Module1.av_get_channel_name((UInt64)m_nValue);
+                var p = Module1.av_get_channel_name(m_nValue);
                 if (p != null) return new string(p); else return description;
             }
         }
@@ -312,7 +312,7 @@ namespace FFmpeg
         {
             get
             {
-                var p = Module1.av_get_channel_description((UInt64)m_nValue);
+                var p = Module1.av_get_channel_description(m_nValue);
                 if (p != null) return new string(p); else return ToString();
             }
         }
