@@ -129,7 +129,7 @@ namespace FFmpeg
 		/// <summary>
 		/// With no handler, the negative code -40 is returned to native code as a failure.
 		/// </summary>
-		internal virtual AVRESULT GetBuffer2(AVFrame frame, int flags) { GetBuffer2Handler handler; lock (this) handler = m_pGetBuffer2; if (handler != null) return handler(this, frame, flags); return new AVRESULT(-40); }
+		internal virtual AVRESULT GetBuffer2(AVFrame frame, int flags) { GetBuffer2Handler handler; lock (this) handler = m_pGetBuffer2; if (handler != null) return handler(this, frame, flags); return AVRESULT.ENOSYS; }
 
 		/// <summary>
 		/// The copy starts from a context built with no codec, then receives this context's

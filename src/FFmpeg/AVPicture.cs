@@ -36,7 +36,7 @@ namespace FFmpeg
 			m_nWidth = 0;
 			m_nHeight = 0;
 			m_nFormat = AVPixelFormat.NONE;
-			m_nNumDataPointers = 8;
+			m_nNumDataPointers = NUM_DATA_POINTERS;
 			m_nDataAllocated = 0;
 
 			bool bVALID = false;
@@ -60,7 +60,7 @@ namespace FFmpeg
 			m_nWidth = 0;
 			m_nHeight = 0;
 			m_nFormat = AVPixelFormat.NONE;
-			m_nNumDataPointers = 8;
+			m_nNumDataPointers = NUM_DATA_POINTERS;
 			m_nDataAllocated = 0;
 
 			bool bVALID = false;
@@ -83,7 +83,7 @@ namespace FFmpeg
 			m_nWidth = 0;
 			m_nHeight = 0;
 			m_nFormat = AVPixelFormat.NONE;
-			m_nNumDataPointers = 8;
+			m_nNumDataPointers = NUM_DATA_POINTERS;
 			m_nDataAllocated = 0;
 
 			bool bVALID = false;
