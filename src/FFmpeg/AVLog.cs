@@ -3,8 +3,6 @@ using System.Threading;
 
 namespace FFmpeg
 {
-    using System.Threading;
-
     public partial class AVLog
 	{
 		#region Constructor 
@@ -46,7 +44,6 @@ namespace FFmpeg
 					AVBase.FreeMemory((IntPtr)text_sb);
 				}
 			}
-			return;
 		}
 
 		/// <summary>
@@ -55,13 +52,11 @@ namespace FFmpeg
 		public static void log(AVBase avcl, AVLogLevel level, string text)
 		{
 			log(((avcl != null) ? (avcl._Pointer) : ((IntPtr)0)), level, text);
-			return;
 		}
 
 		public static void log(AVLogLevel level, string text)
 		{
 			AVLog.log(IntPtr.Zero, level, text);
-			return;
 		}
 
 		public static unsafe string default_item_name(AVBase avcl)
