@@ -33,9 +33,7 @@ namespace FFmpeg
 				if (null == ptr)
 					throw new NullReferenceException();
 
-				AVCodecID value = (AVCodecID)(int)ptr->id;
-
-				return value;
+				return (AVCodecID)ptr->id;
 			}
 		}
 
@@ -135,7 +133,7 @@ namespace FFmpeg
 			{
 				// Runs after the early return at the line above as well, so the native string is
 				// released on both paths.
-				AVBase.FreeMemory((IntPtr)((void*)name));
+				AVBase.FreeMemory((IntPtr)name);
 			}
 
 			return null;
@@ -411,11 +409,9 @@ namespace FFmpeg
 			/// </summary>
 			public AVProfile[] ToArray()
 			{
-				AVProfile[] array = null;
-
 				List<AVProfile> list = new List<AVProfile>();
 
-				int index = 0 + 1;
+				int index = 1;
 
                 AVProfile profile = m_Parent.GetProfile(0);
 
@@ -425,20 +421,12 @@ namespace FFmpeg
 					{
                         list.Add(profile);
 
-                        // num holds the index to read next, while index already points one past
-                        // it.
-                        int num = index;
-
-                        index = num + 1;
-
-                        profile = m_Parent.GetProfile(num);
+                        profile = m_Parent.GetProfile(index++);
 					}
 					while (null != profile);
 				}
 
-                array = list.ToArray();
-
-				return array;
+				return list.ToArray();
 			}
 
 			#endregion
@@ -642,9 +630,9 @@ namespace FFmpeg
 					AVCodecDescriptor prev = AVCodecDescriptor.Next(m_pCurrent);
 
 					m_pCurrent = prev;
-					m_bEnded = null == (AVCodecDescriptor)prev;
+					m_bEnded = null == prev;
 
-					return null != (AVCodecDescriptor)prev;
+					return null != prev;
 				}
 
 				public virtual AVCodecDescriptor Current
@@ -653,7 +641,7 @@ namespace FFmpeg
 					{
 						// Reading Current before MoveNext advances to the first descriptor. At the
 						// end of the list it stays null.
-						if (null == (AVCodecDescriptor)m_pCurrent)
+						if (null == m_pCurrent)
 							this.MoveNext();
 
 						return (m_pCurrent);

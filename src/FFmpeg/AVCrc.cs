@@ -12,9 +12,9 @@ namespace FFmpeg
         /// in place, and this object keeps the same pointer. le becomes 1 or 0 for the native flag.
         /// </summary>
         public AVCRC(IntPtr ctx, bool le, Int32 bits, uint poly, Int32 ctx_size)
-            : base((void*)0, null)
+            : base(null, null)
         {
-            bool Test = false;
+            bool bVALID = false;
 
             try
             {
@@ -22,26 +22,13 @@ namespace FFmpeg
 
                 this.m_pPointer = crc_table;
 
-                int int_0;
+                Module1.av_crc_init((UInt32*)ctx.ToPointer(), le ? 1 : 0, bits, poly, ctx_size);
 
-                if (!le)
-                {
-                    int_0 = 0;
-                }
-                else
-                {
-                    int_0 = 1;
-                }
-
-                int le2 = int_0;
-
-                Module1.av_crc_init((UInt32*)ctx.ToPointer(), le2, bits, poly, ctx_size);
-
-                Test = true;
+                bVALID = true;
             }
             finally
             {
-                if (!Test)
+                if (!bVALID)
                     this.Dispose(true);
             }
         }
@@ -49,9 +36,9 @@ namespace FFmpeg
         /// Uses the library's built-in table for id. Nothing is allocated here.
         /// </summary>
         public AVCRC(AVCRCId id)
-            : base((void*)0, null)
+            : base(null, null)
         {
-            bool Test = false;
+            bool bVALID = false;
 
             try
             {
@@ -59,11 +46,11 @@ namespace FFmpeg
 
                 this.m_pPointer = ptr;
 
-                Test = true;
+                bVALID = true;
             }
             finally
             {
-                if (!Test)
+                if (!bVALID)
                     this.Dispose(true);
             }
         }
@@ -113,9 +100,7 @@ namespace FFmpeg
 
 		public uint CRC(byte[] buffer)
 		{
-			Int32 l = buffer.Length;
-
-			return this.CRC(0, buffer, 0, l);
+			return this.CRC(0, buffer, 0, buffer.Length);
 		}
 
 		/// <summary>
@@ -125,8 +110,6 @@ namespace FFmpeg
 		public uint CRC(uint crc, byte[] buffer, int index, int count)
 		{
 			IntPtr ptr = AVBase.AllocMemory(count);
-
-			IntPtr ptr_1 = ptr;
 
 			uint value;
 
@@ -138,7 +121,7 @@ namespace FFmpeg
 			}
 			finally
 			{
-				FreeMemory(ptr_1);
+				FreeMemory(ptr);
 			}
 
 			return value;
@@ -159,8 +142,7 @@ namespace FFmpeg
 		/// </summary>
 		public uint CRC(IntPtr buffer, int length)
 		{
-			IntPtr buffer2 = buffer;
-			return Module1.av_crc((UInt32*)this.m_pPointer, 0, (byte*)buffer2.ToPointer(), (ulong)length);
+			return Module1.av_crc((UInt32*)this.m_pPointer, 0, (byte*)buffer.ToPointer(), (ulong)length);
 		}
 
 		/// <summary>

@@ -3,8 +3,6 @@ using System.Threading;
 
 namespace FFmpeg
 {
-    using System.Threading;
-
     public partial class AVLog
 	{
 		#region Constructor 
@@ -22,9 +20,7 @@ namespace FFmpeg
 		/// </summary>
 		public static AVLogLevel LOG_C(int x)
 		{
-			AVLogLevel value = (AVLogLevel)(x << 8);
-
-			return value;
+			return (AVLogLevel)(x << 8);
 		}
 
 		/// <summary>
@@ -39,18 +35,15 @@ namespace FFmpeg
 
 				try
 				{
-					IntPtr intptr_0 = AVBase.AllocString(text);
-
-					text_sb = (sbyte *)intptr_0.ToPointer();
+					text_sb = (sbyte *)AVBase.AllocString(text).ToPointer();
 
 					av_log(avcl.ToPointer(), (int)level, text_sb);
 				}
 				finally
 				{
-					AVBase.FreeMemory((IntPtr)((void *)text_sb));
+					AVBase.FreeMemory((IntPtr)text_sb);
 				}
 			}
-			return;
 		}
 
 		/// <summary>
@@ -59,13 +52,11 @@ namespace FFmpeg
 		public static void log(AVBase avcl, AVLogLevel level, string text)
 		{
 			log(((avcl != null) ? (avcl._Pointer) : ((IntPtr)0)), level, text);
-			return;
 		}
 
 		public static void log(AVLogLevel level, string text)
 		{
 			AVLog.log(IntPtr.Zero, level, text);
-			return;
 		}
 
 		public static unsafe string default_item_name(AVBase avcl)
@@ -76,25 +67,17 @@ namespace FFmpeg
 
 		public static unsafe string default_item_name(IntPtr avcl)
 		{
-			return new string((sbyte *)AVLog.av_default_item_name(avcl.ToPointer()));
+			return new string(AVLog.av_default_item_name(avcl.ToPointer()));
 		}
 
 		public static unsafe AVClassCategory default_get_category(AVBase ptr)
 		{
-            var ptr2 = ((ptr != null) ? ptr._Pointer : default(IntPtr));
-
-            var avclassCategory = av_default_get_category(ptr2.ToPointer());
-
-            AVClassCategory AVClassCategory = (AVClassCategory)avclassCategory;
-
-            return AVClassCategory;
+            return (AVClassCategory)av_default_get_category(((ptr != null) ? ptr._Pointer : default(IntPtr)).ToPointer());
 		}
 
 		public static unsafe AVClassCategory default_get_category(IntPtr ptr)
 		{
-			AVClassCategory AVClassCategory = (AVClassCategory)AVLog.av_default_get_category(ptr.ToPointer());
-
-            return AVClassCategory;
+			return (AVClassCategory)AVLog.av_default_get_category(ptr.ToPointer());
 		}
 
 		#endregion
@@ -106,11 +89,7 @@ namespace FFmpeg
         {
             get
             {
-                int avLogGetLevel = Module1.av_log_get_level();
-
-                AVLogLevel AVLogLevel = (AVLogLevel)avLogGetLevel;
-
-                return AVLogLevel;
+                return (AVLogLevel)Module1.av_log_get_level();
             }
             set
             {
@@ -123,11 +102,7 @@ namespace FFmpeg
         {
             get
             {
-                int avLogGetFlags = Module1.av_log_get_flags();
-
-                AVLogFlags AVLogFlags = (AVLogFlags)avLogGetFlags;
-
-                return AVLogFlags;
+                return (AVLogFlags)Module1.av_log_get_flags();
             }
             set
             {
@@ -140,7 +115,7 @@ namespace FFmpeg
         /// </summary>
         private static object s_csCallbackLock = new object();
 
-        private static AVLogCallback s_pCallback = (AVLogCallback)null;
+        private static AVLogCallback s_pCallback = null;
 
         // Callback.
         public static AVLogCallback Callback
@@ -182,17 +157,17 @@ namespace FFmpeg
 		public AVMotionVector() 
 			: base(null, null)
 		{
-			bool Test = false;
+			bool bVALID = false;
 
 			try
 			{
 				this.AllocPointer(this._StructureSize);
 
-				Test = true;
+				bVALID = true;
 			}
 			finally
 			{
-				if (!Test)
+				if (!bVALID)
 				{
 					this.Dispose(true);
 				}
@@ -218,9 +193,7 @@ namespace FFmpeg
 					throw new NullReferenceException();
 				}
 				
-				int int_0 = unmanaged_avmotionvector->source;
-				
-				return int_0;
+				return unmanaged_avmotionvector->source;
 			}
 			set
 			{
@@ -231,7 +204,7 @@ namespace FFmpeg
 					throw new NullReferenceException();
 				}
 				
-				((AVMotionVectorUnmanaged *)m_pPointer)->source = value;
+				unmanaged_avmotionvector->source = value;
 			}
 		}
 

@@ -36,7 +36,7 @@ namespace FFmpeg
 			m_nWidth = 0;
 			m_nHeight = 0;
 			m_nFormat = AVPixelFormat.NONE;
-			m_nNumDataPointers = 8;
+			m_nNumDataPointers = NUM_DATA_POINTERS;
 			m_nDataAllocated = 0;
 
 			bool bVALID = false;
@@ -60,7 +60,7 @@ namespace FFmpeg
 			m_nWidth = 0;
 			m_nHeight = 0;
 			m_nFormat = AVPixelFormat.NONE;
-			m_nNumDataPointers = 8;
+			m_nNumDataPointers = NUM_DATA_POINTERS;
 			m_nDataAllocated = 0;
 
 			bool bVALID = false;
@@ -83,7 +83,7 @@ namespace FFmpeg
 			m_nWidth = 0;
 			m_nHeight = 0;
 			m_nFormat = AVPixelFormat.NONE;
-			m_nNumDataPointers = 8;
+			m_nNumDataPointers = NUM_DATA_POINTERS;
 			m_nDataAllocated = 0;
 
 			bool bVALID = false;
@@ -127,7 +127,7 @@ namespace FFmpeg
 		/// <summary>
 		/// The raw int is stored as a pixel format without range checks.
 		/// </summary>
-		public virtual int format { get { return (int)m_nFormat; } set { AVPixelFormat fmt = (AVPixelFormat)value; m_nFormat = fmt; } }
+		public virtual int format { get { return (int)m_nFormat; } set { m_nFormat = (AVPixelFormat)value; } }
 		#endregion
 
 		#region AVPicture Methods

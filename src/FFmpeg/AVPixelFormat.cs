@@ -410,8 +410,7 @@ namespace FFmpeg
                     sbyte* pszName = Module1.av_get_pix_fmt_name((global::AVPixelFormat)m_nValue);
                     // The returned pointer is only read into a managed string and never freed, so
                     // the text is owned by the library.
-                    string strName = ((pszName == (sbyte*)0)) ? this.ToString() : new string(pszName);
-                    return strName;
+                    return ((pszName == null)) ? this.ToString() : new string(pszName);
                 }
             }
         }
@@ -447,8 +446,7 @@ namespace FFmpeg
                     global::AVPixFmtDescriptor* pDesc = Module1.av_pix_fmt_desc_get((global::AVPixelFormat)m_nValue);
                     // The descriptor wraps native memory obtained from the library. The second
                     // argument is null, so no owner object is attached.
-                    AVPixFmtDescriptor desc = (pDesc != null) ? new AVPixFmtDescriptor(pDesc, null) : null;
-                    return desc;
+                    return (pDesc != null) ? new AVPixFmtDescriptor(pDesc, null) : null;
                 }
             }
         }
@@ -547,10 +545,7 @@ namespace FFmpeg
             // becomes 0 or 1.
             int iAlpha = (!has_alpha) ? 0 : 1;
 
-            AVPixelFormat srcFmt = src_pix_fmt;
-            AVPixelFormat dstFmt = dst_pix_fmt;
-
-            return (FFLoss)Module1.av_get_pix_fmt_loss((global::AVPixelFormat)dstFmt.m_nValue, (global::AVPixelFormat)srcFmt.m_nValue, iAlpha);
+            return (FFLoss)Module1.av_get_pix_fmt_loss((global::AVPixelFormat)dst_pix_fmt.m_nValue, (global::AVPixelFormat)src_pix_fmt.m_nValue, iAlpha);
         }
 
         /// <summary>
@@ -566,20 +561,20 @@ namespace FFmpeg
 
                 // ToLower uses the current culture. Under some cultures the case mapping of 'I'
                 // differs, so a name containing it may not match.
-                IntPtr pv1 = AVBase.AllocString(name.ToLower());
-                sbyte* pv2 = (sbyte*)pv1.ToPointer();
+                IntPtr namePtr = AVBase.AllocString(name.ToLower());
+                sbyte* pszName = (sbyte*)namePtr.ToPointer();
 
                 // The try starts only after the allocation succeeds, so the finally block frees
                 // only memory that was actually obtained, and frees it even if the native call
                 // throws.
                 try
                 {
-                    i.m_nValue = (int)Module1.av_get_pix_fmt(pv2);
+                    i.m_nValue = (int)Module1.av_get_pix_fmt(pszName);
                     return i;
                 }
                 finally
                 {
-                    AVBase.FreeMemory((IntPtr)pv2);
+                    AVBase.FreeMemory((IntPtr)pszName);
                 }
             }
         }

@@ -21,9 +21,7 @@ namespace FFmpeg
 				if (null == ptr)
 					throw new NullReferenceException();
 
-				int value = (int)ptr->num;
-
-				return value;
+				return ptr->num;
 			}
 			set
 			{
@@ -32,7 +30,7 @@ namespace FFmpeg
 				if (null == ptr)
 					throw new NullReferenceException();
 
-				((AVRationalUnmanaged*)m_pPointer)->num = value;
+				ptr->num = value;
 			}
 		}
 
@@ -41,32 +39,30 @@ namespace FFmpeg
 		/// </summary>
 		public override int GetHashCode()
 		{
-			long l = this.ToLong();
-
-			return l.GetHashCode();
+			return this.ToLong().GetHashCode();
 		}
 
 		public override int _StructureSize { get { return 8; } }
 
 
-        public static explicit operator double(AVRational A_0)
+        public static explicit operator double(AVRational a)
         {
-            return A_0.ToDouble();
+            return a.ToDouble();
         }
 
-        public static explicit operator long(AVRational A_0)
+        public static explicit operator long(AVRational a)
         {
-            return A_0.ToLong();
+            return a.ToLong();
         }
 
-        public static explicit operator AVRationalUnmanaged*(AVRational A_0)
+        public static explicit operator AVRationalUnmanaged*(AVRational a)
         {
-            return (AVRationalUnmanaged*)A_0.m_pPointer;
+            return (AVRationalUnmanaged*)a.m_pPointer;
         }
 
-        public static bool operator !=(AVRational A_0, AVRational A_1)
+        public static bool operator !=(AVRational a, AVRational b)
         {
-            return !(A_0 == A_1);
+            return !(a == b);
         }
 
         public static AVRational AVTimeBaseQ
