@@ -410,7 +410,7 @@ namespace FFmpeg
                     sbyte* pszName = Module1.av_get_pix_fmt_name((global::AVPixelFormat)m_nValue);
                     // The returned pointer is only read into a managed string and never freed, so
                     // the text is owned by the library.
-                    return ((pszName == null)) ? this.ToString() : new string(pszName);
+                    return (pszName == null) ? this.ToString() : new string(pszName);
                 }
             }
         }
