@@ -72,19 +72,19 @@ namespace FFMpegNet.AVCodec
             // per plane when planar.
             int bytesPerSample =
                 Module1.av_get_bytes_per_sample((global::AVSampleFormat)_avFrame->format);
-            int channelSampleSize = Module1.av_sample_fmt_is_planar((global::AVSampleFormat)_avFrame->format);
+            int isPlanar = Module1.av_sample_fmt_is_planar((global::AVSampleFormat)_avFrame->format);
 
-            int dataPlanes = bytesPerSample;
-            if (channelSampleSize == 0) //Not planar
+            int bytesPerPlaneSample = bytesPerSample;
+            if (isPlanar == 0) //Not planar
             {
-                dataPlanes = bytesPerSample*channels; //Account for channels
+                bytesPerPlaneSample = bytesPerSample*channels; //Account for channels
             }
 
-            int buffer_size = _avFrame->nb_samples*dataPlanes;
+            int buffer_size = _avFrame->nb_samples*bytesPerPlaneSample;
             _avFrame->linesize[0] = buffer_size;
 
             //If using planar mode set up channels
-            if (channelSampleSize != 0)
+            if (isPlanar != 0)
             {
                 // Gives every channel plane the same line size.
                 for (int j = 0, i = channels; i != 0; j += 1, i--)
