@@ -114,10 +114,10 @@ namespace FFMpegNet.AVFormat
                 ret._avOutputFormat = avOuputFormat;
                 return ret;
             }
-            var retNull = Module1.av_oformat_next(format._avOutputFormat);
-            if (retNull == null) return null;
+            var nextFormat = Module1.av_oformat_next(format._avOutputFormat);
+            if (nextFormat == null) return null;
             var retNext = new AVOutputFormat();
-            retNext._avOutputFormat = retNull;
+            retNext._avOutputFormat = nextFormat;
             return retNext;
         }
 
