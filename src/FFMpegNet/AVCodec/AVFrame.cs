@@ -37,10 +37,10 @@ namespace FFMpegNet.AVCodec
                         // matching linesize.
                         for (int i = 0; i < 8; i++)
                         {
-                            var value = _avFrame->data[i];
-                            if (value != null)
+                            var plane = _avFrame->data[i];
+                            if (plane != null)
                             {
-                                Module1.free(value);
+                                Module1.free(plane);
                                 _avFrame->data[i] = null;
                                 _avFrame->linesize[i] = 0;
                             }

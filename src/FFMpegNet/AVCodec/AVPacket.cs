@@ -39,12 +39,12 @@ namespace FFMpegNet.AVCodec
         {
             if (_avPacket != null)
             {
-                var val = _avPacket->data;
-                if (val != null)
+                var data = _avPacket->data;
+                if (data != null)
                 {
                     // Nulling data and size keeps a later av_free_packet from freeing the buffer a
                     // second time.
-                    Module1.av_free(val);
+                    Module1.av_free(data);
                     _avPacket->data = null;
                     _avPacket->size = 0;
                 }
