@@ -37,9 +37,8 @@ namespace FFMpegNet.AVFormat
 
         public AVOutputFormat GetOutputFormat()
         {
-            global::AVOutputFormat* format = _avFormatContext->oformat;
             var rtn = new AVOutputFormat();
-            rtn._avOutputFormat = format;
+            rtn._avOutputFormat = _avFormatContext->oformat;
             return rtn;
         }
 

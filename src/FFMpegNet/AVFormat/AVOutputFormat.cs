@@ -109,9 +109,8 @@ namespace FFMpegNet.AVFormat
         {
             if (format == null)
             {
-                global::AVOutputFormat* avOuputFormat = Module1.av_oformat_next(null);
                 var ret = new AVOutputFormat();
-                ret._avOutputFormat = avOuputFormat;
+                ret._avOutputFormat = Module1.av_oformat_next(null);
                 return ret;
             }
             var nextFormat = Module1.av_oformat_next(format._avOutputFormat);
