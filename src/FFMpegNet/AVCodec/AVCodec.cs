@@ -23,9 +23,8 @@ namespace FFMpegNet.AVCodec
         /// </summary>
         public static AVCodec FindEncoder(AVCodecID codecID)
         {
-            global::AVCodec* codec;
             var constructed = new AVCodec();
-            codec = Module1.avcodec_find_encoder((global::AVCodecID) codecID);
+            global::AVCodec* codec = Module1.avcodec_find_encoder((global::AVCodecID) codecID);
             constructed._avCodec = codec;
 
             if (codec == null)

@@ -35,7 +35,7 @@ namespace FFMpegNet.AVFormat
         {
             // Returns null when no format matches; a non-null result only borrows the format owned
             // by the library, so nothing here frees it.
-            AVOutputFormat ret;
+            AVOutputFormat ret = null;
 
             // Each string is copied into unmanaged ANSI memory and freed again below, after the
             // native call, since the library only reads them during the call.
@@ -43,9 +43,7 @@ namespace FFMpegNet.AVFormat
             sbyte* _filename = (sbyte*)Marshal.StringToHGlobalAnsi(filename).ToPointer();
             sbyte* _mimeType = (sbyte*)Marshal.StringToHGlobalAnsi(mimeType).ToPointer();
 
-            global::AVOutputFormat* outFormat;
-            ret = null;
-            outFormat = Module1.av_guess_format(_shortName, _filename, _mimeType);
+            global::AVOutputFormat* outFormat = Module1.av_guess_format(_shortName, _filename, _mimeType);
             if (outFormat != null)
             {
                 ret = new AVOutputFormat();
