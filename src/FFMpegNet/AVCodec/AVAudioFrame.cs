@@ -87,7 +87,7 @@ namespace FFMpegNet.AVCodec
             if (isPlanar != 0)
             {
                 // Gives every channel plane the same line size.
-                for (int j = 0, i = channels; i != 0; j += 1, i--)
+                for (int j = 0; j < channels; j++)
                 {
                     _avFrame->linesize[j] = buffer_size;
                 }
