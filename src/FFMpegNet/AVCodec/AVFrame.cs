@@ -89,7 +89,6 @@ namespace FFMpegNet.AVCodec
         /// </summary>
         protected AVFrame()
         {
-            refCount = 0;
             objCount++;
         }
 

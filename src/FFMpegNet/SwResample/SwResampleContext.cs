@@ -26,8 +26,6 @@ namespace FFMpegNet.SwResample
             this.out_sample_fmt = out_sample_fmt;
             this.in_sample_fmt = in_sample_fmt;
 
-            _swrContext = null;
-
             // Only allocates and stores options; Init must be called before the context can
             // convert anything.
             _swrContext = swresample.swr_alloc_set_opts(null, out_ch_layout, (global::AVSampleFormat)out_sample_fmt, out_sample_rate, in_ch_layout, (global::AVSampleFormat)in_sample_fmt, in_sample_rate, 0, null);

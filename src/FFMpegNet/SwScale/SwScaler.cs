@@ -50,7 +50,6 @@ namespace FFMpegNet.SwScale
             this.destHeight = destHeight;
             this.sourceFormat = sourceFormat;
             this.destFormat = destFormat;
-            _swsContext = null;
 
             // Both formats are checked before allocation so an unsupported format gives an
             // ArgumentException rather than a null context.
