@@ -93,12 +93,12 @@ namespace FFMpegNet.AVCodec
         public bool CanEncode()
         {
             // The codec has an encode callback when the field is non-zero.
-            return (_avCodec->encode != 0) ? true : false;
+            return _avCodec->encode != 0;
         }
 
         public bool CanDecode()
         {
-            return (_avCodec->decode != 0) ? true : false;
+            return _avCodec->decode != 0;
         }
     }
 }

@@ -108,7 +108,7 @@ namespace FFMpegNet.AVCodec
 
         public bool KeyFrame
         {
-            get { return (*_avFrame).key_frame == 0 ? false : true; }
+            get { return (*_avFrame).key_frame != 0; }
         }
 
         public int GetLineSize(int line)
