@@ -102,13 +102,13 @@ namespace FFMpegNet.AVCodec
 
         public long Pts
         {
-            get { return (*_avFrame).pts; }
-            set { (*_avFrame).pts = value; }
+            get { return _avFrame->pts; }
+            set { _avFrame->pts = value; }
         }
 
         public bool KeyFrame
         {
-            get { return (*_avFrame).key_frame != 0; }
+            get { return _avFrame->key_frame != 0; }
         }
 
         public int GetLineSize(int line)
