@@ -23,9 +23,8 @@ namespace FFMpegNet.AVCodec
         /// </summary>
         public static AVCodec FindEncoder(AVCodecID codecID)
         {
-            global::AVCodec* codec;
             var constructed = new AVCodec();
-            codec = Module1.avcodec_find_encoder((global::AVCodecID) codecID);
+            global::AVCodec* codec = Module1.avcodec_find_encoder((global::AVCodecID) codecID);
             constructed._avCodec = codec;
 
             if (codec == null)
@@ -94,12 +93,12 @@ namespace FFMpegNet.AVCodec
         public bool CanEncode()
         {
             // The codec has an encode callback when the field is non-zero.
-            return (_avCodec->encode != 0) ? true : false;
+            return _avCodec->encode != 0;
         }
 
         public bool CanDecode()
         {
-            return (_avCodec->decode != 0) ? true : false;
+            return _avCodec->decode != 0;
         }
     }
 }

@@ -37,10 +37,10 @@ namespace FFMpegNet.AVCodec
                         // matching linesize.
                         for (int i = 0; i < 8; i++)
                         {
-                            var value = _avFrame->data[i];
-                            if (value != null)
+                            var plane = _avFrame->data[i];
+                            if (plane != null)
                             {
-                                Module1.free(value);
+                                Module1.free(plane);
                                 _avFrame->data[i] = null;
                                 _avFrame->linesize[i] = 0;
                             }
@@ -89,7 +89,6 @@ namespace FFMpegNet.AVCodec
         /// </summary>
         protected AVFrame()
         {
-            refCount = 0;
             objCount++;
         }
 
@@ -103,13 +102,13 @@ namespace FFMpegNet.AVCodec
 
         public long Pts
         {
-            get { return (*_avFrame).pts; }
-            set { (*_avFrame).pts = value; }
+            get { return _avFrame->pts; }
+            set { _avFrame->pts = value; }
         }
 
         public bool KeyFrame
         {
-            get { return (*_avFrame).key_frame == 0 ? false : true; }
+            get { return _avFrame->key_frame != 0; }
         }
 
         public int GetLineSize(int line)
