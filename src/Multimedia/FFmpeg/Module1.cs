@@ -247,11 +247,11 @@ namespace Multimedia.FFmpeg
             pkt->Duration = 0;
             pkt->Flags = 0;
             pkt->StreamIndex = 0;
-            pkt->Destruct = ab;
+            pkt->Destruct = av_destruct_packet_nofree;
         }
 
         // The stand-in's destructor for packets whose data belongs to someone else.
-        static readonly nint ab = NativeLibrary.GetExport(
+        static readonly nint av_destruct_packet_nofree = NativeLibrary.GetExport(
             NativeLibrary.Load("ffmpeg-2007", typeof(Module1).Assembly, null), "av_destruct_packet_nofree");
 
         /// <summary>
