@@ -12,40 +12,40 @@ namespace Multimedia.FFmpeg
     {
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int avcodec_close(AVCodecContext* p0);
+            public static extern int avcodec_close(AVCodecContext* avctx);
         
         
         /// <summary>
-        /// p2 is in/out. On entry it holds the size in bytes of the output sample buffer p1, and on
-        /// return it holds the number of bytes decoded into it.
+        /// frame_size_ptr is in/out. On entry it holds the size in bytes of the output sample buffer
+        /// samples, and on return it holds the number of bytes decoded into it.
         /// </summary>
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int avcodec_decode_audio2(AVCodecContext* p0, short* p1, int* p2, byte* p3, int p4);
+            public static extern int avcodec_decode_audio2(AVCodecContext* avctx, short* samples, int* frame_size_ptr, byte* buf, int buf_size);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int avcodec_open(AVCodecContext* p0, AVCodec* p1);
+            public static extern int avcodec_open(AVCodecContext* avctx, AVCodec* codec);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int avcodec_encode_audio(AVCodecContext* p0, byte* p1, int p2, short* p3);
+            public static extern int avcodec_encode_audio(AVCodecContext* avctx, byte* buf, int buf_size, short* samples);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern AVCodec* avcodec_find_encoder(CodecId p0);
+            public static extern AVCodec* avcodec_find_encoder(CodecId id);
         
         
         /// <summary>
-        /// p2 is set nonzero only when a complete picture was decoded into p1. A return value of
-        /// zero or more is the number of input bytes consumed.
+        /// got_picture_ptr is set nonzero only when a complete picture was decoded into picture. A
+        /// return value of zero or more is the number of input bytes consumed.
         /// </summary>
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int avcodec_decode_video(AVCodecContext* p0, AVFrame* p1, int* p2, byte* p3, int p4);
+            public static extern int avcodec_decode_video(AVCodecContext* avctx, AVFrame* picture, int* got_picture_ptr, byte* buf, int buf_size);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
@@ -55,65 +55,65 @@ namespace Multimedia.FFmpeg
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void av_free(void* p0);
+            public static extern void av_free(void* ptr);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern AVCodec* avcodec_find_decoder(CodecId p0);
+            public static extern AVCodec* avcodec_find_decoder(CodecId id);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int av_find_stream_info(AVFormatContext* p0);
+            public static extern int av_find_stream_info(AVFormatContext* ic);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int av_set_parameters(AVFormatContext* p0, AVFormatParameters* p1);
+            public static extern int av_set_parameters(AVFormatContext* s, AVFormatParameters* ap);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void dump_format(AVFormatContext* p0, int p1, sbyte* p2, int p3);
+            public static extern void dump_format(AVFormatContext* ic, int index, sbyte* url, int is_output);
         
         
         /// <summary>
-        /// p0 receives the newly allocated format context. Release it with av_close_input_file.
+        /// ic_ptr receives the newly allocated format context. Release it with av_close_input_file.
         /// </summary>
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int av_open_input_file(AVFormatContext** p0, sbyte* p1, AVInputFormat* p2, int p3, AVFormatParameters* p4);
+            public static extern int av_open_input_file(AVFormatContext** ic_ptr, sbyte* filename, AVInputFormat* fmt, int buf_size, AVFormatParameters* ap);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int url_fopen(ByteIOContext* p0, sbyte* p1, int p2);
+            public static extern int url_fopen(ByteIOContext* s, sbyte* filename, int flags);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int av_write_frame(AVFormatContext* p0, AVPacket* p1);
+            public static extern int av_write_frame(AVFormatContext* s, AVPacket* pkt);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void av_close_input_file(AVFormatContext* p0);
+            public static extern void av_close_input_file(AVFormatContext* s);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int url_fclose(ByteIOContext* p0);
+            public static extern int url_fclose(ByteIOContext* s);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int av_read_frame(AVFormatContext* p0, AVPacket* p1);
+            public static extern int av_read_frame(AVFormatContext* s, AVPacket* pkt);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int av_write_header(AVFormatContext* p0);
+            public static extern int av_write_header(AVFormatContext* s);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
@@ -123,21 +123,21 @@ namespace Multimedia.FFmpeg
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int av_write_trailer(AVFormatContext* p0);
+            public static extern int av_write_trailer(AVFormatContext* s);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int avpicture_fill(AVPicture* p0, byte* p1, int p2, int p3, int p4);
+            public static extern int avpicture_fill(AVPicture* picture, byte* ptr, int pix_fmt, int width, int height);
         
         
         /// <summary>
-        /// p3 and p4 are the first source row and the number of rows to scale. The return value is
-        /// the height of the output slice.
+        /// srcSliceY and srcSliceH are the first source row and the number of rows to scale. The
+        /// return value is the height of the output slice.
         /// </summary>
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int sws_scale(SwsContext* p0, byte** p1, int* p2, int p3, int p4, byte** p5, int* p6);
+            public static extern int sws_scale(SwsContext* context, byte** src, int* srcStride, int srcSliceY, int srcSliceH, byte** dst, int* dstStride);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
@@ -147,66 +147,66 @@ namespace Multimedia.FFmpeg
         
         /// <summary>
         /// The first six arguments are source width, height and pixel format, then destination
-        /// width, height and pixel format. p6 holds the scaling flags.
+        /// width, height and pixel format. flags holds the scaling flags.
         /// </summary>
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern SwsContext* sws_getContext(int p0, int p1, int p2, int p3, int p4, int p5, int p6, SwsFilter* p7, SwsFilter* p8, double* p9);
+            public static extern SwsContext* sws_getContext(int srcW, int srcH, int srcFormat, int dstW, int dstH, int dstFormat, int flags, SwsFilter* srcFilter, SwsFilter* dstFilter, double* param);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int avpicture_get_size(int p0, int p1, int p2);
+            public static extern int avpicture_get_size(int pix_fmt, int width, int height);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void* av_malloc(nuint p0);
+            public static extern void* av_malloc(nuint size);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void* av_realloc(void* p0, nuint p1);
+            public static extern void* av_realloc(void* ptr, nuint size);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern AVInputFormat* av_probe_input_format(AVProbeData* p0, int p1);
+            public static extern AVInputFormat* av_probe_input_format(AVProbeData* pd, int is_opened);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern long url_fseek(ByteIOContext* p0, long p1, int p2);
+            public static extern long url_fseek(ByteIOContext* s, long offset, int whence);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int get_buffer(ByteIOContext* p0, byte* p1, int p2);
+            public static extern int get_buffer(ByteIOContext* s, byte* buf, int size);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern AVOutputFormat* guess_format(sbyte* p0, sbyte* p1, sbyte* p2);
+            public static extern AVOutputFormat* guess_format(sbyte* short_name, sbyte* filename, sbyte* mime_type);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void* @new(nuint p0);
+            public static extern void* @new(nuint size);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void delete(void* p0);
+            public static extern void delete(void* ptr);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void av_freep(void* p0);
+            public static extern void av_freep(void* ptr);
         
         
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern AVStream* av_new_stream(AVFormatContext* p0, int p1);
+            public static extern AVStream* av_new_stream(AVFormatContext* s, int id);
 
         /// <summary>
         /// Registers the callbacks so that URLs with this protocol's prefix are routed to
@@ -214,7 +214,7 @@ namespace Multimedia.FFmpeg
         /// </summary>
         [DllImport("ffmpeg-2007", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern int register_protocol(URLProtocol* p0);
+            public static extern int register_protocol(URLProtocol* protocol);
         
         
         /// <summary>
@@ -232,7 +232,7 @@ namespace Multimedia.FFmpeg
         /// </summary>
         [DllImport("kernel32", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
         [SuppressUnmanagedCodeSecurity]
-            public static extern void Sleep(uint p0);
+            public static extern void Sleep(uint milliseconds);
  
         /// <summary>
         /// Prepares a packet for use. Both timestamps get long.MinValue, which FFmpeg treats as "no
