@@ -49,8 +49,7 @@ namespace Multimedia.FFmpeg
 	 :base(Module1.avcodec_alloc_frame())
       {
 	 this.format = (FrameFormat)format;
-	 var size = new Size(width, height);
-	 this.size = size;
+	 this.size = new Size(width, height);
 	 this.needFree = true;
       }
 

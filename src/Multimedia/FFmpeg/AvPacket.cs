@@ -62,8 +62,7 @@ namespace Multimedia.FFmpeg
       {
 	 get
 	 {
-	    IntPtr ptr = new IntPtr(Handle->Destruct);
-	    return ptr;
+	    return new IntPtr(Handle->Destruct);
 	 }
       }
 

@@ -60,8 +60,7 @@ namespace Multimedia.FFmpeg
 	 // Takes a byte snapshot of the native stream when this object is built; later native changes
 	 // are not reflected in it.
 	 rawData = new byte[sizeof(AVStream)];
-	 var ptr = new IntPtr(t);
-	 Marshal.Copy(ptr, rawData, 0, rawData.Length);
+	 Marshal.Copy(new IntPtr(t), rawData, 0, rawData.Length);
 	 context = new AvCodecContext(t->Context);
       }
 

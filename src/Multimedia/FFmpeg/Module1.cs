@@ -334,7 +334,6 @@ namespace Multimedia.FFmpeg
         {
             int bytesRead;
             byte[] byteBuffer;
-            IntPtr data;
             sbyte* urlPtr = &context->filename;
             string url = new string(urlPtr);
             Stream stream = Utility.FormatStreamMap[url];
@@ -342,10 +341,9 @@ namespace Multimedia.FFmpeg
             // pinned.
             byteBuffer = new byte[size];
             bytesRead = stream.Read(byteBuffer, 0, size);
-            data = new IntPtr(buffer);
             // Only bytesRead bytes are copied, so the rest of FFmpeg's buffer is left as it was on
             // a short read.
-            Marshal.Copy(byteBuffer, 0, data, bytesRead);
+            Marshal.Copy(byteBuffer, 0, new IntPtr(buffer), bytesRead);
             return bytesRead;
         }
 
@@ -356,13 +354,11 @@ namespace Multimedia.FFmpeg
         internal unsafe static int StreamWrite(URLContext* context, byte* buffer, int size)
         {
             byte[] byteBuffer;
-            IntPtr data;
             sbyte* urlPtr = &context->filename;
             string url = new string(urlPtr);
             Stream stream = Utility.FormatStreamMap[url];
             byteBuffer = new byte[size];
-            data = new IntPtr(buffer);
-            Marshal.Copy(data, byteBuffer, 0, size);
+            Marshal.Copy(new IntPtr(buffer), byteBuffer, 0, size);
             stream.Write(byteBuffer, 0, size);
             return size;
         }
