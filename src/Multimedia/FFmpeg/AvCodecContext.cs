@@ -184,14 +184,12 @@ namespace Multimedia.FFmpeg
       /// </summary>
       public unsafe AvCodec GetDecoder()
       {
-	 var model = (CodecId)Handle->Id;
-	 return new AvCodec(Module1.avcodec_find_decoder(model), this);
+	 return new AvCodec(Module1.avcodec_find_decoder(Handle->Id), this);
       }
 
       public unsafe AvCodec GetEncoder()
       {
-	 var model = (CodecId)Handle->Id;
-	 return new AvCodec(Module1.avcodec_find_encoder(model), this);
+	 return new AvCodec(Module1.avcodec_find_encoder(Handle->Id), this);
       }
 
       protected override unsafe void Cleanup(bool disposing)

@@ -218,7 +218,7 @@ namespace Multimedia.FFmpeg
       public unsafe void SetParameters()
       {
 	 // A null parameter block is passed, and any non-zero result throws.
-	 var retval = Module1.av_set_parameters(Handle, (AVFormatParameters*)0);
+	 var retval = Module1.av_set_parameters(Handle, null);
 	 if (retval != 0) throw new Exception();
       }
 

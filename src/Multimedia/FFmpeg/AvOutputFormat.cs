@@ -19,7 +19,7 @@ namespace Multimedia.FFmpeg
       public unsafe string Name
       {
 	 // Reads a null-terminated ANSI string straight from the native struct.
-	 get { return new string((sbyte*)this.Handle->Name); }
+	 get { return new string(this.Handle->Name); }
       }
 
       /// <summary>
@@ -27,7 +27,7 @@ namespace Multimedia.FFmpeg
       /// </summary>
       public unsafe CodecId AudioCodec
       {
-	 get { return (CodecId)this.Handle->AudioCodec; }
+	 get { return this.Handle->AudioCodec; }
       }
 
       /// <summary>
@@ -35,7 +35,7 @@ namespace Multimedia.FFmpeg
       /// </summary>
       public unsafe CodecId VideoCodec
       {
-	 get { return (CodecId)this.Handle->VideoCodec; }
+	 get { return this.Handle->VideoCodec; }
       }
 
       /// <summary>
@@ -43,7 +43,7 @@ namespace Multimedia.FFmpeg
       /// </summary>
       public unsafe string LongName
       {
-	 get { return new string((sbyte*)this.Handle->LongName); }
+	 get { return new string(this.Handle->LongName); }
       }
 
       /// <summary>
@@ -51,7 +51,7 @@ namespace Multimedia.FFmpeg
       /// </summary>
       public unsafe string MimeType
       {
-	 get { return new string((sbyte*)this.Handle->MimeType); }
+	 get { return new string(this.Handle->MimeType); }
       }
 
       /// <summary>
@@ -60,7 +60,7 @@ namespace Multimedia.FFmpeg
       public unsafe string[] FileTypes
       {
 	 // Splits the comma-separated extension list, so "mp4,m4a" becomes two entries.
-	 get { return new string((sbyte*)this.Handle->Extension).Split(','); }
+	 get { return new string(this.Handle->Extension).Split(','); }
       }
 
       /// <summary>
@@ -113,8 +113,7 @@ namespace Multimedia.FFmpeg
 	 if (Handle->AudioCodec == 0)
 	    return null;
 
-	 var ccId = (CodecId)Handle->AudioCodec;
-	 return AvCodec.FindEncoder(ccId);
+	 return AvCodec.FindEncoder(Handle->AudioCodec);
       }
 
       /// <summary> 
@@ -126,8 +125,7 @@ namespace Multimedia.FFmpeg
 	 if (Handle->VideoCodec == 0)
 	    return null;
 
-	 var ccId = (CodecId)Handle->VideoCodec;
-	 return AvCodec.FindEncoder(ccId);
+	 return AvCodec.FindEncoder(Handle->VideoCodec);
       }
    }
 }
