@@ -110,7 +110,7 @@ namespace Multimedia.FFmpeg
       public unsafe AvCodec CreateAudioEncoder()
       {
 	 // A codec id of 0 means the format has no audio codec, so no encoder lookup is made.
-	 if (Handle->AudioCodec == 0)
+	 if (Handle->AudioCodec == CodecId.None)
 	    return null;
 
 	 return AvCodec.FindEncoder(Handle->AudioCodec);
@@ -122,7 +122,7 @@ namespace Multimedia.FFmpeg
       public unsafe AvCodec CreateVideoEncoder()
       {
 	 // A codec id of 0 means the format has no video codec, so no encoder lookup is made.
-	 if (Handle->VideoCodec == 0)
+	 if (Handle->VideoCodec == CodecId.None)
 	    return null;
 
 	 return AvCodec.FindEncoder(Handle->VideoCodec);

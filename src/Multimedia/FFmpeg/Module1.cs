@@ -241,8 +241,8 @@ namespace Multimedia.FFmpeg
         /// </summary>
         internal unsafe static void InitPacket(AVPacket* pkt)
         {
-            pkt->PresentationTime = -9223372036854775808L;
-            pkt->Dts = -9223372036854775808L;
+            pkt->PresentationTime = long.MinValue;
+            pkt->Dts = long.MinValue;
             pkt->Pos = -1L;
             pkt->Duration = 0;
             pkt->Flags = 0;
