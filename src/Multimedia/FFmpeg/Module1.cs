@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 
-using GUID = System.Guid;
-
 namespace Multimedia.FFmpeg
 {
     internal unsafe partial class Module1
@@ -265,7 +263,7 @@ namespace Multimedia.FFmpeg
             // GUID. Otherwise this throws IndexOutOfRangeException or FormatException before the
             // map is checked.
             string[] nameParts = name.Split(':');
-            GUID guid = new GUID(nameParts[1]);
+            Guid guid = new Guid(nameParts[1]);
             // A name that passes the GUID check but was never registered ends up here rather than
             // as a KeyNotFoundException.
             if (!Utility.FormatStreamMap.ContainsKey(name))
