@@ -10,7 +10,7 @@ void *av_malloc(size_t size) { return malloc(size); }
 void av_free(void *ptr) { free(ptr); }
 void av_freep(void *arg) { void **ptr = arg; free(*ptr); *ptr = NULL; }
 
-/* operator new/delete of the C++ original, which allocated packets and the protocol with them */
+/* operator new/delete of the mixed-mode assembly, which allocated packets and the protocol with them */
 void *new(size_t size) { return malloc(size); }
 void delete(void *ptr) { free(ptr); }
 
